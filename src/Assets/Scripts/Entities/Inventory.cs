@@ -1,0 +1,7 @@
+using UnityEngine;
+using VelsaVel.EasyInventory;
+using RedBlueGames.Tools.TextTyper;
+
+public class Inventory : MonoBehaviour
+{
+}

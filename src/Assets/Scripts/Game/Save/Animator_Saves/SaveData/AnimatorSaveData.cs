@@ -1,0 +1,13 @@
+using UnityEngine;
+
+[System.Serializable]
+public class AnimatorSaveData
+{
+
+    private float speed;
+
+    public AnimatorSaveData(Animator anim)
+    {
+        speed = anim.speed;
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using Rewired;
+
+
+public class InputHandler : MonoBehaviour
+{
+    
+}

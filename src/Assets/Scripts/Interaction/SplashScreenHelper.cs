@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SplashScreenHelper : MonoBehaviour
+{
+	protected void Start()
+	{
+		SceneManager.LoadScene("Menu");
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace FunkyCode.EventHandling {
+	public delegate void CollisionEvent2D(LightCollision2D collision);
+
+}

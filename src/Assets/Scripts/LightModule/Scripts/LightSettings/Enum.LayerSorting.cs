@@ -1,0 +1,5 @@
+using UnityEngine;
+
+namespace FunkyCode.LightSettings {
+	public enum LayerSorting { None, ZAxisLower, ZAxisHigher, YAxisLower, YAxisHigher };
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+namespace FunkyCode.LightSettings {
+  public enum LightLayerMaskLit { AlwaysLit, AboveLit, NeverLit }
+}

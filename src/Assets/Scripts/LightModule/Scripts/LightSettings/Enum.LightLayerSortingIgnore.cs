@@ -1,0 +1,5 @@
+using UnityEngine;
+
+namespace FunkyCode.LightSettings {
+  public enum LightLayerSortingIgnore { None, IgnoreAbove }
+}

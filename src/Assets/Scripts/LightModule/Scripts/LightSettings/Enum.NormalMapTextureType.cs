@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace FunkyCode.LightSettings {
+  public enum NormalMapTextureType {
+    Texture, Sprite, SecondaryTexture
+  }
+}

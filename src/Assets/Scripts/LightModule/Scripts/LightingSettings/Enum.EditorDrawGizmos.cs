@@ -1,0 +1,5 @@
+using UnityEngine;
+
+namespace FunkyCode.LightingSettings {
+	public enum EditorDrawGizmos { Disabled, Selected, Always }
+}

@@ -1,0 +1,6 @@
+using System;
+using UnityEngine;
+
+namespace FunkyCode.LightingSettings {
+	public enum HDR { Off, Half, Float }
+}

@@ -1,0 +1,9 @@
+using System;
+using StarterAssets;
+using UnityEngine;
+using Random = UnityEngine.Random;
+
+[Serializable]
+class AccountsSaveData {
+	public int currentAccount = 1;
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class VeezofoozBarrier : MonoBehaviour
+{
+    private void OnTriggerEnter2D(Collider2D other)
+    {
+        if (Veezofooz.instance != null && other.gameObject == Veezofooz.instance.gameObject && Veezofooz.instance.destroyWall)
+        {
+            VeezofoozHelper.instance.DestroyBarrier();
+        }
+    }
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+using DG.Tweening;
+
+public enum FortuneTicketType { Unlucky, Regular, Lucky, Premium }
+public enum FortuneOutcomeType { Lose, DailyWinnings, DailyPrize, Jackpot }

@@ -1,0 +1,4 @@
+public enum SwitchType
+{
+    Scene, RegularDoor, InstantDoor
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+class ItemCollectionSaveData
+{
+    public bool[] itemCollectionUnlocked;
+}

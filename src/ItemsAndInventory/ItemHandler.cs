@@ -1,0 +1,8 @@
+public enum ColourType
+{
+    Health, Attack, Food, Energy, Ability,
+}
+public enum Size
+{
+    Small, Medium, Large,
+}

@@ -1,0 +1,4 @@
+public enum ColorType
+{
+    None, Health, Hunger, Energy, Damage, Luck
+} 

@@ -1,0 +1,1 @@
+public enum Location { McleansHouse = 1, Airship = 2 }

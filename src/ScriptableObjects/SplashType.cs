@@ -1,0 +1,4 @@
+public enum SplashType
+{
+    Water, Lava
+}

@@ -1,0 +1,40 @@
+public static class TextDatabase
+{
+    public const string adventurerDialogue1 = "What brings a youngster like yourself up here?";
+    public const string adventurerDialogue2 = "Just exploring bro.";
+    public const string adventurerDialogue3 = "I only talk with experienced warriors.";
+    public const string adventurerDialogue4 = "Come back when you've got some life experience son.";
+    public const string adventurerDialogue5 = "What are you saying?";
+    public const string adventurerDialogue6 = "Oh, I think you can guess...";
+    public const string adventurerDialogue7 = "Okay then...";
+    public const string adventurerDialogue8 = "Hey bud, check out my deals, they're for only the finest of warriors...";
+    public const string adventurerDialogue9 = "Come back soon brother.";
+    public const string darkHunterDialogue1 = "Keep moving along, I don't do business with little shrubs...";
+    public const string darkHunterDialogue2 = "Well that was rude.";
+    public const string darkHunterDialogue3 = "Scram kid.";
+    public const string darkHunterDialogue4 = "Psssst... Hey, you looking for work?";
+    public const string darkHunterDialogue5 = "Looking for work?";
+    public const string darkHunterDialogue6 = "Sorry bro, you look a little shady...";
+    public const string darkHunterDialogue7 = "Suit yourself, if you ever want a challenge I'll be here.";
+    public const string darkHunterDialogue8 = "Sure, who are we killing?";
+    public const string darkHunterDialogue9 = "Don't jump to conclusions based on my looks boy - that's racist...";
+    public const string darkHunterDialogue10 = "Oh.. Okay sorry.";
+    public const string darkHunterDialogue11 = "I need someone to clean up my.... Accident...";
+    public const string darkHunterDialogue12 = "Uhhh, I don't want to clean up your poop bro.";
+    public const string darkHunterDialogue13 = "No, no, no, it's nothing like that... It's just a... Failed experiment...";
+    public const string darkHunterDialogue14 = "Oh, okay. Well fine then; what's in it for me?";
+    public const string darkHunterDialogue15 = "I'll pay you... Well...";
+    public const string darkHunterDialogue16 = "Accept this quest?";
+    public const string darkHunterDialogue17 = "Sorry man, I've just got too much to do.";
+    public const string darkHunterDialogue18 = "Okay then...";
+    public const string darkHunterDialogue19 = "Sounds easy enough, I'm in.";
+    public const string darkHunterDialogue20 = "Great, here's the key. It's apartment A1 at the B&B.";
+    public const string darkHunterDialogue21 = "Wait where?";
+    public const string darkHunterDialogue22 = "I just told you, now be off before someone sees us together.";
+    public const string darkHunterDialogue23 = "Hurry up, clean my Apartment at the B&B.";
+    public const string darkHunterDialogue24 = "Alrighty, it's all cleaned up!";
+    public const string darkHunterDialogue25 = "Awesome! I knew I could count on you.";
+    public const string darkHunterDialogue26 = "Here's some compensation for your work.";
+    public const string darkHunterDialogue27 = "Oh yeah!";
+    public const string darkHunterDialogue28 = "Thanks for getting rid of the infestation; now I can rest in my beautiful home.";
+}

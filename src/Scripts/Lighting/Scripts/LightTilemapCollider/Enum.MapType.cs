@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace FunkyCode.LightTilemapCollider {
+	public enum MapType {
+		UnityRectangle,
+		UnityIsometric,
+		UnityHexagon,
+		SuperTilemapEditor
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace FunkyCode.LightTilemapCollider {
+	public enum MaskType {
+		None,
+		Grid,
+		Sprite,
+		BumpedSprite,
+		SpritePhysicsShape
+	}
+}

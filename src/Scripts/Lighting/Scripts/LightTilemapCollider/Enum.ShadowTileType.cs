@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace FunkyCode {
+	public enum ShadowTileType {
+		AllTiles, ColliderOnly 
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace FunkyCode.LightTilemapCollider {
+	public enum ShadowType {
+		None,
+		Grid,
+		SpritePhysicsShape,
+		CompositeCollider
+	}
+}

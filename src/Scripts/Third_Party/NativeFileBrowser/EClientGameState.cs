@@ -1,0 +1,6 @@
+internal enum EClientGameState
+{
+	k_EClientGameActive,
+	k_EClientGameWinner,
+	k_EClientGameLoser
+}

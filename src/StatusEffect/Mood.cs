@@ -1,0 +1,4 @@
+public enum State
+{
+    Neutral, Happy, Angry
+}

@@ -1,0 +1,13 @@
+namespace VelsaVel.EasyAudio
+{
+    [System.Serializable]
+    public enum AudioType
+    {
+        Default,
+        Ambient,
+        Music,
+        Creature,
+        UserInterface,
+        CinematicAndVoiceOver
+    }
+}
