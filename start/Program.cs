@@ -1,0 +1,50 @@
+using System;
+using System.Globalization;
+using UnityEngine;
+using UnityStandIn;
+
+namespace Start
+{
+    /// <summary>Starts the game and turns each typed line into key presses: see README.md.</summary>
+    public static class Program
+    {
+        public const float FrameLength = 1 / 60f;
+
+        public static int Main(string[] args)
+        {
+            string data = Game.DefaultDataPath();
+            for (int i = 0; i < args.Length; i++)
+                if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
+            Engine.Logged += (type, text) => Console.WriteLine(type == LogType.Log ? text : "[" + type + "] " + text);
+            Game.Boot(data);
+            Run(0.5f);
+            string line;
+            while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+            {
+                foreach (var word in line.Split(' ', StringSplitOptions.RemoveEmptyEntries)) Typed(word);
+                Run(0.25f);
+            }
+            Run(0.5f);
+            return 0;
+        }
+
+        static void Run(float seconds) => Engine.Run(seconds, FrameLength);
+
+        /// <summary>One typed word: KEY (pressed for a frame), KEY:SECONDS (held), wait:SECONDS, text:WORDS.</summary>
+        public static void Typed(string word)
+        {
+            int colon = word.IndexOf(':', 1);
+            string name = colon > 0 ? word.Substring(0, colon) : word;
+            string arg = colon > 0 ? word.Substring(colon + 1) : null;
+            if (name == "wait") { Run(Seconds(arg, 1)); return; }
+            if (name == "text") { Keys.Type(arg?.Replace('_', ' ') ?? ""); Run(FrameLength); return; }
+            if (!Keys.TryParse(name, out var key)) { Console.WriteLine("[start] unknown key: " + name); return; }
+            Keys.Press(key);
+            Run(arg == null ? FrameLength * 2 : Seconds(arg, FrameLength));
+            Keys.Release(key);
+            Run(FrameLength * 2);
+        }
+
+        static float Seconds(string s, float fallback) => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : fallback;
+    }
+}
