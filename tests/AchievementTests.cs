@@ -1,0 +1,29 @@
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class AchievementTests
+    {
+        [Fact]
+        public void AnUnlockedAchievementIsReportedAndKept()
+        {
+            using var play = new Play();
+            new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+            new GameObject("Stats and Achievements").AddComponent<StatsAndAchievements>();
+            play.Run(0.1f);
+            Assert.False(StatsAndAchievements.AchievementUnlocked(InGameAchievementID.Passcode));
+
+            AchievementsManager.UnlockLegacyAchievement(InGameAchievementID.Passcode);
+            play.Run(0.1f);
+
+            Assert.True(StatsAndAchievements.AchievementUnlocked(InGameAchievementID.Passcode));
+            Assert.True(StatsAndAchievements.AnyAchievementsUnlocked(InGameAchievementID.Passcode));
+
+            // It was saved: forgetting it and loading the stats file brings it back.
+            StatsAndAchievements.GetAchievement(InGameAchievementID.Passcode).Achieved = false;
+            StatsAndAchievements.LoadStatic();
+            Assert.True(StatsAndAchievements.AchievementUnlocked(InGameAchievementID.Passcode));
+        }
+    }
+}
