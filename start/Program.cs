@@ -16,6 +16,7 @@ namespace Start
             for (int i = 0; i < args.Length; i++)
                 if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
             Engine.Logged += (type, text) => Console.WriteLine(type == LogType.Log ? text : "[" + type + "] " + text);
+            UIText.Changed += (component, text) => Console.WriteLine("[ui] " + component.gameObject.name + ": " + text);
             Game.Boot(data);
             Run(0.5f);
             string line;

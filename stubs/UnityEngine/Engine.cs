@@ -273,12 +273,12 @@ namespace UnityStandIn
         {
             var go = new GameObject(src.name);
             map[src] = go;
-            map[src.transform] = go.transform;
             go.tag = src.tag; go.layer = src.layer; go.activeSelfValue = src.activeSelfValue;
             go.transform.localPosition = src.transform.localPosition;
             go.transform.localRotation = src.transform.localRotation;
             go.transform.localScale = src.transform.localScale;
             src.transform.CopyStateTo(go.transform);
+            map[src.transform] = go.transform;
             foreach (var c in src.components)
             {
                 if (c is Transform || c.destroyed) continue;

@@ -58,7 +58,7 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type t)
         {
-            if (t == typeof(Transform) && transformValue != null) return transformValue;
+            if (typeof(Transform).IsAssignableFrom(t) && transformValue != null) return t.IsInstanceOfType(transformValue) ? transformValue : ReplaceTransform(t);
             foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var need in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
                     if (need != null && !need.IsAbstract && GetComponent(need) == null) AddComponent(need);
