@@ -1,0 +1,217 @@
+// Stand-in for UnityEngine.Physics2D and LayerMask: the fixed step that moves the Rigidbody2Ds and sends
+// OnTrigger*2D / OnCollision*2D, the overlap queries, and the ignore lists (pairs and the layer matrix).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityStandIn;
+
+namespace UnityEngine
+{
+    public static partial class Physics2D
+    {
+        public const int IgnoreRaycastLayer = 1 << 2;
+        public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
+        public const int AllLayers = ~0;
+
+        public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
+        public static bool queriesHitTriggers { get; set; } = true;
+        public static bool queriesStartInColliders { get; set; } = true;
+        public static bool autoSimulation { get; set; } = true;
+
+        internal static readonly List<Collider2D> Colliders = new List<Collider2D>();
+        internal static readonly List<Rigidbody2D> Bodies = new List<Rigidbody2D>();
+        static readonly HashSet<(Collider2D, Collider2D)> ignoredPairs = new HashSet<(Collider2D, Collider2D)>();
+        static readonly bool[,] ignoredLayers = new bool[32, 32];
+        static Dictionary<(Collider2D, Collider2D), bool> contacts = new Dictionary<(Collider2D, Collider2D), bool>();
+        const float Skin = 0.01f;
+
+        static Physics2D()
+        {
+            Engine.AfterFixedUpdate += () => { if (autoSimulation) Simulate(Time.fixedDeltaTime); };
+            Engine.ResetHooks += () =>
+            {
+                Colliders.Clear(); Bodies.Clear(); ignoredPairs.Clear(); contacts.Clear();
+                Array.Clear(ignoredLayers, 0, ignoredLayers.Length);
+                gravity = new Vector2(0, -9.81f); queriesHitTriggers = true; autoSimulation = true;
+            };
+        }
+
+        // ---------- ignore lists ----------
+        public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore = true)
+        {
+            if (a == null || b == null) return;
+            if (ignore) { ignoredPairs.Add((a, b)); ignoredPairs.Add((b, a)); }
+            else { ignoredPairs.Remove((a, b)); ignoredPairs.Remove((b, a)); }
+        }
+        public static bool GetIgnoreCollision(Collider2D a, Collider2D b) => ignoredPairs.Contains((a, b));
+        public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { ignoredLayers[a, b] = ignore; ignoredLayers[b, a] = ignore; }
+        public static bool GetIgnoreLayerCollision(int a, int b) => ignoredLayers[a, b];
+
+        /// <summary>Whether two colliders may touch: live, not of one body, not ignored, and at least one with a simulated body.</summary>
+        static bool CanPair(Collider2D a, Collider2D b)
+        {
+            if (a == b || !a.Live || !b.Live) return false;
+            var ra = a.attachedRigidbody; var rb = b.attachedRigidbody;
+            if (ra != null && !ra.simulated) ra = null;
+            if (rb != null && !rb.simulated) rb = null;
+            if (ra == null && rb == null || ra != null && ra == rb) return false;
+            return !ignoredLayers[a.gameObject.layer, b.gameObject.layer] && !ignoredPairs.Contains((a, b));
+        }
+
+        static bool Near(Bounds a, Bounds b, float skin) =>
+            a.min.x <= b.max.x + skin && a.max.x >= b.min.x - skin && a.min.y <= b.max.y + skin && a.max.y >= b.min.y - skin;
+
+        internal static bool Touching(Collider2D a, Collider2D b) => b != null && CanPair(a, b) && Near(a.bounds, b.bounds, Skin);
+
+        // ---------- the step ----------
+        /// <summary>Moves the bodies by their velocities over a step of the given length, then sends the contact messages.</summary>
+        public static bool Simulate(float step)
+        {
+            foreach (var body in Bodies.ToArray()) if (!body.destroyed && body.simulated) Move(body, step);
+            SendContacts();
+            return true;
+        }
+
+        static void Move(Rigidbody2D body, float dt)
+        {
+            var frozen = body.constraints;
+            if (body.moveTarget.HasValue) { body.position = body.moveTarget.Value; body.moveTarget = null; }
+            if (body.rotateTarget.HasValue) { body.rotation = body.rotateTarget.Value; body.rotateTarget = null; }
+            if (body.bodyType == RigidbodyType2D.Static || body.IsSleeping()) return;
+            var v = body.velocity;
+            if (body.bodyType == RigidbodyType2D.Dynamic)
+            {
+                v += gravity * body.gravityScale * dt;
+                v *= 1 / (1 + body.drag * dt);
+                body.angularVelocity *= 1 / (1 + body.angularDrag * dt);
+            }
+            if ((frozen & RigidbodyConstraints2D.FreezePositionX) != 0) v.x = 0;
+            if ((frozen & RigidbodyConstraints2D.FreezePositionY) != 0) v.y = 0;
+            if ((frozen & RigidbodyConstraints2D.FreezeRotation) != 0) body.angularVelocity = 0;
+            else if (body.angularVelocity != 0) body.rotation += body.angularVelocity * dt;
+
+            var solids = body.bodyType == RigidbodyType2D.Dynamic
+                ? body.GetComponentsInChildren<Collider2D>().Where(c => !c.isTrigger && c.Live && c.attachedRigidbody == body).ToList() : new List<Collider2D>();
+            for (int axis = 0; axis < 2; axis++)
+            {
+                float d = v[axis] * dt;
+                if (d == 0) continue;
+                float allowed = d;
+                foreach (var own in solids)
+                {
+                    var ob = own.bounds;
+                    foreach (var other in Colliders)
+                    {
+                        if (other.isTrigger || !other.Live) continue;
+                        var b = other.bounds;
+                        int across = 1 - axis;
+                        // only what lies across our path and isn't overlapping already
+                        if (ob.min[across] >= b.max[across] - Skin || ob.max[across] <= b.min[across] + Skin) continue;
+                        float gap = d > 0 ? b.min[axis] - ob.max[axis] : b.max[axis] - ob.min[axis];
+                        if (d > 0 ? gap < -Skin || gap > allowed : gap > Skin || gap < allowed) continue;
+                        if (!CanPair(own, other)) continue;
+                        allowed = d > 0 ? Mathf.Max(gap, 0) : Mathf.Min(gap, 0);
+                    }
+                }
+                var p = body.position;
+                p[axis] += allowed;
+                body.position = p;
+                if (allowed != d) v[axis] = 0;
+            }
+            body.velocity = v;
+        }
+
+        static void SendContacts()
+        {
+            var now = new Dictionary<(Collider2D, Collider2D), bool>();
+            var live = Colliders.Where(c => c.Live).ToArray();
+            var boxes = live.Select(c => c.bounds).ToArray();
+            for (int i = 0; i < live.Length; i++)
+                for (int j = i + 1; j < live.Length; j++)
+                    if (Near(boxes[i], boxes[j], Skin) && CanPair(live[i], live[j]))
+                        now[(live[i], live[j])] = live[i].isTrigger || live[j].isTrigger;
+            var before = contacts;
+            contacts = now;
+            foreach (var pair in now) Send(pair.Key, pair.Value, before.ContainsKey(pair.Key) ? "Stay" : "Enter");
+            foreach (var pair in before) if (!now.ContainsKey(pair.Key)) Send(pair.Key, pair.Value, "Exit");
+        }
+
+        static void Send((Collider2D a, Collider2D b) pair, bool trigger, string phase)
+        {
+            SendTo(pair.a, pair.b, trigger, phase);
+            SendTo(pair.b, pair.a, trigger, phase);
+        }
+
+        static void SendTo(Collider2D self, Collider2D other, bool trigger, string phase)
+        {
+            if (Object.IsNull(self.gameObject)) return;
+            object arg = other;
+            if (!trigger)
+            {
+                var rs = self.attachedRigidbody; var ro = other.attachedRigidbody;
+                Vector2 point = Object.IsNull(self) || Object.IsNull(other) ? Vector2.zero : (Vector2)self.bounds.ClosestPoint(other.bounds.center);
+                Vector2 normal = Object.IsNull(self) || Object.IsNull(other) ? Vector2.zero : ((Vector2)(self.bounds.center - other.bounds.center)).normalized;
+                arg = new Collision2D
+                {
+                    collider = other, otherCollider = self,
+                    relativeVelocity = (ro != null ? ro.velocity : Vector2.zero) - (rs != null ? rs.velocity : Vector2.zero),
+                    contactsValue = phase == "Exit" ? new ContactPoint2D[0] : new[] { new ContactPoint2D { point = point, normal = normal, collider = other, otherCollider = self } },
+                };
+            }
+            string message = (trigger ? "OnTrigger" : "OnCollision") + phase + "2D";
+            Engine.SendToGameObject(self.gameObject, message, arg);
+            var body = self.attachedRigidbody;
+            if (body != null && body.gameObject != self.gameObject) Engine.SendToGameObject(body.gameObject, message, arg);
+        }
+
+        // ---------- queries ----------
+        static IEnumerable<Collider2D> Query(int layerMask, Func<Collider2D, bool> hit) =>
+            Colliders.Where(c => c.Live && (layerMask & (1 << c.gameObject.layer)) != 0 && (queriesHitTriggers || !c.isTrigger) && hit(c)).ToList();
+
+        static bool InCircle(Collider2D c, Vector2 point, float radius)
+        {
+            if (c is CircleCollider2D) { var b = c.bounds; return ((Vector2)b.center - point).magnitude <= radius + b.extents.x; }
+            return c.bounds.SqrDistance(new Vector3(point.x, point.y, c.bounds.center.z)) <= radius * radius;
+        }
+
+        public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = DefaultRaycastLayers) => OverlapCircleAll(point, radius, layerMask).FirstOrDefault();
+        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers) => Query(layerMask, c => InCircle(c, point, radius)).ToArray();
+        public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers) => Query(layerMask, c => c.OverlapPoint(point)).FirstOrDefault();
+        public static Collider2D[] OverlapPointAll(Vector2 point, int layerMask = DefaultRaycastLayers) => Query(layerMask, c => c.OverlapPoint(point)).ToArray();
+        public static Collider2D OverlapBox(Vector2 point, Vector2 size, float angle, int layerMask = DefaultRaycastLayers) => OverlapBoxAll(point, size, angle, layerMask).FirstOrDefault();
+        public static Collider2D[] OverlapBoxAll(Vector2 point, Vector2 size, float angle, int layerMask = DefaultRaycastLayers)
+        {
+            var box = new Bounds(point, size);
+            return Query(layerMask, c => Near(c.bounds, box, 0)).ToArray();
+        }
+        public static Collider2D OverlapArea(Vector2 pointA, Vector2 pointB, int layerMask = DefaultRaycastLayers)
+            => OverlapBox((pointA + pointB) / 2, new Vector2(Mathf.Abs(pointA.x - pointB.x), Mathf.Abs(pointA.y - pointB.y)), 0, layerMask);
+    }
+
+    [Serializable]
+    public partial struct LayerMask
+    {
+        // Unity's built-in layers, then the names the game asks for. "Locations" (the ground) sits at 31, the
+        // layer the game's own code takes for the ground (MiniBeehive hits the ground on layer 31).
+        static readonly string[] names = new string[32];
+        static LayerMask()
+        {
+            names[0] = "Default"; names[1] = "TransparentFX"; names[2] = "Ignore Raycast"; names[4] = "Water"; names[5] = "UI";
+            names[9] = "IgnoreEverythingButPlayerAndGround"; names[31] = "Locations";
+        }
+
+        int m_Mask;
+        public int value { get => m_Mask; set => m_Mask = value; }
+        public static implicit operator int(LayerMask mask) => mask.m_Mask;
+        public static implicit operator LayerMask(int mask) => new LayerMask { m_Mask = mask };
+
+        public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? names[layer] ?? "" : "";
+        public static int NameToLayer(string layerName) => Array.IndexOf(names, layerName);
+        public static int GetMask(params string[] layerNames)
+        {
+            int mask = 0;
+            foreach (var n in layerNames) { int l = NameToLayer(n); if (l >= 0) mask |= 1 << l; }
+            return mask;
+        }
+    }
+}
