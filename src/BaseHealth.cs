@@ -3,7 +3,7 @@ using UnityEngine;
 using VelsaVel.EasyEntities;
 using VelsaVel.EasyInventory;
 
-public abstract class BaseHealth : MonoBehaviour, IDamageableEntity 
+public abstract class BaseHealth : MonoBehaviour, IDamageableEntity, IEntity 
 {
     [SerializeField] protected EntityNameID entityNameID = EntityNameID.NULL;
     public EntityNameID NameID => entityNameID;
@@ -202,9 +202,9 @@ public abstract class BaseHealth : MonoBehaviour, IDamageableEntity
         return currenthealth();
     }
 
-    public float GetMaxHealth()
+    public virtual float GetMaxHealth()
     {
-        return GetMaxHealth();
+        return getHealth();
     }
 
     public abstract int getHealth();

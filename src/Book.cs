@@ -1,4 +1,3 @@
-using Rewired;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Runtime.Serialization.Formatters.Binary;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using TMPro;
-using Rewired;
 
 [RequireComponent(typeof(Animator))]
 public class ButtonAnimationHelper : MonoBehaviour

@@ -1,5 +1,3 @@
-using Rewired;
-using Rewired.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;

@@ -1,5 +1,3 @@
-using Rewired;
-using Rewired.Integration.UnityUI;
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Runtime.Serialization.Formatters.Binary;
-using Rewired;
 using UnityEngine.InputSystem;
 
 public class PassCodeBox : InputListener

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using MEC;
-using Rewired;
 using UnityEngine;
 
 public class RokzinChief : QuestDialogue

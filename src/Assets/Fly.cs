@@ -36,7 +36,7 @@ public class Fly : MonoBehaviour
 		if (this.allowed)
 		{
 			this.flyTime += 1f / (1f / Time.deltaTime);
-			base.transform.localPosition = this.startPosition.LerpVector(this.currentPoint, this.flySpeed * this.flyTime);
+			base.transform.localPosition = ExtraFunctions.LerpVector(this.startPosition, this.currentPoint, this.flySpeed * this.flyTime);
 			if (this.velocity.x > 0f && !this.facingRight)
 			{
 				this.Flip();

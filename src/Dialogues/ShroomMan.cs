@@ -1,5 +1,4 @@
 using UnityEngine;
-using EasyDialogue = VelsaVel.EasyDialogue;
 using EasyInventory = VelsaVel.EasyInventory;
 
 public class ShroomMan : QuestDialogue
@@ -66,7 +65,7 @@ public class ShroomMan : QuestDialogue
 				break;
 
 			case 7:
-				ChangeDialogue(-99, talk1D8, new EasyDialogue.DialogueDisplay.ButtonGroup(OnQuest1Buttons, "Yes", "No"));
+				ChangeDialogue(-99, talk1D8, new DialogueDisplay.ButtonGroup(OnQuest1Buttons, "Yes", "No"));
 				break;
 
 			case -8:
@@ -90,7 +89,7 @@ public class ShroomMan : QuestDialogue
 				{
 					quest = 0;
 					ChangeDialogue(11, completeD1);
-					ChangeItems((int)EasyInventory.ItemNameID.YellowMushroom, 3, EasyInventory.Actions.Take);
+					ChangeItems((int)EasyInventory.ItemNameID.YellowShroom, 3, Actions.Take);
 				}
 				else
 				{
@@ -117,7 +116,7 @@ public class ShroomMan : QuestDialogue
 				break;
 
 			case 17:
-				ChangeDialogue(18, talk2D3, new EasyDialogue.DialogueDisplay.ButtonGroup(OnQuest1Buttons, "Yes", "No"));
+				ChangeDialogue(18, talk2D3, new DialogueDisplay.ButtonGroup(OnQuest1Buttons, "Yes", "No"));
 				break;
 		}
 	}

@@ -72,7 +72,7 @@ public class TreesFireplace : QuestDialogue
 	void LightFireWork()
 	{
 		ActiveQuestIndex = 0;
-		ChangeItems((int)EasyInventory.ItemNameID.WoodBranch, 6, EasyInventory.Actions.Take);
+		ChangeItems((int)EasyInventory.ItemNameID.Twig, 6, Actions.Take);
 		fireplaceVisuals.SetActive(true);
 		EnableBar(10, false);
 	}

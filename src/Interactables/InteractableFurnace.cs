@@ -1,5 +1,5 @@
 using VelsaVel.EasyInventory;
-using VelsaVel.Saves;
+using VelsaVel.EasyAudio;
 using VelsaVel.Utilities;
 using System;
 using System.Collections.Generic;
@@ -285,7 +285,7 @@ public class InteractableFurnace : InteractableObject
     {
         if (slot != null)
         {
-            slot.Item.Details.TryPlayProcessItemAudio(slot.GetAudioTag(), transform.position);
+            ItemSettingsManager.TryPlayProcessItemAudio(slot.Item.Details, slot.GetAudioTag(), transform.position);
         }
     }
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Rewired;
 using System.Text.RegularExpressions;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;

@@ -2,10 +2,8 @@ using UnityEngine;
 using TMPro;
 using UnityEngine.Video;
 using UnityEngine.UI;
-using PlayerExtensions;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
-using Animations;
 
 public class FlorpGeneral : QuestDialogue
 {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using VelsaVel.EasyInventory;
 
 // Token: 0x020001DD RID: 477
 [RequireComponent(typeof(AudioSource))]
@@ -36,11 +37,11 @@ public class AudioPlayer : MonoBehaviour
 					this.audioSource.clip = this.pastryClips.GetRandomItem<AudioClip>();
 					this.Stop();
 					return;
-				case ItemType.Slimy:
+				case ItemType.Gooey:
 					this.audioSource.clip = this.slimyClips.GetRandomItem<AudioClip>();
 					this.Stop();
 					return;
-				case ItemType.Vegtable:
+				case ItemType.Vegetable:
 					this.audioSource.clip = this.vegtableClips.GetRandomItem<AudioClip>();
 					this.Stop();
 					return;

@@ -220,7 +220,7 @@ public static class CMath
     {
         return Mathf.Abs(Mathf.Abs(a.x - b.x) + Mathf.Abs(a.y - b.y));
     }
-    public static bool Overlap(Vector2 firstPosition, Vector2 secondPosition, float radius)
+    public static bool Overlap(this Vector2 firstPosition, Vector2 secondPosition, float radius)
     {
         var d = new Vector2(Mathf.Abs(firstPosition.x - secondPosition.x), Mathf.Abs(firstPosition.y - secondPosition.y));
         return d.x < radius && d.y < radius;
@@ -230,7 +230,7 @@ public static class CMath
         return Mathf.Abs(point1 - point2) < radius;
     }
 
-    public static int DirectionX(Vector2 pos, Vector2 des)
+    public static int DirectionX(this Vector2 pos, Vector2 des)
     {
         if (pos.x > des.x)
         {

@@ -124,7 +124,13 @@ public class ExtraFunctions : MonoBehaviour
     
     public static Object DropItem(Vector2 dropAt, int id, bool addDestoryTagIfBossFightInProgress = true)
     {
-        return null;
+        GameObject dropped = ItemDatabase.InstantiateItemPrefab(id, dropAt);
+        if (addDestoryTagIfBossFightInProgress && GameInfo.bossFightInProgress && dropped != null)
+        {
+            dropped.tag = "DestroyOnRespawn";
+        }
+
+        return dropped;
     }
 
     public static void DropObject(GameObject dropAt, string path)

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SceneManager = UnityEngine.SceneManagement.SceneManager;
 
 
 public class Fade : MonoBehaviour
@@ -121,7 +120,7 @@ public class Fade : MonoBehaviour
                 return;
             }
 
-            SceneManager.LoadScene(newScene);
+            UnityEngine.SceneManagement.SceneManager.LoadScene(newScene);
         }
     }
 }

@@ -1,5 +1,3 @@
-using Extensions;
-using Rewired;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

@@ -102,7 +102,7 @@ public class GameInfo : MonoBehaviour
     private void Awake() 
     {
         instance = this; 
-        SceneManager.sceneLoaded += OnSceneLoad;
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += OnSceneLoad;
         GetInfo();
 
         Invoke("Started", 0.5f);
@@ -142,7 +142,7 @@ public class GameInfo : MonoBehaviour
 
     private void OnDestroy()
     {
-        SceneManager.sceneLoaded -= OnSceneLoad;
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded -= OnSceneLoad;
     }
 
 

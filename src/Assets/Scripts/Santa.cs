@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Extensions;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -79,7 +78,7 @@ public class Santa : MonoBehaviour
         rigidbody2d = GetComponent<Rigidbody2D>();
         anim = GetComponent<Animator>();
 
-        gameObject.RegisterColliderFully();
+        ExtraFunctions.RegisterColliderFully(gameObject);
 
         InvokeRepeating("ActiveCheck", 0.1f, 0.1f);
         Invoke("SaveCheck", 0.1f);

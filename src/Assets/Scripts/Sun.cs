@@ -5,7 +5,6 @@ using VelsaVel.EasyInventory;
 using MEC;
 using UnityEngine;
 using UnityEngine.InputSystem;
-using UnityStandardAssets.ImageEffects;
 using static AudioHandler;
 using static CoroutineUtility;
 using static PlayerInventory;

@@ -1,4 +1,3 @@
-using VelsaVel.Singletons;
 using UnityEngine;
 
 public class GenericGroundedCreature : BaseCreature

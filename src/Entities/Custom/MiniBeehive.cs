@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 
 using UnityEngine;
-using VelsaVel.Entities;
 using VelsaVel.EasyEntities;
 
 /// <summary>

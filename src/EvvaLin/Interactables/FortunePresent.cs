@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 
 public enum FortuneTicketType { Unlucky, Regular, Lucky, Premium }
 public enum FortuneOutcomeType { Lose, DailyWinnings, DailyPrize, Jackpot }

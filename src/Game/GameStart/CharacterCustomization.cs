@@ -1,5 +1,4 @@
 using UnityEngine;
-using DorleNia;
 using VelsaVel.EasyAudio;
 using System;
 using UnityEngine.UI;

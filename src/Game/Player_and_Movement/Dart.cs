@@ -1,5 +1,4 @@
 using UnityEngine;
-using DorleNia;
 
 public class Dart : MonoBehaviour {
      public float SpeedY;

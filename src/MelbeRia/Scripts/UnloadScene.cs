@@ -75,10 +75,6 @@ public class UnloadScene : MonoBehaviour
             {
                 lights.Add(light);
             }
-            if (light != null && (unload == null || (unload != null && !unload.light)))
-            {
-                lights.Add(light);
-            }
             if (!child.name.ToLower().Contains("checkpoint") && colliders2d != null && (unload == null || (unload != null && !unload.colliders)))
             {
                 foreach (Collider2D collider in colliders2d)

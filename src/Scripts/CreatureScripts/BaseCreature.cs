@@ -11,7 +11,7 @@ using MEC;
  * This is not the only option as anybody can implement the IDamageableEntity interface however it is very much recommended as it includes a bunch of pre-made functionality.
  **/
 
-public class BaseCreature : MonoBehaviour, IDamageableEntity
+public class BaseCreature : MonoBehaviour, IDamageableEntity, IEntity
 {
 
     #region Variables

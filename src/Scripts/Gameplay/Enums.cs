@@ -1,4 +1,3 @@
-using Rewired;
 using Steamworks;
 using UnityEngine;
 
@@ -103,7 +102,7 @@ public enum PrefabType
 
 public enum ClipType
 {
-    Death, Damaged, Regular, Attack, Click, Error
+    Death, Damaged, Regular, Attack, Click, Error, SwitchPage, CantSwitchPage
 }
 
 public enum GUIAudioType

@@ -91,11 +91,8 @@ public class PlayerController : MonoBehaviour
         SetLists();
 
         Invoke(nameof(Reset), 0.6F);
-        Invoke("HungerDegen", 1);
 
-        InvokeRepeating("Tick", 1, 1);
         InvokeRepeating(nameof(JumpBoostCheck), 1, 1);
-        InvokeRepeating("AchievementCheck", 0.1F, 0.1F);
     }
     public void SetLists()
     {

@@ -1,4 +1,3 @@
-using Rewired;
 using UnityEngine.Events;
 using UnityEngine;
 using UnityEngine.UI;

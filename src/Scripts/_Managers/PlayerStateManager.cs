@@ -1,5 +1,4 @@
 using UnityEngine;
-using TopdownEngine.AdvancedMainMenu;
 
 // ----- Player State Manager ----- (PlayerStateManager.cs)
 // Manages the Player's state across the entire game.

@@ -3,7 +3,6 @@ using VelsaVel.EasyAudio;
 using VelsaVel.EasyDialogue;
 using VelsaVel.Utilities;
 
-using Rewired;
 
 using UnityEngine;
 using UnityEngine.InputSystem;

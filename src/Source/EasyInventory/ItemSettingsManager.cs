@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using VelsaVel.EasyAudio;
 using VelsaVel.Utilities;
 using StringExtensions = VelsaVel.Utilities.StringExtensions;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace VelsaVel.EasyEntities
 {
-    public enum DamageType { NULL = -1, Default, Direct, Fire }
+    public enum DamageType { NULL = -1, Default, Direct, Fire, ARROW }
     public enum EntityNameID { NULL = -1, Bee = 1, AngryBee, Spider, Porki, Crow, Boar, LavaBug, Zeeloo, RexLizard, Scorpion, Plantra }
 
     public interface IEntity

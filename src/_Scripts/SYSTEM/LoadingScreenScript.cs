@@ -68,7 +68,7 @@ public class LoadingScreen : MonoBehaviour
                 Destroy(gameObject);
             }
 
-            SceneManager.sceneLoaded += OnSceneWasLoaded;
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += OnSceneWasLoaded;
         }
 
         private void Awake() { Initialize(); }

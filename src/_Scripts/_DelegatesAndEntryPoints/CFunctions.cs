@@ -2,7 +2,7 @@ using UnityEngine;
 
 public static class CFunctions
 {
-	public static Color LerpColour(Color from, Color to, float speed)
+	public static Color LerpColour(this Color from, Color to, float speed)
 	{
 		Color result = new Color(Mathf.Lerp(from.r, to.r, speed), Mathf.Lerp(from.g, to.g, speed), Mathf.Lerp(from.b, to.b, speed), Mathf.Lerp(from.a, to.a, speed));
 		return result;

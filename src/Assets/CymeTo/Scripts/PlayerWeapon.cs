@@ -69,7 +69,7 @@ public class PlayerWeapon : PlayerItem
     #region API
     internal void ChangeItem(ItemNameID newItem)
     {
-        if (newItem != ItemNameID.Undefined)
+        if (newItem != ItemNameID.NULL)
         {
             itemNameID = newItem;
             AutoAssignButton();

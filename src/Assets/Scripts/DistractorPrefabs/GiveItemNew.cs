@@ -5,7 +5,6 @@ using VelsaVel.EasyEntities;
 using VelsaVel.EasyInventory;
 using VelsaVel.Utilities;
 using VelsaVel.EasyAudio;
-using VelsaVel.EasyEvents;
 
 [System.Serializable]
 public class GiveItemNew : InteractInputListener, IDamageableEntity

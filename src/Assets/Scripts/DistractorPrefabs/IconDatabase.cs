@@ -8,6 +8,11 @@ public static class IconDatabase
     [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]
     public static void InitializeDatabase()
     {
+        foreach (Sprite sprite in Resources.LoadAll<Sprite>("ItemIcons"))
+        {
+            if (sprite != null)
+                InitializeIcon("ItemIcons/" + sprite.name);
+        }
     }
 
     public static Sprite GetIcon(string resourcesPath)

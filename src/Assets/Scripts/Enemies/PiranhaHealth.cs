@@ -1,4 +1,3 @@
-using VelsaVel.EasyInventory.ItemPickup;
 using UnityEngine;
 
 public class PiranhaHealth : BaseHealth

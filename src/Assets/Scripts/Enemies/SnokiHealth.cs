@@ -84,7 +84,7 @@ public class SnokiHealth : BaseHealth
 
         for (int i = 0; i < CRandom.Range(1, 4); i++)
         {
-            gameObject.DropItem(380);
+            ExtraFunctions.DropItem(gameObject, 380);
         }
 
 

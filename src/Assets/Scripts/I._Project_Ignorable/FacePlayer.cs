@@ -23,8 +23,9 @@ public class FacePlayer : CustomUpdateMonoBehaviour
 	#endregion
 
 	#region MonoBehaviour
-	private void Awake()
+	protected override void Awake()
 	{
+		base.Awake();
 		InitializeVariables();
 	}
 	#endregion

@@ -1,5 +1,4 @@
 using VelsaVel.EasyAudio;
-using InputSystem;
 using MEC;
 using System.Collections.Generic;
 using UnityEngine;

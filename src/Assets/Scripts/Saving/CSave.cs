@@ -3,8 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
-using Rewired.Integration.UnityUI;
-using StarterAssets;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

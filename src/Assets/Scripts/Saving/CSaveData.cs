@@ -1,5 +1,4 @@
 using System;
-using StarterAssets;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using VelsaVel.EasyEntities;
+using VelsaVel.EasyInventory;
 
 [System.Serializable]
 internal class GameDataSave
@@ -681,9 +682,9 @@ public class ItemSaveData
 
     public ItemSaveData(Item item)
     {
-        this.itemID = item.itemID;
-        this.itemCount = item.itemCount;
-        this.timesUsed = item.timesUsed;
+        this.itemID = item.ID;
+        this.itemCount = item.Count;
+        this.timesUsed = item.TimesUsed;
     }
     public ItemSaveData(int itemID, int itemCount, int timesUsed)
     {

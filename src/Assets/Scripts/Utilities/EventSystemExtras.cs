@@ -11,8 +11,8 @@ namespace VelsaVel.Utilities
         public static GameObject Selected => current.currentSelectedGameObject;
 
         //  SETTINGS
-        public static void SetSelected(GameObject gameObject) => current.SetSelectedGameObject(gameObject);
-        public static void SetSelected(Button button, bool highlight = true)
+        public static void SetSelected(this GameObject gameObject) => current.SetSelectedGameObject(gameObject);
+        public static void SetSelected(this Button button, bool highlight = true)
         {
             if (button != null)
             {

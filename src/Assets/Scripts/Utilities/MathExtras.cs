@@ -4,9 +4,9 @@ namespace VelsaVel.Utilities
 {
     public static class MathExtras
     {
-        public static bool WithinDistance(float a, float b, float distance) => Mathf.Abs(a - b) <= distance;
+        public static bool WithinDistance(this float a, float b, float distance) => Mathf.Abs(a - b) <= distance;
 
-        public static bool WithinDistance(Vector2 a, Vector2 b, float distance) => (a - b).magnitude <= distance;
+        public static bool WithinDistance(this Vector2 a, Vector2 b, float distance) => (a - b).magnitude <= distance;
 
         public static Vector2 GetDirectionTowards2D(Vector2 from, Vector2 to) => (to - from).normalized;
 
@@ -19,6 +19,6 @@ namespace VelsaVel.Utilities
 
         public static int GetDirectionAway2DHorizontal(float fromX, float toX) => -GetDirectionTowards2DHorizontal(fromX, toX);
 
-        public static float SmoothStep(float t) => t * t * (3f - 2f * t);
+        public static float SmoothStep(this float t) => t * t * (3f - 2f * t);
     }
 }

@@ -141,7 +141,7 @@ public class Airship : Vehicle
 		}
 		percent = 0f;
 		startPos = base.transform.position;
-		diff = startPos.Difference(currentPoint);
+		diff = ExtraFunctions.Difference(startPos, currentPoint);
 		while (!ExtraFunctions.Overlap((Vector2)base.transform.position, currentPoint, 2f) || (currentPoint == points.Last() && !ExtraFunctions.Overlap((Vector2)base.transform.position, currentPoint, 0.025f)))
 		{
 			moveAirship = true;

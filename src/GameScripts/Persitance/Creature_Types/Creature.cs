@@ -5,7 +5,7 @@ using VelsaVel.EasyInventory;
 using VelsaVel.EasyEntities;
 
 [RequireComponent(typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D))]
-public class Creature : MonoBehaviour, IPosition, IActiveStatus, IDamageableEntity
+public class Creature : MonoBehaviour, IPosition, IActiveStatus, IDamageableEntity, IEntity
 {
     [SerializeField]
     protected EntityNameID entityNameID = EntityNameID.NULL;
@@ -460,7 +460,7 @@ public class Creature : MonoBehaviour, IPosition, IActiveStatus, IDamageableEnti
     {
         if (!fadeIn) yield return new WaitForSeconds(waitFor);
 
-        while (!spriteRenderer.color.ColoursEqual((fadeIn == true) ? vanillaColour:fadeOutColour, 0.01f))
+        while (!ExtraFunctions.ColoursEqual(spriteRenderer.color, (fadeIn == true) ? vanillaColour:fadeOutColour, 0.01f))
         {
             spriteRenderer.color = Color.Lerp(spriteRenderer.color, (fadeIn) ? vanillaColour : fadeOutColour, (fadeIn ? 1 : 0.05f));
             yield return null;

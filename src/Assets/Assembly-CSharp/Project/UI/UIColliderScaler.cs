@@ -5,7 +5,6 @@ using VelsaVel.Utilities;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using VelsaVel.Debugging;
 using TMPro;
 using UnityEngine.Events;
 

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.InputSystem;
 using VelsaVel.EasyAudio;
 using VelsaVel.Utilities;
-using VelsaVel.Debugging;
 
 public class UpgradeMenu : BasicUI
 {

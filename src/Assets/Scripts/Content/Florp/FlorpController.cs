@@ -1,6 +1,5 @@
 using UnityEngine;
 using VelsaVel.EasyInventory;
-using VelsaVel.HospitalPark;
 
 public class FlorpController : BaseController
 {

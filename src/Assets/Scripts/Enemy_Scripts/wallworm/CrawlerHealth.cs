@@ -11,8 +11,9 @@ public class CrawlerHealth : BaseHealth
   private AudioSource audioSource;
   private Vector2 respawnPosition;
 
-  private void Awake()
+  protected override void Awake()
   {
+    base.Awake();
     this.currentHealth = this.startingHealth;
     this.anim = this.GetComponent<Animator>();
     this.controller = this.GetComponent<CrawlerController>();

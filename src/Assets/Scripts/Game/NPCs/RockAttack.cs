@@ -1,3 +1,4 @@
+using VelsaVel.EasyAudio;
 using VelsaVel.Utilities;
 using UnityEngine;
 

@@ -268,7 +268,7 @@ public static class Extensions
         {
             if (obj != null)
             {
-                if (type == ActiveType.Only && obj.activeSelf) { return true; }
+                if (type == ActiveType.ActiveSelf && obj.activeSelf) { return true; }
                 else if (type == ActiveType.ActiveInHierarchy && obj.activeInHierarchy) { return true; }
             }
         }
@@ -296,7 +296,7 @@ public static class Extensions
         {
             if (obj != null)
             {
-                if (type == ActiveType.Only && !obj.activeSelf) { return false; }
+                if (type == ActiveType.ActiveSelf && !obj.activeSelf) { return false; }
                 else if (type == ActiveType.ActiveInHierarchy && !obj.activeInHierarchy) { return false; }
             }
         }
@@ -325,7 +325,7 @@ public static class Extensions
         {
             if (obj != null)
             {
-                if (type == ActiveType.Only && obj.activeSelf) { return true; }
+                if (type == ActiveType.ActiveSelf && obj.activeSelf) { return true; }
                 else if (type == ActiveType.ActiveInHierarchy && obj.activeInHierarchy) { return true; }
             }
         }
@@ -353,7 +353,7 @@ public static class Extensions
         {
             if (obj != null)
             {
-                if (type == ActiveType.Only && !obj.activeSelf) { return false; }
+                if (type == ActiveType.ActiveSelf && !obj.activeSelf) { return false; }
                 else if (type == ActiveType.ActiveInHierarchy && !obj.activeInHierarchy) { return false; }
             }
         }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.InputSystem;
+using VelsaVel.EasyInventory;
 
 public class Chest : InteractInputListener
 {

@@ -106,8 +106,9 @@ public class CornFarmerController : CustomUpdateMonoBehaviour
     }
   }
 
-  private void Awake()
+  protected override void Awake()
   {
+    base.Awake();
     this.rigidbody2D = this.GetComponent<Rigidbody2D>();
     this.animator = this.GetComponent<Animator>();
     this.groundCollider = this.GetComponent<CircleCollider2D>();

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using VelsaVel.EasyAudio;
 using VelsaVel.EasyInventory;
-using VelsaVel.EasyInventory.Enums;
 using VelsaVel.Utilities;
 using MEC;
 using UnityEngine;

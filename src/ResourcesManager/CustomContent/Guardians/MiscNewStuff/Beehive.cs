@@ -1,5 +1,4 @@
 using UnityEngine;
-using VelsaVel.Audio.Unity;
 using VelsaVel.EasyEntities;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using UnityEngine;
-using VelsaVel.Entities;
 using VelsaVel.EasyEntities;
 
 using MEC;

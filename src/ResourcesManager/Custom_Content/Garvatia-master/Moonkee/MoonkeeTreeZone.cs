@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using VelsaVel.Entities;
 
 // Applies tree zone data to all things entering it.
 [RequireComponent(typeof(Collider2D))]

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using VelsaVel.EasyInventory;
 
 public class Checkpoint : MonoBehaviour
 {
@@ -128,7 +129,7 @@ public class Checkpoint : MonoBehaviour
 
         if (checkpointOnWorldMap == true)
         {
-            if (PlayerInventory.Contains(Item.ElfrankMap))
+            if (PlayerInventory.Contains(ItemNameID.Map))
             {
                 WorldMap.OnEnterRegion(region);
                 if (unlockWaypoint == true)
@@ -146,7 +147,7 @@ public class Checkpoint : MonoBehaviour
                     }
                 }
             }
-            else if (PlayerInventory.Contains(Item.CrudeMap))
+            else if (PlayerInventory.Contains(ItemNameID.CrudeMap))
             {
                 if (checkpointOnCrudeMap == true)
                 {

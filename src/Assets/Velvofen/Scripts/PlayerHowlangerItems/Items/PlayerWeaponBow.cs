@@ -1,4 +1,5 @@
 using VelsaVel.EasyInventory;
+using VelsaVel.Utilities;
 using UnityEngine;
 
 public class PlayerWeaponBow : PlayerWeapon

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Nonsense;
 using VelsaVel.EasyEntities;
 
 public class QueenBee : Creature

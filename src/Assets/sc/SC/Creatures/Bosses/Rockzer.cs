@@ -1,7 +1,5 @@
-using Nonsense;
 using UnityEngine;
 using VelsaVel.EasyAudio;
-using CMath = Nonsense.CMath;
 
 public class Rokzer : Creature
 {

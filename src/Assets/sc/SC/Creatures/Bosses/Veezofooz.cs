@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Nonsense;
 using UnityEngine;
 
 public class Veezofooz : Creature

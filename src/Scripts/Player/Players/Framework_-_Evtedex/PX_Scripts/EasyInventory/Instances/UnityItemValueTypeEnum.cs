@@ -2,6 +2,7 @@ namespace VelsaVel.EasyInventory
 {
 	public enum ItemValueType
 	{
+		Empty = 0,
 		Health = 1,
 		HealthRegeneration = 9,
 		Food = 2,
