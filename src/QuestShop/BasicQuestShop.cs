@@ -39,7 +39,7 @@ public class BasicQuestShop : QuestDialogue
 		}
 	}
 
-	protected void OpenShop(int dialogueIndex)
+	protected void OpenShop(int dialogueIndex = -1)
 	{
 		EnableBar(dialogueIndex, false, false);
 		ShopsManager.Show(shopName, randomizeItemRotations, items);

@@ -98,7 +98,7 @@ public class StaticDisplay : MonoBehaviour
         }
     }
 
-    public static void SetBossHealthBar(float? value, float? maxValue = null)
+    public static void SetBossHealthBar(float? value = null, float? maxValue = null)
     {
         instance?.SetBossHealthBarWork(value, maxValue);
     }

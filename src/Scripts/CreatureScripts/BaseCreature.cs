@@ -1334,7 +1334,7 @@ public class BaseCreature : MonoBehaviour, IDamageableEntity, IEntity
     /// <param name="direction">The direction this object is traveling in.</param>
     /// <param name="moving">Whether or not to move horizontally.</param>
     /// <param name="customMoveName">A custom animation to play (else using the default system).</param>
-    protected virtual void SetHorizontalMove(float speed, int direction, bool moving, string customMoveName = null, AudioClipData customMoveAudio = default)
+    protected virtual void SetHorizontalMove(float speed, int direction, bool moving = true, string customMoveName = null, AudioClipData customMoveAudio = default)
     {
         if (moving)
         {
@@ -1367,7 +1367,7 @@ public class BaseCreature : MonoBehaviour, IDamageableEntity, IEntity
     /// <param name="direction">The direction this object is traveling in.</param>
     /// <param name="moving">Whether or not to move horizontally.</param>
     /// <param name="customMoveName">A custom animation to play (else using the default system).</param>
-    protected virtual void SetMove(float speed, Vector2 direction, bool moving, string customMoveName = null, AudioClipData customMoveAudio = default)
+    protected virtual void SetMove(float speed, Vector2 direction, bool moving = true, string customMoveName = null, AudioClipData customMoveAudio = default)
     {
         if (moving)
         {

@@ -102,7 +102,7 @@ public class SceneManager : MonoBehaviour
     #region Misc Public Methods
     public static AsyncOperation LoadSceneAsync(string sceneName) => UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(sceneName);
     public static void LoadScene(string sceneName) => UnityEngine.SceneManagement.SceneManager.LoadScene(sceneName);
-    public static void LoadInGameScene(string sceneName, bool singleton = true)
+    public static void LoadInGameScene(string sceneName = null, bool singleton = true)
     {
         BaseScene.OnSwitchScene();
 
