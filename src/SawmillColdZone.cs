@@ -1,5 +1,6 @@
 using UnityEngine;
 using VelsaVel.EasyInventory;
+using VelsaVel.EasyAudio;
 
 public class ColdZone : MonoBehaviour
 {

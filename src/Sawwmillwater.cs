@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.InputSystem;
+using VelsaVel.EasyAudio;
 
 public class SawmillLever : MonoBehaviour 
 {

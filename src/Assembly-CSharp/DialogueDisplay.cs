@@ -6,6 +6,7 @@ using VelsaVel.Utilities;
 using System.Collections.Generic;
 using System.Collections;
 using VelsaVel.EasyDialogue;
+using VelsaVel.EasyAudio;
 
 public class DialogueDisplay : MonoBehaviour
 {

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.Audio;
+using VelsaVel.EasyAudio;
 
 public class Gweed : Creature
 {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.InputSystem;
+using VelsaVel.EasyAudio;
 
 /// <summary>
 /// UI elements inherit from this class.

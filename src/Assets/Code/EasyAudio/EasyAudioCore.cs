@@ -73,31 +73,34 @@ namespace VelsaVel.EasyAudio
         private static bool GetDefaultPitchAffectedByTime(AudioType type) {
             return type != AudioType.UserInterface;
         }
-        public static void PlayClip(string clipDatabaseTag, float? volume = defaultVolume, AudioType? type = null, float? pitch = defaultPitch, bool? pitchAffectedByTime = defaultPitchAddectedByTime, bool? loop = defaultLoop, string tag = defaultTag, Transform targetTransform = null, Vector3? position = null, float? spatialBlend = null, float? spread = defaultSpread, float? minDistance = defaultMinDistance, float? maxDistance = defaultMaxDistance) {
-            PlayClip(AudioClipDatabase.GetItem(clipDatabaseTag), volume, type, pitch, pitchAffectedByTime, loop, tag, targetTransform, position, spatialBlend, spread, minDistance, maxDistance);
+        public static void PlayClip(string clipDatabaseTag, float? volume = defaultVolume, AudioType? type = null, float? pitch = defaultPitch, bool? pitchAffectedByTime = defaultPitchAddectedByTime, bool? loop = defaultLoop, string tag = defaultTag, Transform targetTransform = null, Vector3? position = null, float? spatialBlend = null, float? spread = defaultSpread, float? minDistance = defaultMinDistance, float? maxDistance = defaultMaxDistance, Transform parent = null, Vector3? unityTransformPosition = null, float? range = null, float? refDistance = null, float? minDist = null, float? maxDist = null) {
+            PlayClip(AudioClipDatabase.GetItem(clipDatabaseTag), volume, type, pitch, pitchAffectedByTime, loop, tag, parent ?? targetTransform, unityTransformPosition ?? position, spatialBlend, range ?? spread, refDistance ?? minDist ?? minDistance, maxDist ?? maxDistance);
         }
-        public static void PlayClip(ClipTag clipDatabaseTag, float? volume = null, AudioType? type = null, float? pitch = defaultPitch, bool? pitchAffectedByTime = defaultPitchAddectedByTime, bool? loop = defaultLoop, string tag = defaultTag, Transform targetTransform = null, Vector3? position = null, float? spatialBlend = null, float? spread = defaultSpread, float? minDistance = defaultMinDistance, float? maxDistance = defaultMaxDistance) {
-            PlayClip(AudioClipDatabase.GetItem(clipDatabaseTag), volume, type, pitch, pitchAffectedByTime, loop, tag, targetTransform, position, spatialBlend, spread, minDistance, maxDistance);
+        public static void PlayClip(ClipTag clipDatabaseTag, float? volume = null, AudioType? type = null, float? pitch = defaultPitch, bool? pitchAffectedByTime = defaultPitchAddectedByTime, bool? loop = defaultLoop, string tag = defaultTag, Transform targetTransform = null, Vector3? position = null, float? spatialBlend = null, float? spread = defaultSpread, float? minDistance = defaultMinDistance, float? maxDistance = defaultMaxDistance, Vector3? at = null, string tags = null, string exclusiveTag = null, float? range = null, float? lifetime = null, float? volumeFalloffStart = null, float? volumeFalloffEnd = null, bool? playAsSFX = null, bool? playOnlyOneInstance = null, bool? forcePlay = null) {
+            if (playOnlyOneInstance == true && forcePlay != true && IsPlaying(tags ?? exclusiveTag ?? tag)) return;
+            PlayClip(AudioClipDatabase.GetItem(clipDatabaseTag), volume, type ?? (playAsSFX == true ? AudioType.Default : null), pitch, pitchAffectedByTime, loop, tags ?? exclusiveTag ?? tag, targetTransform, at ?? position, spatialBlend, range ?? lifetime ?? spread, volumeFalloffStart ?? minDistance, volumeFalloffEnd ?? maxDistance);
         }
         private static void PlayClip(AudioClipDatabase.Item clipItem, float? volume = null, AudioType? type = null, float? pitch = defaultPitch, bool? pitchAffectedByTime = defaultPitchAddectedByTime, bool? loop = defaultLoop, string tag = defaultTag, Transform targetTransform = null, Vector3? position = null, float? spatialBlend = null, float? spread = defaultSpread, float? minDistance = defaultMinDistance, float? maxDistance = defaultMaxDistance) {
             if (clipItem != null) {
                 PlayClip(clipItem.GetClip(), clipItem.Volume * (volume ?? defaultVolume), type ?? clipItem.type, pitch, pitchAffectedByTime, loop, tag, targetTransform, position, spatialBlend, spread, minDistance, maxDistance);
             }
         }
-        public static void PlayClip(AudioClip clip, float? volume = defaultVolume, AudioType? type = defaultType, float? pitch = defaultPitch, bool? pitchAffectedByTime = defaultPitchAddectedByTime, bool? loop = defaultLoop, string tag = defaultTag, Transform targetTransform = null, Vector3? position = null, float? spatialBlend = null, float? spread = defaultSpread, float? minDistance = defaultMinDistance, float? maxDistance = defaultMaxDistance, int? priority = null, float? transitionTime = null) {
+        public static void PlayClip(AudioClip clip, float? volume = defaultVolume, AudioType? type = defaultType, float? pitch = defaultPitch, bool? pitchAffectedByTime = defaultPitchAddectedByTime, bool? loop = defaultLoop, string tag = defaultTag, Transform targetTransform = null, Vector3? position = null, float? spatialBlend = null, float? spread = defaultSpread, float? minDistance = defaultMinDistance, float? maxDistance = defaultMaxDistance, int? priority = null, float? transitionTime = null, AudioType? audioType = null, string identifier = null, string exclusiveTag = null, Transform parent = null, Transform objectParent = null, Transform attachTo = null, Transform transform = null, Vector3? atPosition = null, Vector3? unityTransformPosition = null, bool? enableSpatialSound = null, float? sustainSpatial = null, float? range = null, float? minDist = null, float? maxDist = null) {
             const AudioType defaultType = AudioType.Default;
             const float defaultPitch = 1f;
             //Assign values
+            targetTransform ??= parent ?? objectParent ?? attachTo ?? transform;
+            position ??= atPosition ?? unityTransformPosition;
             float volume_v = volume ?? defaultVolume;
-            AudioType type_v = type ?? defaultType;
+            AudioType type_v = audioType ?? type ?? defaultType;
             float pitch_v = pitch ?? defaultPitch;
             bool affectedByTime_v = pitchAffectedByTime ?? GetDefaultPitchAffectedByTime(type_v);
             bool loop_v = loop ?? defaultLoop;
-            string tag_v = tag ?? "";
-            float spatialBlend_v = spatialBlend ?? (targetTransform != null || position != null ? 1f : 0f);
-            float spread_v = spread ?? defaultSpread;
-            float min_v = minDistance ?? defaultMinDistance;
-            float max_v = maxDistance ?? defaultMaxDistance;
+            string tag_v = identifier ?? exclusiveTag ?? tag ?? "";
+            float spatialBlend_v = spatialBlend ?? (enableSpatialSound ?? (targetTransform != null || position != null) ? 1f : 0f);
+            float spread_v = range ?? spread ?? defaultSpread;
+            float min_v = minDist ?? minDistance ?? defaultMinDistance;
+            float max_v = maxDist ?? maxDistance ?? defaultMaxDistance;
             int priority_v = priority ?? defaultPriority;
             GetAvailableAudioInstance(tag).Play(clip, volume_v, type_v, pitch_v, affectedByTime_v, loop_v, tag_v, targetTransform, position, spatialBlend_v, spread_v, min_v, max_v, priority_v, transitionTime ?? 0f);
         }

@@ -1,6 +1,7 @@
 using VelsaVel.EasyEntities;
 using VelsaVel.EasyInventory;
 using VelsaVel.Utilities;
+using VelsaVel.EasyAudio;
 using MEC;
 using System.Collections.Generic;
 using UnityEngine;

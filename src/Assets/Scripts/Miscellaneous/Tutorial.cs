@@ -1,4 +1,5 @@
 using UnityEngine;
+using VelsaVel.EasyAudio;
 
 public class Tutorial : MonoBehaviour
 {

@@ -1,6 +1,7 @@
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using VelsaVel.EasyAudio;
 
 public class McleansCavePasscodeMenu : BasicUI {
 	internal const int RandomNumbersLength = 3;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using MEC;
 using UnityEngine;
+using VelsaVel.EasyAudio;
 using AudioType = VelsaVel.EasyAudio.AudioType;
 
 public class Rockzin : Creature

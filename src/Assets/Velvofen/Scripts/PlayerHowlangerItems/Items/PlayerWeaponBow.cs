@@ -1,5 +1,6 @@
 using VelsaVel.EasyInventory;
 using VelsaVel.Utilities;
+using VelsaVel.EasyAudio;
 using UnityEngine;
 
 public class PlayerWeaponBow : PlayerWeapon

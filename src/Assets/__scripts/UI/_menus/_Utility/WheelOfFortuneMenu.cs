@@ -1,4 +1,5 @@
 using VelsaVel.EasyInventory;
+using VelsaVel.EasyAudio;
 using MEC;
 using System.Collections.Generic;
 using UnityEngine;

@@ -66,19 +66,19 @@ public class WaterBoy : MonoBehaviour
         {
             rigidbody2D.AddForce(new Vector2(0, jumpHeight));
             EasyAudioCore.PlayClip(
-                    clipName: "jump",
+                    clipDatabaseTag: "jump",
                     volume: null,
                     type: VelsaVel.EasyAudio.AudioType.Creature,
                     pitch: null,
+                    pitchAffectedByTime: null,
                     loop: null,
-                    allowReinstanceIfTagExists: null,
                     tag: null,
-                    followTransform: transform,
-                    localPosition: null,
-                    minDistance: null,
-                    maxDistance: 120,
-                    proximityRange: 5,
-                    attenuation: 25);
+                    targetTransform: transform,
+                    position: null,
+                    spatialBlend: null,
+                    spread: 120,
+                    minDistance: 5,
+                    maxDistance: 25);
         }
 
         CancelInvoke(nameof(Jump));
@@ -101,19 +101,19 @@ public class WaterBoy : MonoBehaviour
         {
             animator.SetBool("Walking", true);
             EasyAudioCore.PlayClip(
-                    clipName: "steps-dirt",
+                    clipDatabaseTag: "steps-dirt",
                     volume: null,
                     type: VelsaVel.EasyAudio.AudioType.Creature,
                     pitch: null,
-                    loop: null,
-                    allowReinstanceIfTagExists: true,
+                    pitchAffectedByTime: null,
+                    loop: true,
                     tag: AudioTag,
-                    followTransform: transform,
-                    localPosition: null,
-                    minDistance: null,
-                    maxDistance: 120,
-                    proximityRange: 5,
-                    attenuation: 25);
+                    targetTransform: transform,
+                    position: null,
+                    spatialBlend: null,
+                    spread: 120,
+                    minDistance: 5,
+                    maxDistance: 25);
         }
     }
 

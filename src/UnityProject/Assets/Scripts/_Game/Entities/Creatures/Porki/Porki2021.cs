@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using MEC;
 using VelsaVel.Utilities;
+using VelsaVel.EasyAudio;
 
 public class Porki2021 : BaseCreature
 {
