@@ -338,7 +338,7 @@ using System;
                         Settings.depthOfFieldOn = depthOfFieldEnabledNew;
                         Settings.depthOfFieldIntensity = depthOfFieldIntensityNew;
                         
-                        Settings.vSyncValue = vsyncSettingNew;
+                        Settings.vSyncValue = vsyncEnabledNew ? vsyncSettingNew : 0;
                     }
                 }
 

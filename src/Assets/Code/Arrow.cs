@@ -102,7 +102,7 @@ public class Arrow : MonoBehaviour
         {
             Invoke("FadeOut", StartFadeTime);
             Hitplayer = true;
-            GameInfo.playerScript.TakeDamage(AttackDamage, isQuick: false);
+            GameInfo.playerScript.TakeDamage(AttackDamage);
             Hitsomething();
             SetLocationAfterHit(GameInfo.player.transform);
         }

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public static class CMath
 {
-    public static bool Contains(Vector2 point, CustomVector corners)
+    public static bool Contains(this Vector2 point, CustomVector corners)
     {
         return point.x > corners.minX
                && point.y > corners.minY

@@ -125,7 +125,7 @@ public class MonkeyNEWHealth : BaseHealth
         {
             //Respawn After time
             float respawnAfter = CRandom.Range(respawnTime.x, respawnTime.y);
-            FadeBodyOut(fadeBack:false, time:respawnAfter);
+            FadeBodyOut(false, respawnAfter);
             Invoke("Respawn", respawnAfter);
         }
         else if (!respawn)

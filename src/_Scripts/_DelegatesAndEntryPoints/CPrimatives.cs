@@ -12,11 +12,13 @@ public static class CPrimatives
 
 	public static string BC(this string s, Color colour) => $"<b><color=#{ColorUtility.ToHtmlStringRGB(colour)}>{s}</color></b>";
 
-	public static string BCS(this string s, Color colour, float size) => $"<size={size}><b><color=#{ColorUtility.ToHtmlStringRGB(colour)}>{s}</color></b></size>";
+	public static string BCS(this string s, Color colour, float size = 16) => $"<size={size}><b><color=#{ColorUtility.ToHtmlStringRGB(colour)}>{s}</color></b></size>";
 
 	public static string CS(this string s, Color colour, float size) => $"<size={size}><color=#{ColorUtility.ToHtmlStringRGB(colour)}>{s}</color></size>";
 
 	public static string Colour(this string s, Color colour) => $"<color=#{ColorUtility.ToHtmlStringRGB(colour)}>{s}</color>";
+
+	public static string Colour(this string s, string colour) => $"<color={colour}>{s}</color>";
 
 	public static string GreenBonus(this string s) => $"<color=#{ColorUtility.ToHtmlStringRGB(CColor.greenBonus)}>{s}</color>";
 

@@ -34,7 +34,7 @@ public class CustomVector
 	public float minY;
 	public float maxY;
 
-	public CustomVector(float minX, float maxX, float minY, float maxY)
+	public CustomVector(float minX, float maxX, float minY = 0, float maxY = 0)
 	{
 		this.minX = minX;
 		this.maxX = maxX;

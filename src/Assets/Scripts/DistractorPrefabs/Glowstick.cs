@@ -79,7 +79,7 @@ public class Glowstick : MonoBehaviour
                     }
                     else
                     {
-                        main.UpdateTo(new(177, 1), true);
+                        main.UpdateTo(new(177, 1), playAudio: true);
                     }
                 }
             }

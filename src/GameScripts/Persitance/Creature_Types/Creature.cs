@@ -635,7 +635,12 @@ public class Creature : MonoBehaviour, IPosition, IActiveStatus, IDamageableEnti
             audioSource.Play();
     }
 
-    protected virtual void Walk(float speed, int direction, GameObject walkingAudio, bool walking, string walkAnimName = "Walking")
+    protected void Walk(GameObject walkAudio)
+    {
+        Walk(0, 0, walkAudio, false);
+    }
+
+    protected virtual void Walk(float speed, int direction, GameObject walkingAudio, bool walking = true, string walkAnimName = "Walking")
     {
         if (walking && rigidbody2d != null)
         {

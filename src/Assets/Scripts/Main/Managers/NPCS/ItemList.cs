@@ -10,4 +10,8 @@ public static class ItemList
     public const int Galic = (int)ItemNameID.Garlic;
     public const int Onion = (int)ItemNameID.Onion;
     public const int Corn = (int)ItemNameID.Corn;
+    // The bridge builder's supplies are not named in the game's code: logs, plant fiber to bind them, nails.
+    public const int BridgeSupply1 = (int)ItemNameID.Log;
+    public const int BridgeSupply2 = (int)ItemNameID.PlantFiber;
+    public const int BridgeSupply3 = (int)ItemNameID.BagOfNails;
 }

@@ -672,7 +672,7 @@ public class PlayerInventory : BasicUI
         var slot = GetFirstSlotOfExplicitType(equipSlotType);
         if (slot != null)
         {
-            _ = slot.RemoveCount(ref removeCount);
+            slot.RemoveCount(ref removeCount);
         }
     }
     public static void ResetAllSlotsParents()
