@@ -294,7 +294,7 @@ public class RokzinChief : QuestDialogue
 					townHallDynamite.SetActiveSafe(true);
 
 					ChangeDialogue(66, completeDynamiteD1);
-					ChangeItems(PlayerItem.Explosives, -5);
+					ChangeItems((int)VelsaVel.EasyInventory.ItemNameID.Explosive, -5);
 				}
 				else
 				{

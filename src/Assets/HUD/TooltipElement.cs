@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using VelsaVel.EasyInventory;
 
 public class TooltipElement : PointerElement
 {

@@ -215,11 +215,12 @@ public class Dialogue : MonoBehaviour
 
     public int D { get { return d; } set { d = value; } }
 
-    protected void EnableBar(int newD, bool active)
+    // isMovable, instant, useHeintonsCell and disableDialogue pick how the bar goes; the display has one way
+    protected void EnableBar(int newD, bool enable = false, bool isMovable = true, bool instant = false, bool useHeintonsCell = true, bool disableDialogue = true)
     {
         d = newD;
-        EnableBar(active);
-        talking = active;
+        EnableBar(enable);
+        talking = enable;
     }
 
     protected void EnableBar(bool active)
@@ -248,7 +249,7 @@ public class Dialogue : MonoBehaviour
         talking = true;
     }
 
-    protected void ChangeDialogue(int newD, string newText, Speaker newSpeaker)
+    protected void ChangeDialogue(int newD, string newText, Speaker newSpeaker = Speaker.Tree)
     {
         d = newD;
         ChangeDialogue(newText, newSpeaker);
@@ -285,13 +286,13 @@ public class Dialogue : MonoBehaviour
         talking = true;
     }
 
-    protected void ChangeDialogueYesNoButtons(int newD, string newText, Speaker newSpeaker, Action onYes, Action onNo)
+    protected void ChangeDialogueYesNoButtons(int newD, string newText, Speaker newSpeaker, Action buttonCallback1, Action buttonCallback2)
     {
         var buttonYes = new DialogueDisplay.Button("Yes");
-        buttonYes.onPressed += onYes;
+        buttonYes.onPressed += buttonCallback1;
 
         var buttonNo = new DialogueDisplay.Button("No");
-        buttonNo.onPressed += onNo;
+        buttonNo.onPressed += buttonCallback2;
 
         var buttons = new DialogueDisplay.ButtonGroup(null, buttonYes, buttonNo);
         ChangeDialogue(newD, newText, newSpeaker, buttons);

@@ -49,7 +49,7 @@ public class EventManager : MonoBehaviour
 			{
 				GiveItemNew item = instance.giveItems[i];
 
-				if (item != null && item.atItem && item.allowed && item.itemType == ItemType.Item)
+				if (item != null && item.atItem && item.allowed && item.itemType == GiveItemNew.ItemType2.Regular)
 				{
 					return true;
 				}

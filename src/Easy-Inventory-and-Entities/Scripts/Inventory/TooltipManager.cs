@@ -146,6 +146,14 @@ namespace VelsaVel.EasyInventory
                 yield return Timing.WaitForOneFrame;
             }
         }
+        public static void ActivateTooltipElement(TooltipElement element)
+        {
+            ShowTooltip(element.Content, element.transform as RectTransform, null);
+        }
+        public static void DeactivateTooltipElement(TooltipElement element)
+        {
+            HideTooltip(element.transform as RectTransform);
+        }
         public static void HideTooltip()
         {
             HideTooltip(null);

@@ -135,8 +135,8 @@ namespace VelsaVel.EasyDialogue
         #endregion
         #region Variables
         [Space(4f)]
-        [SerializeField] protected Announcer announcer = Announcer.NULL;
-        [SerializeField] protected Region region = Region.NULL;
+        [SerializeField] protected Announcer announcer = VelsaVel.EasyDialogue.Announcer.NULL;
+        [SerializeField] protected Region region = VelsaVel.EasyDialogue.Region.NULL;
         [Space(4f)]
         [SerializeField] protected int identifier;
         [Space(6f)]

@@ -80,7 +80,7 @@ public class Rokzer : Creature
 
     void ActivateCheck()
     {
-        if (Rockzin.playerState == Rockzin.State.Angry 
+        if (Rockzin.playerState == State.Angry 
             && health > 0 
             && !fightAllowed && CMath.Overlap(Position, PlayerPos, 20))
         {
