@@ -1,5 +1,8 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using UnityStandIn;
+using static Start.Wiring;
 
 namespace Start
 {
@@ -8,12 +11,70 @@ namespace Start
     {
         public static void Register()
         {
+            Assets.Register();
             Engine.RegisterScene("Splash", Splash);
+            Engine.RegisterScene("Menu", Menu);
+            Engine.RegisterScene("IntroMovie", IntroMovie);
+            Engine.RegisterScene("Game", Game);
+        }
+
+        static void Camera(params System.Type[] effects)
+        {
+            var cam = Make("Main Camera", null, typeof(UnityEngine.Camera), typeof(AudioListener));
+            cam.tag = "MainCamera";
+            cam.transform.position = new Vector3(0, 0, -10);
+            cam.GetComponent<UnityEngine.Camera>().orthographic = true;
+            foreach (var t in effects) cam.AddComponent(t);
+        }
+
+        static void EventSystem() => Make("EventSystem", null, typeof(UnityEngine.EventSystems.EventSystem));
+
+        static Button Button(string name, Transform parent, UnityEngine.Events.UnityAction onClick, string label)
+        {
+            var button = Add<Button>(name, parent);
+            button.gameObject.AddComponent<Image>();
+            Add<TMPro.TextMeshProUGUI>("Text", button.transform).text = label;
+            button.onClick.AddListener(onClick);
+            return button;
         }
 
         static void Splash()
         {
-            new GameObject("Main Camera") { tag = "MainCamera" };
+            Camera();
+            Make("Splash Screen", null, typeof(SplashScreenHelper));
+        }
+
+        /// <summary>The loading screen the menu keeps across scenes (DontDestroyOnLoad).</summary>
+        static void LoadingScreen()
+        {
+            var canvas = Make("Loading Screen Canvas", null, typeof(Canvas));
+            var loading = canvas.AddComponent<global::LoadingScreen>();
+            loading.loadingScreenGUI = Add<Image>("Backdrop", canvas.transform);
+            loading.allLoadingScreenGUI = new[] { loading.loadingScreenGUI };
+            loading.loadingScreenGUI.color = new Color(1, 1, 1, 0);
+            loading.loadingProgressSlider = Add<Slider>("Progress", canvas.transform);
+            loading.backdrops = new[] { Sprite.Blank("loading backdrop") };
+        }
+
+        static void Menu()
+        {
+            Camera();
+            EventSystem();
+            LoadingScreen();
+            Make("Demo Helper", null, typeof(DemoHelper));
+            var canvas = Make("Menu Canvas", null, typeof(Canvas));
+            var menu = canvas.AddComponent<MenuScript>();
+            canvas.AddComponent<AudioSource>().clip = AudioClip.Silent("click", 0.1f);
+            menu.playButton = Button("Play", canvas.transform, menu.PlayGame, "Play").gameObject;
+            Button("Settings", canvas.transform, () => menu.SettingsActive(true), "Settings");
+            Button("Exit", canvas.transform, menu.ExitGame, "Exit");
+            menu.fadeOut = Make("Fade Out", canvas.transform, typeof(Image));
+            menu.fadeOut.SetActive(false);
+            var fade = menu.fadeOut.AddComponent<Fade>();
+            fade.changeScene = true;
+            fade.newScene = "Quit";
+            fade.changeSceneTime = 1;
+            Fill(canvas);
         }
     }
 }
