@@ -9,7 +9,7 @@ namespace Tests
         [Fact]
         public void PlayerPassingThroughTheTriggerShowsTheTrainWhileInside()
         {
-            using var play = new Play();
+            using var play = new Play("Game");
             GameObject train = null;
             Rigidbody2D body = null;
             // built as a scene is: Awake comes once every field is set

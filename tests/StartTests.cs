@@ -6,11 +6,12 @@ namespace Tests
     public class StartTests
     {
         [Fact]
-        public void BootLoadsTheSplashScene()
+        public void TheSplashLeadsToTheMenu()
         {
             using var play = new Play();
-            play.Run(0.1f);
             Assert.Equal("Splash", SceneManager.GetActiveScene().name);
+            play.Run(0.1f);
+            Assert.Equal("Menu", SceneManager.GetActiveScene().name);
         }
     }
 }
