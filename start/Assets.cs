@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Video;
@@ -24,7 +27,67 @@ namespace Start
                 Resources.Register("Videos/converted/" + name, () => new VideoClip { name = name, length = VideoLength });
             }
             Prefab("video-manager", VideoManagerPrefab);
+            Resources.Register("item-databases-manager", ItemDatabases);
+            Prefab("overlay-inventory-canvas", OverlayInventoryCanvas);
+            Resources.Register("item-settings-manager", ItemSettings);
+            Resources.Register("dialogue-database", () => ScriptableObject.CreateInstance<VelsaVel.EasyDialogue.DialogueDatabase>());
         }
+
+        /// <summary>The inventory's settings: defaults, and the plain prefab that a dropped item is made from.</summary>
+        static UnityEngine.Object ItemSettings()
+        {
+            var settings = ScriptableObject.CreateInstance<VelsaVel.EasyInventory.ItemSettingsManager>();
+            var item = Make("item", null, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(AudioSource), typeof(GiveItemNew));
+            Fill(item);
+            Set(Get(settings, "generalSettings"), "baseInstantiatedItemPrefab", item);
+            return settings;
+        }
+
+        static GameObject OverlayInventoryCanvas()
+        {
+            var root = Make("overlay-inventory-canvas", null, typeof(Canvas));
+            var slots = root.AddComponent<VelsaVel.EasyInventory.SlotsManager>();
+            var tooltips = root.AddComponent<VelsaVel.EasyInventory.TooltipManager>();
+            Set(slots, "activeMoveItemSlot", Add<VelsaVel.EasyInventory.Slot>("Move Item Slot", root.transform));
+            var tooltip = Make("Tooltip", root.transform, typeof(Image), typeof(LayoutElement));
+            Set(tooltips, "tooltipTransform", tooltip.transform);
+            Set(tooltips, "tooltipContentText", Add<TMPro.TextMeshProUGUI>("Content", tooltip.transform));
+            Fill(root);
+            return root;
+        }
+
+        /// <summary>The item database, read from start/Data/items.tsv: one line an item of ItemNameID.</summary>
+        static UnityEngine.Object ItemDatabases()
+        {
+            var database = ScriptableObject.CreateInstance<VelsaVel.EasyInventory.ItemDatabase>();
+            database.name = "item-database";
+            var items = new List<VelsaVel.EasyInventory.ItemDetails>();
+            foreach (var line in File.ReadLines(Path.Combine(AppContext.BaseDirectory, "Data", "items.tsv")))
+            {
+                if (line.StartsWith("#") || line.Trim() == "") continue;
+                var cells = line.Split('\t');
+                var item = new VelsaVel.EasyInventory.ItemDetails();
+                Set(item, "id", int.Parse(cells[0]));
+                Set(item, "name", cells[1]);
+                Set(item, "icon", Sprite.Blank(cells[1]));
+                Set(item, "types", Words(cells, 2).Select(Enum.Parse<VelsaVel.EasyInventory.ItemType>).ToList());
+                var values = new List<VelsaVel.EasyInventory.ItemDetails.ValueItem>();
+                foreach (var pair in Words(cells, 3))
+                {
+                    var type = Enum.Parse<VelsaVel.EasyInventory.ItemValueType>(pair.Split('=')[0]);
+                    values.Add(new VelsaVel.EasyInventory.ItemDetails.ValueItem(float.Parse(pair.Split('=')[1], System.Globalization.CultureInfo.InvariantCulture), type, true));
+                }
+                Set(item, "values", values);
+                items.Add(item);
+            }
+            Set(database, "items", items);
+            var manager = ScriptableObject.CreateInstance<VelsaVel.EasyInventory.ItemDatabasesManager>();
+            Set(manager, "instances", new List<VelsaVel.EasyInventory.ItemDatabase> { database });
+            return manager;
+        }
+
+        static IEnumerable<string> Words(string[] cells, int i)
+            => i < cells.Length ? cells[i].Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries) : Enumerable.Empty<string>();
 
         static GameObject VideoManagerPrefab()
         {

@@ -20,6 +20,7 @@ namespace Start
             Directory.CreateDirectory(dataPath);
             Application.persistentDataPath = dataPath;
             Application.dataPath = Path.Combine(dataPath, "Data");
+            Directory.CreateDirectory(Application.dataPath);
             Scenes.Register();
             RunInitializers(t => t != RuntimeInitializeLoadType.AfterSceneLoad);
             Engine.LoadScene(firstScene);

@@ -1,4 +1,6 @@
 using UnityEngine;
+using UnityStandardAssets.ImageEffects;
+using VelsaVel.EasyInventory;
 using static Start.Wiring;
 
 namespace Start
@@ -12,10 +14,126 @@ namespace Start
             Make("Intro", null, typeof(IntroScene));
         }
 
+        /// <summary>The game world: the player, the camera and the managers that the game's code reaches.</summary>
         static void Game()
         {
-            Camera();
+            var player = Player();
+            var camera = Camera(typeof(DesaturateEffect), typeof(VignetteAndChromaticAberration), typeof(CameraFollowPlayer));
+            var follow = camera.GetComponent<CameraFollowPlayer>();
+            follow.Target = player;
+            follow.X = follow.Y = true;
+            var script = player.GetComponent<global::Player>();
+            script.darkness = camera.GetComponent<VignetteAndChromaticAberration>();
+            script.happiness = camera.AddComponent<DesaturateEffect>();
             EventSystem();
+            Make("Game Info", null, typeof(GameInfo));
+            Audio();
+            Sun();
+            var data = Make("Game Data", null, typeof(GameData)).GetComponent<GameData>();
+            data.eastIslandShedDoor = Make("East Island Shed Door", data.transform, typeof(Animator), typeof(AudioSource), typeof(SwitchScene)).GetComponent<SwitchScene>();
+            data.hillsTowerDoor = Make("Hills Tower Door", data.transform, typeof(Animator), typeof(AudioSource), typeof(SwitchScene)).GetComponent<SwitchScene>();
+            data.dreamMoneyBag = Make("Dream Money Bag", data.transform, typeof(StealMoney)).GetComponent<StealMoney>();
+            Make("Dream Handler", null, typeof(DreamHandler));
+            Make("Demo Helper", null, typeof(DemoHelper));
+            Make("Stats And Achievements", null, typeof(StatsAndAchievements));
+            Interface();
+            World();
+            var ground = Make("Ground", null, typeof(BoxCollider2D));
+            ground.layer = LayerMask.NameToLayer("Locations");
+            ground.transform.position = new Vector3(0, -1.6f, 0);
+            ground.transform.localScale = new Vector3(400, 1, 1);
+            Fill(player);
+            Fill(camera);
+        }
+
+        /// <summary>The world's people and places that the game's save reads by tag or singleton.</summary>
+        static void World()
+        {
+            Make("Hills Village People", null).tag = "HVP";
+            var mines = Make("Mountain Mines Door", null, typeof(Animator), typeof(AudioSource), typeof(SwitchScene));
+            mines.tag = "MMD";
+            Make("Scripts", null, typeof(IgnoreLayerCollision)).tag = "Scripts";
+            var general = Make("Florp General", null, typeof(Rigidbody2D), typeof(Animator), typeof(AudioSource), typeof(SpriteRenderer), typeof(BoxCollider2D),
+                typeof(FlorpGeneralController), typeof(FlorpGeneralHealth), typeof(FlorpGeneral), typeof(MobCheck));
+            general.tag = "FlorpGeneral";
+            Fill(general);
+        }
+
+        static GameObject Player()
+        {
+            var player = Make("Player", null, typeof(Rigidbody2D), typeof(Animator), typeof(AudioSource), typeof(PlayerColliders), typeof(Player));
+            player.tag = "Player";
+            player.layer = 8;
+            player.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
+            var body = Add<BoxCollider2D>("Body", player.transform);
+            body.size = new Vector2(0.8f, 1.8f);
+            var feet = Add<BoxCollider2D>("Feet", player.transform);
+            feet.size = new Vector2(0.6f, 0.2f);
+            feet.offset = new Vector2(0, -0.9f);
+            var ground = Add<BoxCollider2D>("Ground Check", player.transform);
+            ground.isTrigger = true;
+            ground.size = new Vector2(0.6f, 0.2f);
+            ground.offset = new Vector2(0, -1f);
+            var center = Add<CircleCollider2D>("Center", player.transform);
+            center.isTrigger = true;
+            var colliders = player.GetComponent<PlayerColliders>();
+            Set(colliders, "bodyCollider", body);
+            Set(colliders, "feetCollider", feet);
+            Set(colliders, "groundCheckCollider", ground);
+            Set(colliders, "centerCollider", center);
+            Add<SpriteRenderer>("Sprite", player.transform);
+            return player;
+        }
+
+        static void Audio()
+        {
+            var audio = Make("Audio", null, typeof(AudioHandler)).GetComponent<AudioHandler>();
+            audio.universalTracks = new AudioClip[0];
+            var names = new[] { "Music", "Ambient 1", "Ambient 2", "Ambient 3", "Ambient 4" };
+            var sources = new AudioSource[names.Length];
+            for (int i = 0; i < names.Length; i++)
+            {
+                var track = Make(names[i], audio.transform, typeof(AudioSource), typeof(VolumeController)).GetComponent<VolumeController>();
+                track.audioSource = sources[i] = track.GetComponent<AudioSource>();
+                audio.tracks[i] = track;
+            }
+            audio.musicTrack = sources[0];
+            audio.ambTrack1 = sources[1];
+            audio.ambTrack2 = sources[2];
+            audio.ambTrack3 = sources[3];
+            audio.ambTrack4 = sources[4];
+            Fill(audio.gameObject);
+        }
+
+        static void Sun()
+        {
+            var sun = Make("Sun", null, typeof(Light), typeof(SpriteRenderer), typeof(global::Sun));
+            Add<SpriteRenderer>("Sky", sun.transform);
+            var script = sun.GetComponent<global::Sun>();
+            script.thislight = sun.GetComponent<Light>();
+            script.thisRenderer1 = sun.GetComponent<SpriteRenderer>();
+            script.thisRenderer2 = sun.transform.GetChild(0).GetComponent<SpriteRenderer>();
+            script.items = new GameObject[0];
+            script.sleepAudio = new AudioSource[0];
+            Fill(sun);
+        }
+
+        /// <summary>The overlay: the player's inventory (equipment and backpack) and the pause menu.</summary>
+        static void Interface()
+        {
+            var canvas = Make("Interface", null, typeof(Canvas));
+            var inventory = Make("Player Inventory", canvas.transform, typeof(PlayerInventory));
+            var equipment = Add<Inventory>("Equipment", inventory.transform);
+            foreach (var type in new[] { ItemType.Head, ItemType.Face, ItemType.Body, ItemType.Weapon, ItemType.Tool })
+            {
+                var slot = Add<Slot>(type + " Slot", equipment.transform);
+                Set(slot, "allTypesSupported", false);
+                Set(slot, "supportedTypes", new[] { type });
+            }
+            var backpack = Add<Inventory>("Backpack", inventory.transform);
+            for (int i = 0; i < 12; i++) Add<Slot>("Slot " + i, backpack.transform);
+            var pause = Make("Pause Menu", canvas.transform, typeof(PauseMenu));
+            Fill(canvas);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
 using UnityStandIn;
@@ -16,14 +17,16 @@ namespace Start
             for (int i = 0; i < args.Length; i++)
                 if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
             Engine.Logged += (type, text) => Console.WriteLine(type == LogType.Log ? text : "[" + type + "] " + text);
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("[scene] " + scene.name);
             UIText.Changed += (component, text) => Console.WriteLine("[ui] " + component.gameObject.name + ": " + text);
             Game.Boot(data);
             Run(0.5f);
             string line;
             while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
             {
-                foreach (var word in line.Split(' ', StringSplitOptions.RemoveEmptyEntries)) Typed(word);
+                foreach (var word in line.Split(' ', StringSplitOptions.RemoveEmptyEntries)) { Typed(word); Watch(); }
                 Run(0.25f);
+                Watch();
             }
             Run(0.5f);
             return 0;
@@ -44,6 +47,25 @@ namespace Start
             Run(arg == null ? FrameLength * 2 : Seconds(arg, FrameLength));
             Keys.Release(key);
             Run(FrameLength * 2);
+        }
+
+        static readonly Dictionary<string, bool> shown = new Dictionary<string, bool>();
+        static Vector3? playerAt;
+
+        /// <summary>Prints what a player would see change that no text shows: a window opening or closing, the player moving.</summary>
+        static void Watch()
+        {
+            foreach (var ui in UnityEngine.Object.FindObjectsOfType<BasicUI>(true))
+            {
+                bool visible = ui.IsVisible;
+                if (shown.TryGetValue(ui.name, out var was) ? was != visible : visible) Console.WriteLine("[" + (visible ? "open" : "closed") + "] " + ui.name);
+                shown[ui.name] = visible;
+            }
+            var player = GameObject.FindGameObjectWithTag("Player");
+            var at = player != null ? player.transform.position : (Vector3?)null;
+            if (at.HasValue && (!playerAt.HasValue || Vector3.Distance(at.Value, playerAt.Value) > 0.1f))
+                Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "[player] at ({0:0.0}, {1:0.0})", at.Value.x, at.Value.y));
+            playerAt = at;
         }
 
         static float Seconds(string s, float fallback) => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : fallback;

@@ -18,13 +18,14 @@ namespace Start
             Engine.RegisterScene("Game", Game);
         }
 
-        static void Camera(params System.Type[] effects)
+        static GameObject Camera(params System.Type[] effects)
         {
             var cam = Make("Main Camera", null, typeof(UnityEngine.Camera), typeof(AudioListener));
             cam.tag = "MainCamera";
             cam.transform.position = new Vector3(0, 0, -10);
             cam.GetComponent<UnityEngine.Camera>().orthographic = true;
             foreach (var t in effects) cam.AddComponent(t);
+            return cam;
         }
 
         static void EventSystem() => Make("EventSystem", null, typeof(UnityEngine.EventSystems.EventSystem));

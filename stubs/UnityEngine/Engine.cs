@@ -308,6 +308,29 @@ namespace UnityStandIn
                 }
         }
 
+        /// <summary>As Unity's serializer does for a new component or asset: a serialized array, list or
+        /// [Serializable] class field left null gets an empty one.</summary>
+        internal static void InitSerializedFields(object obj, int depth = 0)
+        {
+            if (depth > 7) return;
+            foreach (var f in CopiedFields(obj.GetType()))
+            {
+                var t = f.FieldType;
+                var current = f.GetValue(obj);
+                if (current != null && !(current is Object) && current.GetType().IsClass && current.GetType().GetCustomAttribute<SerializableAttribute>(false) != null && !(current is string) && !(current is Array))
+                    InitSerializedFields(current, depth + 1);
+                if (current != null || typeof(Object).IsAssignableFrom(t) || t.IsAbstract || t.IsInterface) continue;
+                if (t.IsArray && t.GetArrayRank() == 1) f.SetValue(obj, Array.CreateInstance(t.GetElementType(), 0));
+                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(obj, Activator.CreateInstance(t));
+                else if (t.IsClass && t != typeof(string) && !typeof(Delegate).IsAssignableFrom(t) && t.GetCustomAttribute<SerializableAttribute>(false) != null && t.GetConstructor(Type.EmptyTypes) != null)
+                {
+                    var value = Activator.CreateInstance(t);
+                    f.SetValue(obj, value);
+                    InitSerializedFields(value, depth + 1);
+                }
+            }
+        }
+
         static void CopyFields(object src, object dst, Dictionary<object, object> map)
         {
             foreach (var f in CopiedFields(src.GetType())) f.SetValue(dst, CopyValue(f.GetValue(src), map));

@@ -51,6 +51,7 @@ namespace UnityEngine
         {
             var c = (Component)Activator.CreateInstance(t, true);
             c.owner = this;
+            if (c is MonoBehaviour) Engine.InitSerializedFields(c);
             components.Add(c);
             return c;
         }

@@ -73,6 +73,7 @@ namespace UnityEngine
         {
             var so = (ScriptableObject)Activator.CreateInstance(t, true);
             so.name = "";
+            Engine.InitSerializedFields(so);
             Engine.ScriptableObjects.Add(so);
             Engine.SendToObject(so, "Awake");
             Engine.SendToObject(so, "OnEnable");

@@ -117,7 +117,7 @@ namespace UnityEngine.Video
         static readonly HashSet<VideoPlayer> Players = new HashSet<VideoPlayer>();
         static VideoPlayer()
         {
-            Engine.AfterUpdate += () => { foreach (var p in Players.ToList()) p.Advance(Time.deltaTime); };
+            Engine.AfterUpdate += () => { foreach (var p in Players.ToList()) p.Advance(Time.unscaledDeltaTime); };
             Engine.ResetHooks += () => Players.Clear();
         }
 
