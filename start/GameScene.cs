@@ -65,7 +65,7 @@ namespace Start
             player.tag = "Player";
             player.layer = 8;
             player.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
-            var body = Add<BoxCollider2D>("Body", player.transform);
+            var body = player.AddComponent<BoxCollider2D>();
             body.size = new Vector2(0.8f, 1.8f);
             var feet = Add<BoxCollider2D>("Feet", player.transform);
             feet.size = new Vector2(0.6f, 0.2f);

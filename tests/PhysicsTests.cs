@@ -7,30 +7,25 @@ namespace Tests
     public class PhysicsTests
     {
         [Fact]
-        public void PlayerPassingThroughTheTriggerShowsTheTrainWhileInside()
+        public void ThePlayerWalkingThroughATriggerShowsTheTrainOnlyWhileInside()
         {
             using var play = new Play("Game");
             GameObject train = null;
-            Rigidbody2D body = null;
-            // built as a scene is: Awake comes once every field is set
+            // placed as a scene object is: Awake comes once every field is set
             Engine.Deferred(() =>
             {
                 train = new GameObject("Train");
-                var player = new GameObject("Player") { tag = "Player" };
-                player.AddComponent<BoxCollider2D>();
-                body = player.AddComponent<Rigidbody2D>();
-                body.gravityScale = 0;
-                player.transform.position = new Vector3(-3, 0, 0);
                 var zone = new GameObject("Zone");
+                zone.transform.position = new Vector3(3, 0, 0);
                 zone.AddComponent<BoxCollider2D>().isTrigger = true;
                 zone.AddComponent<WhileInTriggerEnable>().Train = train;
             });
-            // Awake hid the train; the player walks right, into the zone and out again
+            play.Run(0.5f);
             Assert.False(train.activeSelf);
-            body.velocity = new Vector2(4, 0);
-            play.Run(0.75f);
+            play.Type("d:0.5");
+            Assert.InRange(Player.Position.x, 2.5f, 3.5f);
             Assert.True(train.activeSelf);
-            play.Run(0.75f);
+            play.Type("d:1");
             Assert.False(train.activeSelf);
         }
     }
