@@ -59,6 +59,9 @@ namespace Start
         /// <summary>The item database, read from start/Data/items.tsv: one line an item of ItemNameID.</summary>
         static UnityEngine.Object ItemDatabases()
         {
+            // the database registers itself with the manager when enabled
+            var manager = ScriptableObject.CreateInstance<VelsaVel.EasyInventory.ItemDatabasesManager>();
+            Resources.Register("item-databases-manager", manager);
             var database = ScriptableObject.CreateInstance<VelsaVel.EasyInventory.ItemDatabase>();
             database.name = "item-database";
             var items = new List<VelsaVel.EasyInventory.ItemDetails>();
@@ -81,8 +84,6 @@ namespace Start
                 items.Add(item);
             }
             Set(database, "items", items);
-            var manager = ScriptableObject.CreateInstance<VelsaVel.EasyInventory.ItemDatabasesManager>();
-            Set(manager, "instances", new List<VelsaVel.EasyInventory.ItemDatabase> { database });
             return manager;
         }
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityStandardAssets.ImageEffects;
 using VelsaVel.EasyInventory;
@@ -57,6 +58,17 @@ namespace Start
                 typeof(FlorpGeneralController), typeof(FlorpGeneralHealth), typeof(FlorpGeneral), typeof(MobCheck));
             general.tag = "FlorpGeneral";
             Fill(general);
+            foreach (var people in new[] { new[] { typeof(McleanController) }, new[] { typeof(Airship) }, new[] { typeof(Oldman), typeof(AlwaysFacePlayer) }, new[] { typeof(WheelMan) },
+                new[] { typeof(RockzinGuard) }, new[] { typeof(Hobo), typeof(HoboController) }, new[] { typeof(Ranger) } })
+            {
+                var person = Make(people[0].Name, null, new[] { typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource) }.Concat(people).ToArray());
+                if (people[0] == typeof(Airship)) Make("Airship Checkpoint", person.transform, typeof(BoxCollider2D), typeof(Checkpoint));
+                Fill(person);
+            }
+            var dog = Make("Dog", null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(Dog));
+            dog.transform.position = new Vector3(-3, 0, 0);
+            dog.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
+            Fill(dog);
         }
 
         static GameObject Player()

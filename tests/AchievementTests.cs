@@ -1,4 +1,3 @@
-using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -8,9 +7,7 @@ namespace Tests
         [Fact]
         public void AnUnlockedAchievementIsReportedAndKept()
         {
-            using var play = new Play();
-            new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-            new GameObject("Stats and Achievements").AddComponent<StatsAndAchievements>();
+            using var play = new Play("Game");
             play.Run(0.1f);
             Assert.False(StatsAndAchievements.AchievementUnlocked(InGameAchievementID.Passcode));
 

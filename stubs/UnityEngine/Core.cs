@@ -154,6 +154,8 @@ namespace UnityEngine
         static readonly Dictionary<string, Func<Object>> makers = new Dictionary<string, Func<Object>>(StringComparer.OrdinalIgnoreCase);
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
         public static void Register(string path, Func<Object> maker) { makers[path] = maker; loaded.Remove(path); }
+        /// <summary>An asset that is loaded already: a maker gives its asset here before it builds what refers back to it.</summary>
+        public static void Register(string path, Object asset) => loaded[path] = asset;
         internal static void Forget() => loaded.Clear();
         public static Object Load(string path)
         {
