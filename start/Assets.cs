@@ -28,18 +28,33 @@ namespace Start
             }
             Prefab("video-manager", VideoManagerPrefab);
             Resources.Register("item-databases-manager", ItemDatabases);
+            foreach (var cells in ItemRows())
+            {
+                string name = cells[1];
+                int id = int.Parse(cells[0]);
+                Prefab("Prefabs/Items/" + name, () => ItemPrefab(name, id));
+            }
             Prefab("overlay-inventory-canvas", OverlayInventoryCanvas);
             Resources.Register("item-settings-manager", ItemSettings);
             Resources.Register("dialogue-database", () => ScriptableObject.CreateInstance<VelsaVel.EasyDialogue.DialogueDatabase>());
+        }
+
+        /// <summary>An item lying in the world, to be picked up: the plain prefab of each item by name.</summary>
+        static GameObject ItemPrefab(string name, int id)
+        {
+            var item = Make(name, null, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(AudioSource), typeof(GiveItemNew));
+            var give = item.GetComponent<GiveItemNew>();
+            give.itemId = id;
+            give.prefabItem = true;
+            Fill(item);
+            return item;
         }
 
         /// <summary>The inventory's settings: defaults, and the plain prefab that a dropped item is made from.</summary>
         static UnityEngine.Object ItemSettings()
         {
             var settings = ScriptableObject.CreateInstance<VelsaVel.EasyInventory.ItemSettingsManager>();
-            var item = Make("item", null, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(AudioSource), typeof(GiveItemNew));
-            Fill(item);
-            Set(Get(settings, "generalSettings"), "baseInstantiatedItemPrefab", item);
+            Set(Get(settings, "generalSettings"), "baseInstantiatedItemPrefab", ItemPrefab("item", 0));
             return settings;
         }
 
@@ -65,10 +80,8 @@ namespace Start
             var database = ScriptableObject.CreateInstance<VelsaVel.EasyInventory.ItemDatabase>();
             database.name = "item-database";
             var items = new List<VelsaVel.EasyInventory.ItemDetails>();
-            foreach (var line in File.ReadLines(Path.Combine(AppContext.BaseDirectory, "Data", "items.tsv")))
+            foreach (var cells in ItemRows())
             {
-                if (line.StartsWith("#") || line.Trim() == "") continue;
-                var cells = line.Split('\t');
                 var item = new VelsaVel.EasyInventory.ItemDetails();
                 Set(item, "id", int.Parse(cells[0]));
                 Set(item, "name", cells[1]);
@@ -86,6 +99,9 @@ namespace Start
             Set(database, "items", items);
             return manager;
         }
+
+        static IEnumerable<string[]> ItemRows()
+            => File.ReadLines(Path.Combine(AppContext.BaseDirectory, "Data", "items.tsv")).Where(l => !l.StartsWith("#") && l.Trim() != "").Select(l => l.Split('\t'));
 
         static IEnumerable<string> Words(string[] cells, int i)
             => i < cells.Length ? cells[i].Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries) : Enumerable.Empty<string>();

@@ -10,13 +10,12 @@ namespace Tests
         [Fact]
         public void BoarDeathDropsItsSteaksAndPeltThroughExtras()
         {
-            using var play = new Play();
-            Resources.Register("Prefabs/Items/Raw Steak", () => Engine.BuildAsset(() => new GameObject("Raw Steak")));
-            Resources.Register("Prefabs/Items/Boar Pelt", () => Engine.BuildAsset(() => new GameObject("Boar Pelt")));
+            using var play = new Play("Game");
 
             var boar = new GameObject("Boar");
             boar.SetActive(false);
             boar.transform.position = new Vector3(500f, 0f, 0f);
+            boar.AddComponent<BaseGameObejct>();
             boar.AddComponent<Animator>();
             boar.AddComponent<PassiveBoarController>();
             var health = boar.AddComponent<BoarHealth>();
