@@ -18,10 +18,12 @@ namespace Tests
         public Play(string firstScene = Start.Game.FirstScene)
         {
             Engine.Logged += Record;
+            UIText.Changed += RecordText;
             Start.Game.Boot(Data, firstScene);
         }
 
         void Record(LogType type, string text) => Log.Add(text);
+        void RecordText(Component text, string value) => Log.Add("[ui] " + text.name + ": " + value);
 
         public void Run(float seconds) => Engine.Run(seconds, Start.Program.FrameLength);
         public void Type(string words) { foreach (var w in words.Split(' ', StringSplitOptions.RemoveEmptyEntries)) Start.Program.Typed(w); }
@@ -29,6 +31,7 @@ namespace Tests
         public void Dispose()
         {
             Engine.Logged -= Record;
+            UIText.Changed -= RecordText;
             Engine.Reset();
             try { Directory.Delete(Data, true); } catch (IOException) { }
         }
