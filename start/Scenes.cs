@@ -34,7 +34,7 @@ namespace Start
         {
             var button = Add<Button>(name, parent);
             button.gameObject.AddComponent<Image>();
-            Add<TMPro.TextMeshProUGUI>("Text", button.transform).text = label;
+            Add<TMPro.TextMeshProUGUI>(name + " Label", button.transform).text = label;
             button.onClick.AddListener(onClick);
             return button;
         }

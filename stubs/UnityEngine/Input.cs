@@ -120,6 +120,8 @@ namespace UnityStandIn
                 case "rightclick": key = KeyCode.Mouse1; return true;
                 case "`": case "backquote": key = KeyCode.BackQuote; return true;
                 case "/": key = KeyCode.Slash; return true;
+                case "=": key = KeyCode.Equals; return true;
+                case "-": key = KeyCode.Minus; return true;
             }
             return Enum.TryParse(name, true, out key) && Enum.IsDefined(typeof(KeyCode), key);
         }
