@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -45,6 +46,21 @@ namespace Tests
             Assert.Equal(7f, Dog.instance.hunger, 2);
             Assert.Equal(2.5f, elevator.speed);
             Assert.Equal(40f, elevator.targetPosition.y, 3);
+        }
+
+        [Fact]
+        public void AForcedSaveWaitsATenthOfASecondOnTheLoopThenWritesTheSave()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+            string file = SData.CurrentAccountPath() + "Data.secure";
+            File.Delete(file);
+
+            GameData.ForceSave(false);
+            play.Run(0.05f);
+            Assert.False(File.Exists(file));
+            play.Run(0.1f);
+            Assert.True(File.Exists(file));
         }
     }
 }
