@@ -1,0 +1,38 @@
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class InventoryTests
+    {
+        [Fact]
+        public void HoldingInteractAtADroppedItemPutsItInTheBackpack()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+            var steak = (GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefabs/Items/Raw Steak"), Player.Position, Quaternion.identity);
+            play.Run(0.2f);
+            Assert.Equal(0, PlayerInventory.ContainsCount(93));
+
+            play.Type("e:0.3");
+            Assert.Equal(1, PlayerInventory.ContainsCount(93));
+            Assert.True(steak == null || !steak.activeInHierarchy);
+        }
+    
+        [Fact]
+        public void AFullBackpackLeavesTheItemLying()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+            // twelve backpack slots, each taken by a full stack of another item
+            foreach (var id in new[] { 1, 3, 4, 5, 6, 7, 8, 15, 24, 25, 26, 27 }) PlayerInventory.Add(id, 32);
+            var steak = (GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefabs/Items/Raw Steak"), Player.Position, Quaternion.identity);
+            play.Run(0.2f);
+
+            Assert.Equal(0, PlayerInventory.CapacityFor(93));
+            play.Type("e:0.3");
+            Assert.Equal(0, PlayerInventory.ContainsCount(93));
+            Assert.True(steak.activeInHierarchy);
+        }
+    }
+}
