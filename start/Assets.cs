@@ -112,7 +112,7 @@ namespace Start
             var manager = root.AddComponent<VideoManager>();
             var video = Make("Video", root.transform, typeof(RawImage), typeof(VideoPlayer), typeof(AudioSource));
             var subtitle = Make("Subtitle", video.transform, typeof(SubtitleText));
-            Add<TMPro.TextMeshProUGUI>("Text", subtitle.transform);
+            Add<TMPro.TextMeshProUGUI>("Subtitle Text", subtitle.transform);
             var skip = Make("Skip Prompt", root.transform, typeof(Text), typeof(SimpleFade));
             skip.GetComponent<Text>().text = "Press Escape to skip";
             Set(manager, "skipPrompt", skip.GetComponent<SimpleFade>());

@@ -57,11 +57,14 @@ namespace Start
             var general = Make("Florp General", null, typeof(Rigidbody2D), typeof(Animator), typeof(AudioSource), typeof(SpriteRenderer), typeof(BoxCollider2D),
                 typeof(FlorpGeneralController), typeof(FlorpGeneralHealth), typeof(FlorpGeneral), typeof(MobCheck));
             general.tag = "FlorpGeneral";
+            general.transform.position = new Vector3(-20, 0, 0);
             Fill(general);
+            float x = 20;
             foreach (var people in new[] { new[] { typeof(McleanController) }, new[] { typeof(Airship) }, new[] { typeof(Oldman), typeof(AlwaysFacePlayer) }, new[] { typeof(WheelMan) },
                 new[] { typeof(RockzinGuard) }, new[] { typeof(Hobo), typeof(HoboController) }, new[] { typeof(Ranger) } })
             {
                 var person = Make(people[0].Name, null, new[] { typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource) }.Concat(people).ToArray());
+                person.transform.position = new Vector3(x += 5, 0, 0);
                 if (people[0] == typeof(Airship)) Make("Airship Checkpoint", person.transform, typeof(BoxCollider2D), typeof(Checkpoint));
                 Fill(person);
             }

@@ -19,7 +19,7 @@ namespace Tests
             Assert.Equal("IntroMovie", SceneManager.GetActiveScene().name);
             play.Run(Start.Assets.VideoLength + 2);
             Assert.Equal("Game", SceneManager.GetActiveScene().name);
-            Assert.Contains("[ui] Text: Once there lived a peaceful species called, Formongers.", play.Log);
+            Assert.Contains("[ui] Subtitle Text: Once there lived a peaceful species called, Formongers.", play.Log);
 
             float x = Player.Position.x;
             play.Type("d:1");
