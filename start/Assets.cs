@@ -18,6 +18,13 @@ namespace Start
 
         static void Prefab(string path, Func<GameObject> build) => Resources.Register(path, build);
 
+        // the assets that each part of the world loads by path, registered in the file of that part
+        static partial void ChestAssets();
+        static partial void ShopAssets();
+        static partial void QuestAssets();
+        static partial void ConsoleAssets();
+        static partial void CreatureAssets();
+
         public static void Register()
         {
             Resources.Register("default-audio-clip-database", () => ScriptableObject.CreateInstance<VelsaVel.EasyAudio.AudioClipDatabase>());
@@ -37,6 +44,11 @@ namespace Start
             Prefab("overlay-inventory-canvas", OverlayInventoryCanvas);
             Resources.Register("item-settings-manager", ItemSettings);
             Resources.Register("dialogue-database", () => ScriptableObject.CreateInstance<VelsaVel.EasyDialogue.DialogueDatabase>());
+            ChestAssets();
+            ShopAssets();
+            QuestAssets();
+            ConsoleAssets();
+            CreatureAssets();
         }
 
         /// <summary>An item lying in the world, to be picked up: the plain prefab of each item by name.</summary>

@@ -43,9 +43,21 @@ namespace Start
             ground.layer = LayerMask.NameToLayer("Locations");
             ground.transform.position = new Vector3(0, -1.6f, 0);
             ground.transform.localScale = new Vector3(400, 1, 1);
+            Chests();
+            Shops();
+            Quests();
+            Console();
+            Creatures();
             Fill(player);
             Fill(camera);
         }
+
+        // each part of the world that a job of the game runs through, built in a file of its own
+        static partial void Chests();
+        static partial void Shops();
+        static partial void Quests();
+        static partial void Console();
+        static partial void Creatures();
 
         /// <summary>The world's people and places that the game's save reads by tag or singleton.</summary>
         static void World()
