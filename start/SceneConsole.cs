@@ -1,0 +1,21 @@
+using TMPro;
+using UnityEngine;
+using static Start.Wiring;
+
+namespace Start
+{
+    public static partial class Scenes
+    {
+        /// <summary>The development console on the interface canvas: its command field, whose text shows what is typed.
+        /// It hides itself on Awake and opens with the backquote key.</summary>
+        static partial void Console()
+        {
+            var canvas = GameObject.Find("Interface");
+            var console = Make("Development Console", canvas.transform, typeof(DevelopmentConsole));
+            var field = Add<TMP_InputField>("Command Field", console.transform);
+            field.textComponent = Add<TextMeshProUGUI>("Command", field.transform);
+            Set(console.GetComponent<DevelopmentConsole>(), "inputField", field);
+            Fill(console);
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System.Linq;
+using UnityEngine;
+using VelsaVel.EasyInventory;
+using Xunit;
+
+namespace Tests
+{
+    public class ConsoleTests
+    {
+        [Fact]
+        public void TypingAddWithAnItemAndCountInTheConsolePutsThemInTheBackpack()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+
+            play.Type("`");
+            Assert.True(DevelopmentConsole.IsActive);
+            // the field takes typing a tenth of a second after the console opens
+            play.Type("wait:0.2 text:add_hatchet_2 enter");
+
+            Assert.Equal(2, PlayerInventory.ContainsCount((int)ItemNameID.Hatchet));
+            Assert.Contains("[ui] Command: add hatchet 2", play.Log);
+            Assert.Equal("[ui] Command: ", play.Log.Last(l => l.StartsWith("[ui] Command")));
+            Assert.False(DevelopmentConsole.IsActive);
+        }
+
+        [Fact]
+        public void AnUnknownCommandClosesTheConsoleAndChangesNothing()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+            PlayerInventory.Add((int)ItemNameID.Hatchet, 2);
+            var at = Player.Position;
+
+            play.Type("` wait:0.2 text:fly_away enter");
+
+            Assert.False(DevelopmentConsole.IsActive);
+            Assert.Equal(2, PlayerInventory.ContainsCount((int)ItemNameID.Hatchet));
+            Assert.Equal(at, Player.Position);
+            Assert.Contains("[ui] Command: fly away", play.Log);
+            Assert.DoesNotContain(play.Log, l => !l.StartsWith("[ui]") && l.Contains("fly away"));
+        }
+    }
+}
