@@ -18,7 +18,14 @@ namespace Start
                 if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
             Engine.Logged += (type, text) => Console.WriteLine(type == LogType.Log ? text : "[" + type + "] " + text);
             UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("[scene] " + scene.name);
-            UIText.Changed += (component, text) => Console.WriteLine("[ui] " + component.gameObject.name + ": " + text);
+            // a text shows what it holds at the end of a frame: several changes in one frame print once
+            var texts = new Dictionary<Component, string>();
+            UIText.Changed += (component, text) => texts[component] = text;
+            Engine.EndOfFrame += () =>
+            {
+                foreach (var pair in texts) Console.WriteLine("[ui] " + pair.Key.gameObject.name + ": " + pair.Value);
+                texts.Clear();
+            };
             Game.Boot(data);
             Run(0.5f);
             string line;
