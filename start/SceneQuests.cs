@@ -1,0 +1,109 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandIn;
+using VelsaVel.EasyDialogue;
+using static Start.Wiring;
+
+namespace Start
+{
+    public static partial class Scenes
+    {
+        /// <summary>Talking and quests: the dialogue bar, the quest menu, and a quest giver beside the player
+        /// (the mental cowboy, who wants seven spider hairs for a spider hat).</summary>
+        static partial void Quests()
+        {
+            // the Florp general greets the player when its dialogue is enabled, on reaching its camp (the save keeps whether it is)
+            GameObject.FindGameObjectWithTag("FlorpGeneral").GetComponent<FlorpGeneral>().enabled = false;
+            var canvas = Make("Dialogue Interface", null, typeof(Canvas));
+            DialogueBar(canvas.transform);
+            QuestMenu(canvas.transform);
+
+            var cowboy = Make("Mental Cowboy", null, typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(BoxCollider2D), typeof(MentalCowboy));
+            cowboy.transform.position = new Vector3(5, -0.2f, 0);
+            var area = cowboy.GetComponent<BoxCollider2D>();
+            area.isTrigger = true;
+            area.size = new Vector2(2, 2);
+            var quest = new QuestDetails();
+            Set(quest, "character", Speaker.MentalCowboy);
+            Set(quest, "itemID", 295);   // Spider Hair
+            Set(quest, "targetValue", 7);
+            Set(cowboy.GetComponent<MentalCowboy>(), "quests", new[] { quest });
+            Fill(cowboy);
+        }
+
+        static void DialogueBar(Transform canvas)
+        {
+            var display = Make("Dialogue Display", canvas, typeof(DialogueDisplay)).GetComponent<DialogueDisplay>();
+            var bar = Add<Image>("Dialogue Bar", display.transform);
+            Set(display, "dialogueBar", bar);
+            Set(display, "playerDialogueSpeaker", Make("Player Speaker", bar.transform));
+            Set(display, "dialogueSpeakerIcon", Add<Image>("Speaker Icon", bar.transform));
+            var text = Make("Dialogue Text", bar.transform, typeof(TextMeshProUGUI), typeof(LayoutElement));
+            Set(display, "dialogueSpeakerText", text.GetComponent<TextMeshProUGUI>());
+            Set(display, "dialogueSpeakerTextElement", text.GetComponent<LayoutElement>());
+            Set(display, "dialogueEmptyText", Add<TextMeshProUGUI>("Dialogue Empty Text", bar.transform));
+            Set(display, "buttonGroupBase", Make("Buttons", bar.transform, typeof(HorizontalLayoutGroup)).transform);
+            Set(display, "buttonPrefab", Engine.BuildAsset(DialogueButton));
+            foreach (var name in new[] { "subtitlesElement", "subtitlesAlternateElement" })
+            {
+                var subtitles = Make(name == "subtitlesElement" ? "Subtitles" : "Subtitles Above Bar", canvas, typeof(TextMeshProUGUI), typeof(SubtitleElement));
+                Set(subtitles.GetComponent<SubtitleElement>(), "element", subtitles);
+                Set(display, name, subtitles.GetComponent<SubtitleElement>());
+            }
+            Fill(display.gameObject);
+        }
+
+        /// <summary>The prefab of an answer button on the dialogue bar.</summary>
+        static GameObject DialogueButton()
+        {
+            var button = Make("Answer Button", null, typeof(Image), typeof(Button), typeof(DialogueBarButton), typeof(AnswerButtonCall));
+            Set(button.GetComponent<DialogueBarButton>(), "text", Add<TextMeshProUGUI>("Answer", button.transform));
+            return button;
+        }
+
+        /// <summary>The answer button prefab's onClick call to its own DialogueBarButton, which each copy makes to its own.</summary>
+        class AnswerButtonCall : MonoBehaviour
+        {
+            void Awake() => GetComponent<Button>().onClick.AddListener(GetComponent<DialogueBarButton>().OnButtonPressed);
+        }
+
+        /// <summary>The quest menu (Q): a header and three rows of quest details, hidden until opened.</summary>
+        static void QuestMenu(Transform canvas)
+        {
+            var menu = Make("Quest Menu", canvas, typeof(global::QuestMenu)).GetComponent<global::QuestMenu>();
+            var container = Make("Quests", menu.transform);
+            Set(menu, "container", container);
+            Set(menu, "headerText", Add<TextMeshProUGUI>("Quests Header", container.transform));
+            Set(menu, "previousButton", Add<Button>("Previous", container.transform));
+            Set(menu, "nextButton", Add<Button>("Next", container.transform));
+            for (int i = 1; i <= 3; i++)
+            {
+                var row = Make("Quest " + i, container.transform, typeof(Image), typeof(Button), typeof(QuestDetailsElement)).GetComponent<QuestDetailsElement>();
+                Set(row, "button", row.GetComponent<Button>());
+                Set(row, "backgroundImage", row.GetComponent<Image>());
+                Set(row, "descriptionText", Add<TextMeshProUGUI>("Quest " + i + " Description", row.transform));
+                Set(row, "indexText", Add<TextMeshProUGUI>("Quest " + i + " Number", row.transform));
+            }
+            Fill(menu.gameObject);
+        }
+    }
+
+    public static partial class Assets
+    {
+        /// <summary>The dialogue database with the announcers of the quest giver's lines: the player (Tree) and the cowboy.</summary>
+        static partial void QuestAssets()
+        {
+            Resources.Register("dialogue-database", () =>
+            {
+                var database = ScriptableObject.CreateInstance<DialogueDatabase>();
+                Set(Get(database, "annoucerSettings"), "announcers", new[]
+                {
+                    new DialogueAnnouncer((int)Announcer.Tree, nameof(Announcer.Tree), Sprite.Blank("tree")),
+                    new DialogueAnnouncer((int)Announcer.MentalCowboy, nameof(Announcer.MentalCowboy), Sprite.Blank("mental cowboy")) { audioPitch = 0.8f },
+                });
+                return database;
+            });
+        }
+    }
+}
