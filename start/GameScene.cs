@@ -70,6 +70,8 @@ namespace Start
                 typeof(FlorpGeneralController), typeof(FlorpGeneralHealth), typeof(FlorpGeneral), typeof(MobCheck));
             general.tag = "FlorpGeneral";
             general.transform.position = new Vector3(-20, 0, 0);
+            // the general greets the player when its dialogue is enabled, on reaching its camp (the save keeps whether it is)
+            general.GetComponent<FlorpGeneral>().enabled = false;
             Fill(general);
             float x = 20;
             foreach (var people in new[] { new[] { typeof(McleanController) }, new[] { typeof(Airship) }, new[] { typeof(Oldman), typeof(AlwaysFacePlayer) }, new[] { typeof(WheelMan) },

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 using UnityStandIn;
 
@@ -18,13 +19,21 @@ namespace Start
                 if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
             Engine.Logged += (type, text) => Console.WriteLine(type == LogType.Log ? text : "[" + type + "] " + text);
             UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("[scene] " + scene.name);
-            // a text shows what it holds at the end of a frame: several changes in one frame print once
-            var texts = new Dictionary<Component, string>();
-            UIText.Changed += (component, text) => texts[component] = text;
+            // a text prints as it stands once it stops changing: several changes in a frame, or a line typed
+            // out a letter a frame, print once
+            var changed = new Dictionary<Component, string>();
+            var growing = new Dictionary<Component, string>();
+            UIText.Changed += (component, text) => changed[component] = text;
             Engine.EndOfFrame += () =>
             {
-                foreach (var pair in texts) Console.WriteLine("[ui] " + pair.Key.gameObject.name + ": " + pair.Value);
-                texts.Clear();
+                foreach (var pair in growing.ToList())
+                    if (!changed.TryGetValue(pair.Key, out var next) || pair.Value.Length == 0 || !next.StartsWith(pair.Value))
+                    {
+                        Console.WriteLine("[ui] " + pair.Key.name + ": " + pair.Value);
+                        growing.Remove(pair.Key);
+                    }
+                foreach (var pair in changed) growing[pair.Key] = pair.Value;
+                changed.Clear();
             };
             Game.Boot(data);
             Run(0.5f);

@@ -13,8 +13,6 @@ namespace Start
         /// (the mental cowboy, who wants seven spider hairs for a spider hat).</summary>
         static partial void Quests()
         {
-            // the Florp general greets the player when its dialogue is enabled, on reaching its camp (the save keeps whether it is)
-            GameObject.FindGameObjectWithTag("FlorpGeneral").GetComponent<FlorpGeneral>().enabled = false;
             var canvas = Make("Dialogue Interface", null, typeof(Canvas));
             DialogueBar(canvas.transform);
             QuestMenu(canvas.transform);
