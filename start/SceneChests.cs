@@ -1,0 +1,106 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandIn;
+using VelsaVel.EasyAudio;
+using VelsaVel.EasyInventory;
+using static Start.Wiring;
+
+namespace Start
+{
+    public static partial class Scenes
+    {
+        /// <summary>A chest and a furnace beside the player, and the windows that show them (with the player's slots).</summary>
+        static partial void Chests()
+        {
+            var canvas = GameObject.Find("Interface").transform;
+
+            var chests = Make("Chests Manager", canvas, typeof(ChestsManager));
+            var chestWindow = Make("Chest Window", chests.transform, typeof(ChestWindow), typeof(WindowColorController));
+            Set(chestWindow.GetComponent<ChestWindow>(), "nameHeaderText", Add<TextMeshProUGUI>("Chest Name", chestWindow.transform));
+            Set(chestWindow.GetComponent<ChestWindow>(), "windowLayoutElement", Add<LayoutElement>("Chest Slots", chestWindow.transform));
+            PlayerSlots(chests.transform);
+            Fill(chests);
+
+            var furnaces = Make("Furnaces Manager", canvas, typeof(FurnacesManager));
+            foreach (var style in new[] { "Furnace", "Sawmill" })
+            {
+                var processor = Make(style + " Window", furnaces.transform, typeof(ProcessorWindow));
+                Set(processor.GetComponent<ProcessorWindow>(), "headerText", Add<TextMeshProUGUI>(style + " Name", processor.transform));
+                Set(furnaces.GetComponent<FurnacesManager>(), "generic" + style + "Window", processor.GetComponent<ProcessorWindow>());
+            }
+            PlayerSlots(furnaces.transform);
+            Fill(furnaces);
+
+            var chest = Make("Chest", null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(UniqueIdentifier), typeof(Inventory), typeof(InteractableStorage));
+            chest.transform.position = new Vector3(4, -0.6f, 0);
+            chest.GetComponent<BoxCollider2D>().isTrigger = true;
+            Set(chest.GetComponent<UniqueIdentifier>(), "value", "chest-beside-player");
+            Set(chest.GetComponent<Inventory>(), "uniqueNameIdentifier", "chest-beside-player");
+            var storage = chest.GetComponent<InteractableStorage>();
+            Set(storage, "renderer", chest.GetComponent<SpriteRenderer>());
+            Set(storage, "slotPrefab", Engine.BuildAsset(() => SlotPrefab("Chest Slot", typeof(Slot), typeof(ChestSlotHelper))));
+            Set(storage, "openAudioDefinition", new AudioDefinition());
+            Set(storage, "closeAudioDefinition", new AudioDefinition());
+            Fill(chest);
+
+            var furnace = Make("Furnace", null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(UniqueIdentifier), typeof(InteractableFurnace));
+            furnace.transform.position = new Vector3(8, -0.6f, 0);
+            furnace.GetComponent<BoxCollider2D>().isTrigger = true;
+            Set(furnace.GetComponent<UniqueIdentifier>(), "value", "furnace-beside-player");
+            var processorObject = furnace.GetComponent<InteractableFurnace>();
+            foreach (var side in new[] { "input", "output" })
+            {
+                var inventory = Add<Inventory>(side, furnace.transform);
+                inventory.UniqueNameIdentifier = "furnace-beside-player-" + side;
+                Set(processorObject, side + "Inventory", inventory);
+                var slot = Engine.BuildAsset(() => SlotPrefab(side + " Slot", typeof(FurnaceSlot)));
+                // the input takes what can be baked; the output only gives (the furnace adds to it)
+                Set(slot.GetComponent<FurnaceSlot>(), "isInputSlot", side == "input");
+                Set(slot.GetComponent<FurnaceSlot>(), "allTypesSupported", false);
+                Set(slot.GetComponent<FurnaceSlot>(), "supportedTypes", side == "input" ? new[] { ItemType.Bakeable } : new ItemType[0]);
+                Set(processorObject, side + "SlotPrefab", slot);
+            }
+            Set(processorObject, "displayName", "Furnace");
+            Set(processorObject, "openAudioDefinition", new AudioDefinition());
+            Set(processorObject, "closeAudioDefinition", new AudioDefinition());
+            Fill(furnace);
+        }
+
+        /// <summary>The player's slots shown beside a chest or furnace; Use moves the selected item across.</summary>
+        static void PlayerSlots(Transform window)
+        {
+            var slots = Make("Player Inventory Instance", window, typeof(PlayerInventoryInstance)).GetComponent<PlayerInventoryInstance>();
+            Set(slots, "mayItemsBeUsedViaInteractInput", true);
+        }
+
+        /// <summary>A slot prefab on the UI: a RectTransform with the slot's components.</summary>
+        static GameObject SlotPrefab(string name, params Type[] components)
+        {
+            var slot = new GameObject(name);
+            slot.AddComponent<RectTransform>();
+            foreach (var t in components) slot.AddComponent(t);
+            Fill(slot);
+            return slot;
+        }
+    }
+
+    public static partial class Assets
+    {
+        /// <summary>The furnace bakes an item into its linked items: the fifth column of items.tsv (id=count, comma-separated).</summary>
+        static partial void ChestAssets()
+        {
+            Resources.Register("item-databases-manager", () =>
+            {
+                var manager = ItemDatabases();
+                var items = ((List<ItemDatabase>)Get(manager, "instances")).SelectMany(database => (List<ItemDetails>)Get(database, "items")).ToDictionary(item => item.ID);
+                foreach (var cells in ItemRows())
+                    Set(items[int.Parse(cells[0])], "linked", Words(cells, 4).Select(pair => new ItemDetails.LinkedItem(int.Parse(pair.Split('=')[0]), int.Parse(pair.Split('=')[1]))).ToList());
+                return manager;
+            });
+        }
+    }
+}
