@@ -83,7 +83,8 @@ namespace Start
             return root;
         }
 
-        /// <summary>The item database, read from start/Data/items.tsv: one line an item of ItemNameID.</summary>
+        /// <summary>The item database, read from start/Data/items.tsv: one line an item of ItemNameID, with its
+        /// types, values (type=value) and linked items (id=count, e.g. what it bakes into).</summary>
         static UnityEngine.Object ItemDatabases()
         {
             // the database registers itself with the manager when enabled
@@ -106,6 +107,7 @@ namespace Start
                     values.Add(new VelsaVel.EasyInventory.ItemDetails.ValueItem(float.Parse(pair.Split('=')[1], System.Globalization.CultureInfo.InvariantCulture), type, true));
                 }
                 Set(item, "values", values);
+                Set(item, "linked", Words(cells, 4).Select(pair => new VelsaVel.EasyInventory.ItemDetails.LinkedItem(int.Parse(pair.Split('=')[0]), int.Parse(pair.Split('=')[1]))).ToList());
                 items.Add(item);
             }
             Set(database, "items", items);

@@ -87,20 +87,4 @@ namespace Start
             return slot;
         }
     }
-
-    public static partial class Assets
-    {
-        /// <summary>The furnace bakes an item into its linked items: the fifth column of items.tsv (id=count, comma-separated).</summary>
-        static partial void ChestAssets()
-        {
-            Resources.Register("item-databases-manager", () =>
-            {
-                var manager = ItemDatabases();
-                var items = ((List<ItemDatabase>)Get(manager, "instances")).SelectMany(database => (List<ItemDetails>)Get(database, "items")).ToDictionary(item => item.ID);
-                foreach (var cells in ItemRows())
-                    Set(items[int.Parse(cells[0])], "linked", Words(cells, 4).Select(pair => new ItemDetails.LinkedItem(int.Parse(pair.Split('=')[0]), int.Parse(pair.Split('=')[1]))).ToList());
-                return manager;
-            });
-        }
-    }
 }

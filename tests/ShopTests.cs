@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandIn;
@@ -11,6 +12,8 @@ namespace Tests
         static Play AtTheShop(bool pickUpTheMoney)
         {
             var play = new Play("Game");
+            // a new account has no money (the balance is a static of the game's, kept from any earlier test)
+            typeof(Dialogue).Assembly.GetType("MoneyManager").GetProperty("Balance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0m);
             // the game takes the pointer as the active device for its first three seconds, and selects no slot then
             play.Run(3.5f);
             // a bag of 30 lies at x = 3 on the way to the shop-keeper at x = 6
