@@ -27,6 +27,7 @@ namespace Start
             script.darkness = camera.GetComponent<VignetteAndChromaticAberration>();
             script.happiness = camera.AddComponent<DesaturateEffect>();
             EventSystem();
+            LoadingScreen();
             Make("Game Info", null, typeof(GameInfo));
             Audio();
             Sun();
