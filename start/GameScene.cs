@@ -84,7 +84,7 @@ namespace Start
                 Fill(person);
             }
             var dog = Make("Dog", null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(Dog));
-            dog.transform.position = new Vector3(-3, 0, 0);
+            dog.transform.position = new Vector3(-9, 0, 0);
             dog.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
             Fill(dog);
         }

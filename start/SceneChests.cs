@@ -36,7 +36,7 @@ namespace Start
             Fill(furnaces);
 
             var chest = Make("Chest", null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(UniqueIdentifier), typeof(Inventory), typeof(InteractableStorage));
-            chest.transform.position = new Vector3(4, -0.6f, 0);
+            chest.transform.position = new Vector3(11, -0.6f, 0);
             chest.GetComponent<BoxCollider2D>().isTrigger = true;
             Set(chest.GetComponent<UniqueIdentifier>(), "value", "chest-beside-player");
             Set(chest.GetComponent<Inventory>(), "uniqueNameIdentifier", "chest-beside-player");
@@ -48,7 +48,7 @@ namespace Start
             Fill(chest);
 
             var furnace = Make("Furnace", null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(UniqueIdentifier), typeof(InteractableFurnace));
-            furnace.transform.position = new Vector3(8, -0.6f, 0);
+            furnace.transform.position = new Vector3(15, -0.6f, 0);
             furnace.GetComponent<BoxCollider2D>().isTrigger = true;
             Set(furnace.GetComponent<UniqueIdentifier>(), "value", "furnace-beside-player");
             var processorObject = furnace.GetComponent<InteractableFurnace>();

@@ -33,14 +33,14 @@ namespace Start
             Set(attack, "hand", hand.transform);
             weapon.SetActive(false);
             // a sword lying beside the player, to be picked up (E) into the empty Weapon slot
-            var sword = (GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefabs/Items/Wooden Sword"), new Vector3(1.5f, -0.6f, 0), Quaternion.identity);
+            var sword = (GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefabs/Items/Wooden Sword"), new Vector3(-1.5f, -0.6f, 0), Quaternion.identity);
             sword.GetComponent<GiveItemNew>().prefabItem = false;   // placed, not tossed out as a drop is
             sword.AddComponent<IgnoreCollisionPlayer>();
 
             var boar = Make("Boar", null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(BaseGameObejct), typeof(IgnoreCollisionPlayer), typeof(PassiveBoarController), typeof(BoarHealth));
             // the save knows the boar by its id, fixed as the scene file kept it
             boar.GetComponent<BaseGameObejct>().guid = "boar-by-the-player";
-            boar.transform.position = new Vector3(3, -0.6f, 0);
+            boar.transform.position = new Vector3(-3, -0.6f, 0);
             boar.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
             boar.GetComponent<BoxCollider2D>().size = new Vector2(1.2f, 0.8f);
             // the player walks through it; it grazes where it stands until hurt

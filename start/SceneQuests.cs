@@ -18,7 +18,7 @@ namespace Start
             QuestMenu(canvas.transform);
 
             var cowboy = Make("Mental Cowboy", null, typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(BoxCollider2D), typeof(MentalCowboy));
-            cowboy.transform.position = new Vector3(5, -0.2f, 0);
+            cowboy.transform.position = new Vector3(20, -0.2f, 0);
             var area = cowboy.GetComponent<BoxCollider2D>();
             area.isTrigger = true;
             area.size = new Vector2(2, 2);

@@ -28,7 +28,7 @@ namespace Tests
             var chest = Object.FindObjectOfType<InteractableStorage>();
             PlayerInventory.Add(3, 2);
 
-            play.Type("d:0.7 wait:0.3 e wait:0.3");
+            play.Type("d:2 wait:0.3 e wait:0.3");
             Assert.True(ChestsManager.IsAnyVisible);
             Assert.Contains("[ui] Chest Name: Chest", play.Log);
             PointAt(3);
@@ -54,7 +54,7 @@ namespace Tests
             PlayerInventory.Add(93, 1);
             PlayerInventory.Add(3, 1);
 
-            play.Type("d:1.4 wait:0.3 e wait:0.3");
+            play.Type("d:2.7 wait:0.3 e wait:0.3");
             Assert.True(FurnacesManager.IsAnyVisible);
             // a drumstick cannot be baked: the furnace does not take it
             PointAt(3);

@@ -15,14 +15,14 @@ namespace Tests
             var boar = GameObject.Find("Boar").GetComponent<BoarHealth>();
 
             // empty-handed, the attack key does nothing even beside the boar
-            play.Type("d:0.3 j");
+            play.Type("a:0.3 j");
             play.Run(0.6f);
             Assert.Equal(50, boar.currentHealth);
 
             // the sword lying there goes into the empty Weapon slot; one swing is one blow of its damage
             play.Type("e:0.3");
             Assert.True(PlayerInventory.IsEquipedWeapon(ItemNameID.WoodenSword));
-            play.Type("d:0.1 j wait:0.5");
+            play.Type("a:0.1 j wait:0.5");
             Assert.Equal(40, boar.currentHealth);
 
             // the boar runs from each blow: walk after it, turn to it and swing again

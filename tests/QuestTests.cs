@@ -9,7 +9,7 @@ namespace Tests
         {
             using var play = new Play("Game");
             play.Run(1.5f);
-            play.Type("d:0.8 wait:0.5 e wait:1");
+            play.Type("d:3.6 wait:0.5 e wait:1");
             Assert.Contains("[ui] Dialogue Text: Hello, hello! Welcome! What can I do for you?", play.Log);
             Assert.Empty(QuestsManager.GetActiveQuests());
 
@@ -32,7 +32,7 @@ namespace Tests
             MentalCowboy.Instance.D = 12;
             MentalCowboy.Instance.ActiveQuestIndex = 1;
             PlayerInventory.Add(295, 6);
-            play.Type("d:0.8 wait:0.5 e wait:1");
+            play.Type("d:3.6 wait:0.5 e wait:1");
             Assert.Contains("[ui] Dialogue Text: Where are the spider furs?", play.Log);
             Assert.Equal(6, PlayerInventory.ContainsCount(295));
             Assert.Single(QuestsManager.GetActiveQuests());
