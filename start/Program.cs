@@ -66,9 +66,11 @@ namespace Start
         }
 
         static readonly Dictionary<string, bool> shown = new Dictionary<string, bool>();
+        static readonly Dictionary<BaseHealth, int> healths = new Dictionary<BaseHealth, int>();
         static Vector3? playerAt;
 
-        /// <summary>Prints what a player would see change that no text shows: a window opening or closing, the player moving.</summary>
+        /// <summary>Prints what a player would see change that no text shows: a window opening or closing, a creature
+        /// hurt, the player moving.</summary>
         static void Watch()
         {
             foreach (var ui in UnityEngine.Object.FindObjectsOfType<BasicUI>(true))
@@ -76,6 +78,12 @@ namespace Start
                 bool visible = ui.IsVisible;
                 if (shown.TryGetValue(ui.name, out var was) ? was != visible : visible) Console.WriteLine("[" + (visible ? "open" : "closed") + "] " + ui.name);
                 shown[ui.name] = visible;
+            }
+            foreach (var creature in UnityEngine.Object.FindObjectsOfType<BaseHealth>())
+            {
+                int health = creature.getHealth();
+                if (healths.TryGetValue(creature, out var was) && was != health) Console.WriteLine("[health] " + creature.name + ": " + health);
+                healths[creature] = health;
             }
             var player = GameObject.FindGameObjectWithTag("Player");
             var at = player != null ? player.transform.position : (Vector3?)null;
