@@ -145,6 +145,11 @@ namespace Start
             script.thisRenderer2 = sun.transform.GetChild(0).GetComponent<SpriteRenderer>();
             script.items = new GameObject[0];
             script.sleepAudio = new AudioSource[0];
+            // the colours the sky turns through in a day
+            script.morning = new[] { new Color(0.9f, 0.6f, 0.5f), new Color(1, 0.85f, 0.75f), new Color(1, 0.75f, 0.6f) };
+            script.day = new[] { new Color(0.55f, 0.75f, 1), Color.white, new Color(0.55f, 0.8f, 1) };
+            script.evening = new[] { new Color(0.8f, 0.45f, 0.3f), new Color(1, 0.7f, 0.5f), new Color(0.9f, 0.5f, 0.35f) };
+            script.night = new[] { new Color(0.05f, 0.05f, 0.2f), new Color(0.3f, 0.35f, 0.6f), new Color(0.1f, 0.1f, 0.25f) };
             Fill(sun);
         }
 

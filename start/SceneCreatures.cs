@@ -6,8 +6,7 @@ namespace Start
 {
     public static partial class Scenes
     {
-        /// <summary>The player's attack (the hand that holds the equipped weapon) and a sword to hold, a boar beside the player, and the
-        /// colours the sun turns through in a day.</summary>
+        /// <summary>The player's attack (the hand that holds the equipped weapon) and a sword to hold, and a boar beside the player.</summary>
         static partial void Creatures()
         {
             var player = GameObject.FindGameObjectWithTag("Player");
@@ -48,12 +47,6 @@ namespace Start
             boar.GetComponent<PassiveBoarController>().Boar = boar;
             boar.GetComponent<BoarHealth>().Boar = boar;
             Fill(boar);
-
-            var sun = Object.FindObjectOfType<global::Sun>();
-            sun.morning = new[] { new Color(0.9f, 0.6f, 0.5f), new Color(1, 0.85f, 0.75f), new Color(1, 0.75f, 0.6f) };
-            sun.day = new[] { new Color(0.55f, 0.75f, 1), Color.white, new Color(0.55f, 0.8f, 1) };
-            sun.evening = new[] { new Color(0.8f, 0.45f, 0.3f), new Color(1, 0.7f, 0.5f), new Color(0.9f, 0.5f, 0.35f) };
-            sun.night = new[] { new Color(0.05f, 0.05f, 0.2f), new Color(0.3f, 0.35f, 0.6f), new Color(0.1f, 0.1f, 0.25f) };
         }
     }
 
