@@ -31,7 +31,6 @@ namespace UnityStandIn
         static readonly List<string> buildOrder = new List<string>();
         static readonly List<(Object obj, float time)> pendingDestroy = new List<(Object, float)>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<Coroutine> endOfFrame = new List<Coroutine>();
         static readonly List<Invocation> invokes = new List<Invocation>();
         static readonly List<Action> pendingLoads = new List<Action>();
         static readonly Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
@@ -454,7 +453,7 @@ namespace UnityStandIn
 
         internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
         {
-            foreach (var co in coroutines.Concat(endOfFrame).Where(c => c.Owner == owner && which(c)).ToList()) co.Done = true;
+            foreach (var co in coroutines.Where(c => c.Owner == owner && which(c)).ToList()) co.Done = true;
         }
 
         static bool Ready(Coroutine co)
@@ -642,7 +641,7 @@ namespace UnityStandIn
         public static void Reset()
         {
             foreach (var go in objects.Where(g => g.transform.parent == null).ToList()) DestroyNow(go);
-            objects.Clear(); behaviours.Clear(); states.Clear(); scenes.Clear(); coroutines.Clear(); endOfFrame.Clear();
+            objects.Clear(); behaviours.Clear(); states.Clear(); scenes.Clear(); coroutines.Clear();
             invokes.Clear(); pendingDestroy.Clear(); pendingLoads.Clear(); ScriptableObjects.Clear();
             active = null; dontDestroy = null; fixedAccumulator = 0; QuitRequested = false;
             Time.Reset();
