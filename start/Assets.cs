@@ -24,6 +24,13 @@ namespace Start
         static partial void QuestAssets();
         static partial void ConsoleAssets();
         static partial void CreatureAssets();
+        static partial void WeaponAssets();
+        static partial void BossAssets();
+        static partial void HudAssets();
+        static partial void SettingsAssets();
+        static partial void PlaceAssets();
+        static partial void MusicAssets();
+        static partial void MarketAssets();
 
         public static void Register()
         {
@@ -49,6 +56,13 @@ namespace Start
             QuestAssets();
             ConsoleAssets();
             CreatureAssets();
+            WeaponAssets();
+            BossAssets();
+            HudAssets();
+            SettingsAssets();
+            PlaceAssets();
+            MusicAssets();
+            MarketAssets();
         }
 
         /// <summary>An item lying in the world, to be picked up: the plain prefab of each item by name.</summary>

@@ -49,6 +49,28 @@ namespace Start
             Quests();
             Console();
             Creatures();
+            Weapons();
+            Hazards();
+            Bosses();
+            Hud();
+            Settings();
+            Book();
+            Spawners();
+            Market();
+            Upgrades();
+            Wheel();
+            Santa();
+            Stereo();
+            People();
+            Trees();
+            Passcodes();
+            Doors();
+            Map();
+            Bed();
+            Vehicles();
+            Music();
+            Customization();
+            Tutorial();
             Fill(player);
             Fill(camera);
         }
@@ -59,6 +81,28 @@ namespace Start
         static partial void Quests();
         static partial void Console();
         static partial void Creatures();
+        static partial void Weapons();
+        static partial void Hazards();
+        static partial void Bosses();
+        static partial void Hud();
+        static partial void Settings();
+        static partial void Book();
+        static partial void Spawners();
+        static partial void Market();
+        static partial void Upgrades();
+        static partial void Wheel();
+        static partial void Santa();
+        static partial void Stereo();
+        static partial void People();
+        static partial void Trees();
+        static partial void Passcodes();
+        static partial void Doors();
+        static partial void Map();
+        static partial void Bed();
+        static partial void Vehicles();
+        static partial void Music();
+        static partial void Customization();
+        static partial void Tutorial();
 
         /// <summary>The world's people and places that the game's save reads by tag or singleton.</summary>
         static void World()

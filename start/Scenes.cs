@@ -75,7 +75,11 @@ namespace Start
             fade.changeScene = true;
             fade.newScene = "Quit";
             fade.changeSceneTime = 1;
+            Accounts(canvas.transform);
             Fill(canvas);
         }
+
+        // the menu's parts built in the file of their job
+        static partial void Accounts(Transform canvas);
     }
 }
