@@ -66,11 +66,11 @@ namespace Start
         }
 
         static readonly Dictionary<string, bool> shown = new Dictionary<string, bool>();
-        static readonly Dictionary<BaseHealth, int> healths = new Dictionary<BaseHealth, int>();
+        static readonly Dictionary<MonoBehaviour, int> healths = new Dictionary<MonoBehaviour, int>();
         static Vector3? playerAt;
 
         /// <summary>Prints what a player would see change that no text shows: a window opening or closing, a creature
-        /// hurt, the player moving.</summary>
+        /// or the player hurt, the player moving.</summary>
         static void Watch()
         {
             foreach (var ui in UnityEngine.Object.FindObjectsOfType<BasicUI>(true))
@@ -79,9 +79,10 @@ namespace Start
                 if (shown.TryGetValue(ui.name, out var was) ? was != visible : visible) Console.WriteLine("[" + (visible ? "open" : "closed") + "] " + ui.name);
                 shown[ui.name] = visible;
             }
-            foreach (var creature in UnityEngine.Object.FindObjectsOfType<BaseHealth>())
+            // the creatures of each family, and the player
+            foreach (var creature in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(c => c is BaseHealth || c is Creature || c is BaseCreature || c is Player))
             {
-                int health = creature.getHealth();
+                int health = Mathf.CeilToInt(((VelsaVel.EasyEntities.IDamageableEntity)creature).GetCurrentHealth());
                 if (healths.TryGetValue(creature, out var was) && was != health) Console.WriteLine("[health] " + creature.name + ": " + health);
                 healths[creature] = health;
             }
