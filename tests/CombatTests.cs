@@ -40,5 +40,26 @@ namespace Tests
             Assert.InRange(names.Count(n => n.StartsWith("Raw Steak")), 2, 4);
             Assert.Equal(1, names.Count(n => n.StartsWith("Boar Pelt")));
         }
+
+        [Fact]
+        public void AHitOnThePlayerLowersItsHealthAndAtNoneLeftTheDeadMenuOpens()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+            var player = Player.instance;
+            float health = player.health;
+
+            player.TakeDamage(30, true);
+            play.Run(0.5f);
+            Assert.Equal(health - 30, player.health);
+            Assert.False(PauseMenu.IsActive);
+
+            // the last blow: the player dies and the dead menu opens two seconds later
+            player.TakeDamage((int)player.health, true);
+            play.Run(1);
+            Assert.False(PauseMenu.IsActive);
+            play.Run(1.5f);
+            Assert.True(PauseMenu.IsActive);
+        }
     }
 }
