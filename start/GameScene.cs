@@ -37,7 +37,7 @@ namespace Start
             data.dreamMoneyBag = Make("Dream Money Bag", data.transform, typeof(StealMoney)).GetComponent<StealMoney>();
             Make("Dream Handler", null, typeof(DreamHandler));
             Make("Demo Helper", null, typeof(DemoHelper));
-            Make("Stats And Achievements", null, typeof(StatsAndAchievements));
+            AchievementPopup(Make("Stats And Achievements", null, typeof(StatsAndAchievements)).transform);
             Interface();
             World();
             var ground = Make("Ground", null, typeof(BoxCollider2D));
@@ -133,6 +133,16 @@ namespace Start
             audio.ambTrack3 = sources[3];
             audio.ambTrack4 = sources[4];
             Fill(audio.gameObject);
+        }
+
+        /// <summary>The popup that an unlocked achievement shows (its animator restarted, its icon the achievement's), with its title.</summary>
+        static void AchievementPopup(Transform stats)
+        {
+            var canvas = Make("Achievement Canvas", stats, typeof(Canvas));
+            var popup = Make("Achievement Popup", canvas.transform, typeof(Animator), typeof(InGameAchievementData));
+            popup.GetComponent<InGameAchievementData>().icon = Add<UnityEngine.UI.Image>("Achievement Icon", popup.transform);
+            Add<UnityEngine.UI.Text>("Achievement Title", popup.transform).text = "Achievement unlocked!";
+            popup.SetActive(false);
         }
 
         static void Sun()

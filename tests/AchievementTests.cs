@@ -22,5 +22,18 @@ namespace Tests
             StatsAndAchievements.LoadStatic();
             Assert.True(StatsAndAchievements.AchievementUnlocked(InGameAchievementID.Passcode));
         }
+
+        [Fact]
+        public void HavingTheThreeButterfliesUnlocksFlyingColoursAndShowsItsPopup()
+        {
+            using var play = new Play("Game");
+            play.Run(2);
+            foreach (var butterfly in new[] { "butterfly", "blue_butterfly", "red_butterfly" })
+                play.Type("` wait:0.2 text:add_" + butterfly + " enter");
+            play.Run(0.1f);
+
+            Assert.True(StatsAndAchievements.AchievementUnlocked(InGameAchievementID.FlyingColours));
+            Assert.Contains("[ui] Achievement Title: Achievement unlocked!", play.Log);
+        }
     }
 }
