@@ -27,7 +27,7 @@ namespace Start
 
         public static void Register()
         {
-            Resources.Register("default-audio-clip-database", () => ScriptableObject.CreateInstance<VelsaVel.EasyAudio.AudioClipDatabase>());
+            Resources.Register("default-audio-clip-database", AudioClips);
             foreach (var video in new[] { "0-intro", "1-ending", "2-ending", "3-ending", "4-ending" })
             {
                 string name = video;
@@ -49,6 +49,30 @@ namespace Start
             QuestAssets();
             ConsoleAssets();
             CreatureAssets();
+        }
+
+        /// <summary>The clips of the database below, which the start prints as EasyAudio plays them.</summary>
+        public static readonly HashSet<AudioClip> TaggedClips = new HashSet<AudioClip>();
+
+        /// <summary>The clips that EasyAudio plays by tag: a blank clip named for each tag the game's code plays
+        /// (its ClipTags, and the string tags it names).</summary>
+        static UnityEngine.Object AudioClips()
+        {
+            var database = ScriptableObject.CreateInstance<VelsaVel.EasyAudio.AudioClipDatabase>();
+            var tags = Enum.GetValues<VelsaVel.EasyAudio.EasyAudioCore.ClipTag>().Where(t => t != VelsaVel.EasyAudio.EasyAudioCore.ClipTag.Null)
+                .Select(t => (t, t.ToString())).Concat(new[] { "experience-level-up", "steam-puff-long", "door-wood-open", "jump" }
+                .Select(name => (VelsaVel.EasyAudio.EasyAudioCore.ClipTag.Null, name)));
+            Set(database, "items", tags.Select(tag =>
+            {
+                var item = new VelsaVel.EasyAudio.AudioClipDatabase.Item();
+                Set(item, "clipTag", tag.Item1);
+                Set(item, "tag", tag.Item2);
+                var clip = AudioClip.Silent(tag.Item2, 0);
+                TaggedClips.Add(clip);
+                Set(item, "clips", new[] { clip });
+                return item;
+            }).ToArray());
+            return database;
         }
 
         /// <summary>An item lying in the world, to be picked up: the plain prefab of each item by name.</summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityStandardAssets.ImageEffects;
@@ -118,13 +119,19 @@ namespace Start
         static void Audio()
         {
             var audio = Make("Audio", null, typeof(AudioHandler)).GetComponent<AudioHandler>();
-            audio.universalTracks = new AudioClip[0];
+            // the clips the handler switches the tracks to, each at half volume on its track
+            audio.nightMusic = AudioClip.Silent("night-music", 0);
+            audio.nightAmbient = AudioClip.Silent("night-ambient", 0);
+            audio.darkMusic = AudioClip.Silent("dark-music", 0);
             var names = new[] { "Music", "Ambient 1", "Ambient 2", "Ambient 3", "Ambient 4" };
             var sources = new AudioSource[names.Length];
             for (int i = 0; i < names.Length; i++)
             {
                 var track = Make(names[i], audio.transform, typeof(AudioSource), typeof(VolumeController)).GetComponent<VolumeController>();
                 track.audioSource = sources[i] = track.GetComponent<AudioSource>();
+                track.trackType = i == 0 ? AudioInformation.AudioType.Music : AudioInformation.AudioType.Ambient;
+                track.tracks = i == 0 ? new List<AudioTrack> { new AudioTrack(audio.nightMusic, 0.5f), new AudioTrack(audio.darkMusic, 0.5f) }
+                    : new List<AudioTrack> { new AudioTrack(audio.nightAmbient, 0.5f) };
                 audio.tracks[i] = track;
             }
             audio.musicTrack = sources[0];

@@ -24,6 +24,13 @@ namespace Start
             var changed = new Dictionary<Component, string>();
             var growing = new Dictionary<Component, string>();
             UIText.Changed += (component, text) => changed[component] = text;
+            // a music or ambient track prints the clip and volume heard once they stop changing (a fade prints where it
+            // ends); each clip that the game's EasyAudio plays by its tag prints as it starts
+            var heard = new Dictionary<AudioSource, string>();
+            var fading = new HashSet<AudioSource>();
+            var fadingNow = new HashSet<AudioSource>();
+            Heard.Changed += source => { if (source.GetComponent<VolumeController>() != null) fadingNow.Add(source); };
+            Heard.Played += source => { if (Assets.TaggedClips.Contains(source.clip)) Console.WriteLine("[audio] easy-audio: " + source.clip.name); };
             Engine.EndOfFrame += () =>
             {
                 foreach (var pair in growing.ToList())
@@ -34,6 +41,15 @@ namespace Start
                     }
                 foreach (var pair in changed) growing[pair.Key] = pair.Value;
                 changed.Clear();
+                foreach (var source in fading)
+                    if (source != null && !fadingNow.Contains(source))
+                    {
+                        string now = source.clip == null || source.volume < 0.005f ? "silent" : source.clip.name + " " + source.volume.ToString("0.00", CultureInfo.InvariantCulture);
+                        if ((heard.TryGetValue(source, out var was) ? was : "silent") != now) Console.WriteLine("[audio] " + source.name + ": " + now);
+                        heard[source] = now;
+                    }
+                (fading, fadingNow) = (fadingNow, fading);
+                fadingNow.Clear();
             };
             Game.Boot(data);
             Run(0.5f);

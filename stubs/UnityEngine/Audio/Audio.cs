@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's audio: AudioClip (samples kept), AudioSource (plays silently: isPlaying lasts the
-// clip's length / pitch in unscaled game time), AudioListener, AudioType and UnityEngine.Audio's mixer types.
+// clip's length / pitch in unscaled game time), AudioListener, AudioType and UnityEngine.Audio's mixer types; for the
+// start, an event when what a source would sound like changes (UnityStandIn.Heard).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -67,11 +68,12 @@ namespace UnityEngine
     public partial class AudioSource : Behaviour
     {
         AudioClip clipValue;
+        float volumeValue = 1;
         [NonSerialized] bool playing, paused;
         [NonSerialized] float startedAt, position, oneShotsUntil;
 
-        public AudioClip clip { get => clipValue; set { if (clipValue != value) { clipValue = value; playing = false; position = 0; } } }
-        public float volume { get; set; } = 1;
+        public AudioClip clip { get => clipValue; set { if (clipValue != value) { clipValue = value; playing = false; position = 0; UnityStandIn.Heard.RaiseChanged(this); } } }
+        public float volume { get => volumeValue; set { if (volumeValue != value) { volumeValue = value; UnityStandIn.Heard.RaiseChanged(this); } } }
         public float pitch { get; set; } = 1;
         public bool loop { get; set; }
         public bool mute { get; set; }
@@ -133,6 +135,7 @@ namespace UnityEngine
         {
             if (clipValue == null || !isActiveAndEnabled) return;
             playing = true; paused = false; position = 0; startedAt = at;
+            UnityStandIn.Heard.RaisePlayed(this);
         }
         public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1);
         public void PlayOneShot(AudioClip clip, float volumeScale)
@@ -168,6 +171,17 @@ namespace UnityEngine
         public AudioVelocityUpdateMode velocityUpdateMode { get; set; }
         public static void GetOutputData(float[] samples, int channel) => Array.Clear(samples, 0, samples.Length);
         public static void GetSpectrumData(float[] samples, int channel, FFTWindow window) => Array.Clear(samples, 0, samples.Length);
+    }
+}
+
+namespace UnityStandIn
+{
+    /// <summary>What a player would hear change: a source's clip or volume set to a new value, a source starting to play.</summary>
+    public static class Heard
+    {
+        public static event Action<UnityEngine.AudioSource> Changed, Played;
+        internal static void RaiseChanged(UnityEngine.AudioSource source) => Changed?.Invoke(source);
+        internal static void RaisePlayed(UnityEngine.AudioSource source) => Played?.Invoke(source);
     }
 }
 
