@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine.Physics2D and LayerMask: the fixed step that moves the Rigidbody2Ds and sends
-// OnTrigger*2D / OnCollision*2D, the overlap queries, and the ignore lists (pairs and the layer matrix).
+// Stand-in for UnityEngine.Physics2D and LayerMask: the fixed step that moves the Rigidbody2Ds (with friction
+// on what they rest on, which carries them when it moves) and sends OnTrigger*2D / OnCollision*2D, the overlap
+// queries, and the ignore lists (pairs and the layer matrix).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -78,6 +79,7 @@ namespace UnityEngine
             if (body.moveTarget.HasValue) { body.position = body.moveTarget.Value; body.moveTarget = null; }
             if (body.rotateTarget.HasValue) { body.rotation = body.rotateTarget.Value; body.rotateTarget = null; }
             if (body.bodyType == RigidbodyType2D.Static || body.IsSleeping()) return;
+            if (body.bodyType == RigidbodyType2D.Dynamic) Ride(body);
             var v = body.velocity;
             if (body.bodyType == RigidbodyType2D.Dynamic)
             {
@@ -92,6 +94,7 @@ namespace UnityEngine
 
             var solids = body.bodyType == RigidbodyType2D.Dynamic
                 ? body.GetComponentsInChildren<Collider2D>().Where(c => !c.isTrigger && c.Live && c.attachedRigidbody == body).ToList() : new List<Collider2D>();
+            Collider2D support = null, supportOwn = null;
             for (int axis = 0; axis < 2; axis++)
             {
                 float d = v[axis] * dt;
@@ -111,6 +114,7 @@ namespace UnityEngine
                         if (d > 0 ? gap < -Skin || gap > allowed : gap > Skin || gap < allowed) continue;
                         if (!CanPair(own, other)) continue;
                         allowed = d > 0 ? Mathf.Max(gap, 0) : Mathf.Min(gap, 0);
+                        if (axis == 1 && d < 0) { support = other; supportOwn = own; }
                     }
                 }
                 var p = body.position;
@@ -118,7 +122,33 @@ namespace UnityEngine
                 body.position = p;
                 if (allowed != d) v[axis] = 0;
             }
+            // what it rests on slows it down, as the default material's friction does under its weight
+            if (support != null) v.x = Mathf.MoveTowards(v.x, 0, Friction(supportOwn, support) * Mathf.Abs(gravity.y * body.gravityScale) * dt);
             body.velocity = v;
+            body.support = support;
+            body.supportAt = support != null ? (Vector2)support.bounds.center : Vector2.zero;
+            body.placedAt = body.position;
+        }
+
+        /// <summary>A body that rested on a collider at the last step goes as far as that collider moved since, less
+        /// what the game's own code moved it the same way meanwhile (e.g. a vehicle that carries the player itself).</summary>
+        static void Ride(Rigidbody2D body)
+        {
+            var on = body.support;
+            body.support = null;
+            if (on == null || !on.Live) return;
+            Vector2 moved = (Vector2)on.bounds.center - body.supportAt, own = body.position - body.placedAt;
+            body.position += new Vector2(Rest(moved.x, own.x), Rest(moved.y, own.y));
+        }
+
+        static float Rest(float moved, float own) => moved > 0 ? Mathf.Clamp(moved - own, 0, moved) : Mathf.Clamp(moved - own, moved, 0);
+
+        /// <summary>Two colliders' friction: each one's material (or its body's), else Unity's default, combined as their geometric mean.</summary>
+        static float Friction(Collider2D a, Collider2D b) => Mathf.Sqrt(Material(a) * Material(b));
+        static float Material(Collider2D c)
+        {
+            var material = c.sharedMaterial != null ? c.sharedMaterial : c.attachedRigidbody != null ? c.attachedRigidbody.sharedMaterial : null;
+            return material != null ? material.friction : 0.4f;
         }
 
         static void SendContacts()

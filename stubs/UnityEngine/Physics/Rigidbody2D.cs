@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Rigidbody2D: a body whose velocity, gravity and forces move its transform each
-// fixed step (see Physics2D.Step); it stops against solid colliders along the axis it moves on.
+// fixed step (see Physics2D.Simulate); it stops against solid colliders along the axis it moves on, slows on
+// what it rests on, and goes with it when that moves.
 using System;
 
 namespace UnityEngine
@@ -18,6 +19,9 @@ namespace UnityEngine
         float massValue = 1;
         internal Vector2? moveTarget;
         internal float? rotateTarget;
+        // what the body rested on at the last step, where that collider's centre and the body then were
+        internal Collider2D support;
+        internal Vector2 supportAt, placedAt;
 
         public Vector2 velocity { get => velocityValue; set => velocityValue = value; }
         public Vector2 linearVelocity { get => velocityValue; set => velocityValue = value; }
