@@ -78,15 +78,59 @@ namespace Start
             foreach (var people in new[] { new[] { typeof(McleanController) }, new[] { typeof(Airship) }, new[] { typeof(Oldman), typeof(AlwaysFacePlayer) }, new[] { typeof(WheelMan) },
                 new[] { typeof(RockzinGuard) }, new[] { typeof(Hobo), typeof(HoboController) }, new[] { typeof(Ranger) } })
             {
+                x += 5;
+                if (people[0] == typeof(Airship))
+                {
+                    Airship(x);
+                    continue;
+                }
                 var person = Make(people[0].Name, null, new[] { typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource) }.Concat(people).ToArray());
-                person.transform.position = new Vector3(x += 5, 0, 0);
-                if (people[0] == typeof(Airship)) Make("Airship Checkpoint", person.transform, typeof(BoxCollider2D), typeof(Checkpoint));
+                person.transform.position = new Vector3(x, 0, 0);
                 Fill(person);
+                Person(person, typeof(Dialogue).IsAssignableFrom(people[0]));
             }
             var dog = Make("Dog", null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(Dog));
             dog.transform.position = new Vector3(-9, 0, 0);
-            dog.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
             Fill(dog);
+            Person(dog, true);
+        }
+
+        /// <summary>The airship, which its own code moves by its transform: its box is the trigger that tells it the
+        /// player is aboard, its deck (airshipColliders) ground that the player stands on above the way, its
+        /// checkpoint a trigger.</summary>
+        static void Airship(float x)
+        {
+            var airship = Make("Airship", null, typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(global::Airship));
+            airship.transform.position = new Vector3(x, 0, 0);
+            var aboard = airship.GetComponent<BoxCollider2D>();
+            aboard.isTrigger = true;
+            aboard.size = new Vector2(6, 2);
+            aboard.offset = new Vector2(0, 3);
+            var deck = Add<BoxCollider2D>("Airship Deck", airship.transform);
+            deck.gameObject.layer = LayerMask.NameToLayer("Locations");
+            deck.size = new Vector2(6, 0.4f);
+            deck.offset = new Vector2(0, 2);
+            airship.GetComponent<global::Airship>().airshipColliders = deck.gameObject;
+            Make("Airship Checkpoint", airship.transform, typeof(BoxCollider2D), typeof(Checkpoint)).GetComponent<BoxCollider2D>().isTrigger = true;
+            Fill(airship);
+        }
+
+        /// <summary>A person's (or the dog's) body, which the player walks through: on layer 12, which the game's
+        /// IgnoreLayerCollision sets to ignore the player's layer 8, with the parts the wiring gave it. One that the
+        /// player talks to (or interacts with) on coming near has its own box as the trigger that waits for the
+        /// player, and its body on a child.</summary>
+        static void Person(GameObject person, bool talks)
+        {
+            person.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
+            if (!talks)
+            {
+                foreach (var part in person.GetComponentsInChildren<Transform>(true)) part.gameObject.layer = 12;
+                return;
+            }
+            var near = person.GetComponent<BoxCollider2D>();
+            near.isTrigger = true;
+            near.size = new Vector2(2, 2);
+            Add<BoxCollider2D>("Body", person.transform).gameObject.layer = 12;
         }
 
         static GameObject Player()
@@ -98,6 +142,7 @@ namespace Start
             var body = player.AddComponent<BoxCollider2D>();
             body.size = new Vector2(0.8f, 1.8f);
             var feet = Add<BoxCollider2D>("Feet", player.transform);
+            feet.gameObject.layer = 8;
             feet.size = new Vector2(0.6f, 0.2f);
             feet.offset = new Vector2(0, -0.9f);
             var ground = Add<BoxCollider2D>("Ground Check", player.transform);
