@@ -1,5 +1,8 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityStandIn;
+using VelsaVel.EasyInventory;
 using Xunit;
 
 namespace Tests
@@ -27,6 +30,57 @@ namespace Tests
             Assert.True(train.activeSelf);
             play.Type("d:1");
             Assert.False(train.activeSelf);
+        }
+
+        [Fact]
+        public void ThePlayerWalksThroughThePeopleToTheWheelManAndPastTheDog()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+            play.Type("d:7.3");
+            Assert.InRange(Player.Position.x, 39, 41);
+            Assert.True(WheelMan.instance.AtPlayer);
+            play.Type("a:10");
+            Assert.True(Player.Position.x < -10);
+        }
+
+        [Fact]
+        public void AnItemDroppedFromTheBackpackComesToRestOnTheGround()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+            PlayerInventory.Add((int)ItemNameID.Pumpkin, 1);
+            play.Type("tab");
+            Object.FindObjectsOfType<Slot>().First(slot => slot.Item != null && slot.Item.ID == (int)ItemNameID.Pumpkin).OnPointerEnter(null);
+            play.Type("g");
+            var pumpkin = Object.FindObjectsOfType<GiveItemNew>().Single(item => item.itemId == (int)ItemNameID.Pumpkin);
+
+            play.Run(2);
+            var resting = pumpkin.transform.position;
+            play.Run(1);
+            Assert.Equal(resting, pumpkin.transform.position);
+            Assert.InRange(resting.x, Player.Position.x - 5, Player.Position.x + 5);
+        }
+
+        [Fact]
+        public void ThePlayerOnTheFlyingAirshipsDeckRidesWithIt()
+        {
+            using var play = new Play("Game");
+            play.Run(1);
+            var ship = Airship.instance.transform;
+            var player = GameInfo.player.transform;
+            player.position = ship.position + new Vector3(0, 3.5f, 0);
+            play.Run(0.5f);
+            var aboard = player.position - ship.position;
+
+            // up and to the right, as its own code flies it
+            Airship.instance.toBuildingSitePoints = new List<Vector2> { new Vector2(40, 2), new Vector2(50, 2), new Vector2(60, 2) };
+            Airship.instance.GoBuildingSite();
+            play.Run(0.6f);
+            Assert.InRange(ship.position.x, 33, 40);
+            var now = player.position - ship.position;
+            Assert.InRange(now.x, aboard.x - 0.05f, aboard.x + 0.05f);
+            Assert.InRange(now.y, aboard.y - 0.05f, aboard.y + 0.05f);
         }
     }
 }
