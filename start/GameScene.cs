@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityStandardAssets.ImageEffects;
@@ -37,7 +38,7 @@ namespace Start
             data.dreamMoneyBag = Make("Dream Money Bag", data.transform, typeof(StealMoney)).GetComponent<StealMoney>();
             Make("Dream Handler", null, typeof(DreamHandler));
             Make("Demo Helper", null, typeof(DemoHelper));
-            Make("Stats And Achievements", null, typeof(StatsAndAchievements));
+            AchievementPopup(Make("Stats And Achievements", null, typeof(StatsAndAchievements)).transform);
             Interface();
             World();
             var ground = Make("Ground", null, typeof(BoxCollider2D));
@@ -207,13 +208,19 @@ namespace Start
         static void Audio()
         {
             var audio = Make("Audio", null, typeof(AudioHandler)).GetComponent<AudioHandler>();
-            audio.universalTracks = new AudioClip[0];
+            // the clips the handler switches the tracks to, each at half volume on its track
+            audio.nightMusic = AudioClip.Silent("night-music", 0);
+            audio.nightAmbient = AudioClip.Silent("night-ambient", 0);
+            audio.darkMusic = AudioClip.Silent("dark-music", 0);
             var names = new[] { "Music", "Ambient 1", "Ambient 2", "Ambient 3", "Ambient 4" };
             var sources = new AudioSource[names.Length];
             for (int i = 0; i < names.Length; i++)
             {
                 var track = Make(names[i], audio.transform, typeof(AudioSource), typeof(VolumeController)).GetComponent<VolumeController>();
                 track.audioSource = sources[i] = track.GetComponent<AudioSource>();
+                track.trackType = i == 0 ? AudioInformation.AudioType.Music : AudioInformation.AudioType.Ambient;
+                track.tracks = i == 0 ? new List<AudioTrack> { new AudioTrack(audio.nightMusic, 0.5f), new AudioTrack(audio.darkMusic, 0.5f) }
+                    : new List<AudioTrack> { new AudioTrack(audio.nightAmbient, 0.5f) };
                 audio.tracks[i] = track;
             }
             audio.musicTrack = sources[0];
@@ -222,6 +229,16 @@ namespace Start
             audio.ambTrack3 = sources[3];
             audio.ambTrack4 = sources[4];
             Fill(audio.gameObject);
+        }
+
+        /// <summary>The popup that an unlocked achievement shows (its animator restarted, its icon the achievement's), with its title.</summary>
+        static void AchievementPopup(Transform stats)
+        {
+            var canvas = Make("Achievement Canvas", stats, typeof(Canvas));
+            var popup = Make("Achievement Popup", canvas.transform, typeof(Animator), typeof(InGameAchievementData));
+            popup.GetComponent<InGameAchievementData>().icon = Add<UnityEngine.UI.Image>("Achievement Icon", popup.transform);
+            Add<UnityEngine.UI.Text>("Achievement Title", popup.transform).text = "Achievement unlocked!";
+            popup.SetActive(false);
         }
 
         static void Sun()
