@@ -271,6 +271,7 @@ namespace VelsaVel.EasyAudio
 					audioSource.volume = volume * EasyAudioCore.GetVolumeSetting(type);
 				yield return float.NegativeInfinity;
 			}
+			tag = "";
 			gameObject.SetActive(false);
 		}
 		

@@ -113,8 +113,7 @@ namespace VelsaVel.EasyAudio
             audioInstance?.UnPause(fadeTime);
         }
         public static bool IsPlaying(string tag) {
-            var audioInstance = GetAudioInstance(tag);
-            return audioInstance != null && audioInstance.IsPlaying;
+            return GetAllAudioInstances(tag).Exists(audioInstance => audioInstance.IsPlaying);
         }
         public static bool IsPaused(string tag) {
             var audioInstance = GetAudioInstance(tag);
