@@ -89,7 +89,8 @@ namespace Start
 
     public static partial class Assets
     {
-        /// <summary>The dialogue database with the announcers of the quest giver's lines: the player (Tree) and the cowboy.</summary>
+        /// <summary>The dialogue database with the announcers of the talking people's lines: the player (Tree), the cowboys,
+        /// the old man, the wheel man, the hobo, the ranger, the Rockzin guard and the villager whose dialogue tree is built here.</summary>
         static partial void QuestAssets()
         {
             Resources.Register("dialogue-database", () =>
@@ -99,6 +100,13 @@ namespace Start
                 {
                     new DialogueAnnouncer((int)Announcer.Tree, nameof(Announcer.Tree), Sprite.Blank("tree")),
                     new DialogueAnnouncer((int)Announcer.MentalCowboy, nameof(Announcer.MentalCowboy), Sprite.Blank("mental cowboy")) { audioPitch = 0.8f },
+                    new DialogueAnnouncer((int)Announcer.OldMan, nameof(Announcer.OldMan), Sprite.Blank("old man")),
+                    new DialogueAnnouncer((int)Announcer.WheelMan, nameof(Announcer.WheelMan), Sprite.Blank("wheel man")),
+                    new DialogueAnnouncer((int)Announcer.Hobo, nameof(Announcer.Hobo), Sprite.Blank("hobo")),
+                    new DialogueAnnouncer((int)Announcer.Ranger, nameof(Announcer.Ranger), Sprite.Blank("ranger")),
+                    new DialogueAnnouncer((int)Announcer.RokzinGuard, nameof(Announcer.RokzinGuard), Sprite.Blank("rokzin guard")),
+                    new DialogueAnnouncer((int)Announcer.PasscodeCowboy, nameof(Announcer.PasscodeCowboy), Sprite.Blank("passcode cowboy")),
+                    new DialogueAnnouncer((int)Announcer.Generic1, nameof(Announcer.Generic1), Sprite.Blank("villager")),
                 });
                 return database;
             });
