@@ -74,7 +74,7 @@ namespace UnityStandIn
         static Keys()
         {
             Engine.BeforeFrame += BeginFrame;
-            Engine.ResetHooks += () => { Held.Clear(); Down.Clear(); Up.Clear(); pressQueue.Clear(); releaseQueue.Clear(); pendingText = Text = ""; };
+            Engine.ResetHooks += () => { Held.Clear(); Down.Clear(); Up.Clear(); pressQueue.Clear(); releaseQueue.Clear(); pendingText = Text = ""; MousePosition = Vector3.zero; };
         }
 
         public static void Press(KeyCode k) { pressQueue.Add(k); releaseQueue.Remove(k); }

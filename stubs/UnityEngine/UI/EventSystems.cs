@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine.EventSystems: the EventSystem (selection, and plain keyboard navigation: arrows move,
-// Return submits, Escape cancels), event data, the handler interfaces and EventTrigger.
+// Stand-in for UnityEngine.EventSystems: the EventSystem (selection, plain keyboard navigation: arrows move,
+// Return submits, Escape cancels; and the pointer: the object it rests on is entered and left, and takes the
+// mouse buttons' down, up and click), event data, the handler interfaces and EventTrigger.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -98,6 +99,13 @@ namespace UnityEngine.EventSystems
                 if (Execute(t.gameObject, eventData, functor)) return t.gameObject;
             return null;
         }
+        /// <summary>The object itself or its nearest ancestor that handles T.</summary>
+        public static GameObject GetEventHandler<T>(GameObject root) where T : IEventSystemHandler
+        {
+            for (var t = root != null ? root.transform : null; t != null; t = t.parent)
+                if (t.gameObject.activeInHierarchy && t.GetComponents<T>().Any(c => !(c is Behaviour b) || b.isActiveAndEnabled)) return t.gameObject;
+            return null;
+        }
     }
 
     public partial class EventSystem : UIBehaviour
@@ -113,6 +121,8 @@ namespace UnityEngine.EventSystems
 
         [SerializeField] GameObject firstSelected;
         [NonSerialized] GameObject selected;
+        [NonSerialized] GameObject over;
+        [NonSerialized] readonly GameObject[] pressed = new GameObject[3];
         public GameObject firstSelectedGameObject { get => firstSelected; set => firstSelected = value; }
         public bool sendNavigationEvents { get; set; } = true;
         public int pixelDragThreshold { get; set; } = 10;
@@ -146,6 +156,7 @@ namespace UnityEngine.EventSystems
 
         void Update()
         {
+            if (current == this) ProcessPointer();
             if (current != this || !sendNavigationEvents || selected == null || !selected.activeInHierarchy) return;
             var data = new BaseEventData(this);
             ExecuteEvents.Execute<IUpdateSelectedHandler>(selected, data, (h, d) => h.OnUpdateSelected(d));
@@ -158,6 +169,56 @@ namespace UnityEngine.EventSystems
             }
             if (selected != null && Keys.WentDown(KeyCode.Return)) ExecuteEvents.Execute<ISubmitHandler>(selected, data, (h, d) => h.OnSubmit(d));
             if (selected != null && Keys.WentDown(KeyCode.Escape)) ExecuteEvents.Execute<ICancelHandler>(selected, data, (h, d) => h.OnCancel(d));
+        }
+    }
+
+    public partial class EventSystem
+    {
+        /// <summary>The object under the pointer: the one the start points at (UI.Pointed), while it is active and holds the
+        /// pointer in its rectangle.</summary>
+        static GameObject UnderPointer()
+        {
+            var target = UnityStandIn.UI.Pointed;
+            if (target == null || !target.activeInHierarchy || !(target.transform is RectTransform rect)) return null;
+            return rect.rect.Contains(rect.InverseTransformPoint(Keys.MousePosition)) ? target : null;
+        }
+
+        /// <summary>As the input module does: the objects the pointer leaves and enters (up to their common parent), then each
+        /// mouse button's down to the object under the pointer (or its nearest ancestor that takes it), up to the same object,
+        /// and a click when it is released over the object that took the down.</summary>
+        void ProcessPointer()
+        {
+            var now = UnderPointer();
+            var data = new PointerEventData(this) { position = Keys.MousePosition, pointerEnter = now };
+            if (now != over)
+            {
+                var common = over == null || now == null ? null : over.transform.GetComponentsInParent<Transform>(true).Intersect(now.transform.GetComponentsInParent<Transform>(true)).FirstOrDefault();
+                for (var t = over != null ? over.transform : null; t != null && t != common; t = t.parent)
+                    ExecuteEvents.Execute<IPointerExitHandler>(t.gameObject, data, (h, d) => h.OnPointerExit((PointerEventData)d));
+                over = now;
+                for (var t = now != null ? now.transform : null; t != null && t != common; t = t.parent)
+                    ExecuteEvents.Execute<IPointerEnterHandler>(t.gameObject, data, (h, d) => h.OnPointerEnter((PointerEventData)d));
+            }
+            for (int i = 0; i < 3; i++)
+            {
+                data.button = (PointerEventData.InputButton)i;
+                var key = i == 0 ? KeyCode.Mouse0 : i == 1 ? KeyCode.Mouse1 : KeyCode.Mouse2;
+                if (Keys.WentDown(key) && now != null)
+                {
+                    data.clickCount = 1;
+                    pressed[i] = ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(now, data, (h, d) => h.OnPointerDown((PointerEventData)d))
+                                 ?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(now);
+                }
+                if (Keys.WentUp(key) && pressed[i] != null)
+                {
+                    var press = pressed[i];
+                    pressed[i] = null;
+                    data.pointerPress = press;
+                    ExecuteEvents.Execute<IPointerUpHandler>(press, data, (h, d) => h.OnPointerUp((PointerEventData)d));
+                    if (press == ExecuteEvents.GetEventHandler<IPointerClickHandler>(now))
+                        ExecuteEvents.Execute<IPointerClickHandler>(press, data, (h, d) => h.OnPointerClick((PointerEventData)d));
+                }
+            }
         }
     }
 
