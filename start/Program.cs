@@ -50,7 +50,8 @@ namespace Start
 
         static void Run(float seconds) => Engine.Run(seconds, FrameLength);
 
-        /// <summary>One typed word: KEY (pressed for a frame), KEY:SECONDS (held), wait:SECONDS, text:WORDS.</summary>
+        /// <summary>One typed word: KEY (pressed for a frame), KEY+KEY (held together), KEY:SECONDS (held), wait:SECONDS,
+        /// text:WORDS, point:NAME.</summary>
         public static void Typed(string word)
         {
             int colon = word.IndexOf(':', 1);
@@ -58,21 +59,59 @@ namespace Start
             string arg = colon > 0 ? word.Substring(colon + 1) : null;
             if (name == "wait") { Run(Seconds(arg, 1)); return; }
             if (name == "text") { Keys.Type(arg?.Replace('_', ' ') ?? ""); Run(FrameLength); return; }
-            if (!Keys.TryParse(name, out var key)) { Console.WriteLine("[start] unknown key: " + name); return; }
-            Keys.Press(key);
+            if (name == "point") { Point(arg); return; }
+            var keys = new List<KeyCode>();
+            foreach (var part in name.Length > 1 ? name.Split('+') : new[] { name })
+            {
+                if (!Keys.TryParse(part, out var key)) { Console.WriteLine("[start] unknown key: " + part); return; }
+                keys.Add(key);
+            }
+            keys.ForEach(Keys.Press);
             Run(arg == null ? FrameLength * 2 : Seconds(arg, FrameLength));
-            Keys.Release(key);
+            keys.ForEach(Keys.Release);
+            Run(FrameLength * 2);
+        }
+
+        /// <summary>Moves the pointer onto the first active interface object of that name (underscores for spaces); a path
+        /// NAME/CHILD or NAME/N goes on to a child by name or to the Nth active child (from 0); with no name, off the interface.</summary>
+        static void Point(string path)
+        {
+            GameObject target = null;
+            if (!string.IsNullOrEmpty(path))
+            {
+                var parts = path.Replace('_', ' ').Split('/');
+                IEnumerable<Transform> found = UnityEngine.Object.FindObjectsOfType<RectTransform>().Where(t => t.name == parts[0]);
+                foreach (var part in parts.Skip(1))
+                    found = found.SelectMany(t =>
+                    {
+                        var children = t.Cast<Transform>().Where(c => c.gameObject.activeInHierarchy);
+                        return int.TryParse(part, out int n) ? children.Skip(n).Take(1) : children.Where(c => c.name == part);
+                    }).ToList();
+                target = found.Select(t => t.gameObject).FirstOrDefault();
+                if (target == null) { Console.WriteLine("[start] nothing on the interface at " + path); return; }
+            }
+            UI.PointAt(target);
             Run(FrameLength * 2);
         }
 
         static readonly Dictionary<string, bool> shown = new Dictionary<string, bool>();
         static readonly Dictionary<BaseHealth, int> healths = new Dictionary<BaseHealth, int>();
         static Vector3? playerAt;
+        static GameObject selected;
 
         /// <summary>Prints what a player would see change that no text shows: a window opening or closing, a creature
-        /// hurt, the player moving.</summary>
+        /// hurt, the player moving, the highlighted (selected) button or slot.</summary>
         static void Watch()
         {
+            var now = UnityEngine.EventSystems.EventSystem.current?.currentSelectedGameObject;
+            if (now != selected && now != null)
+            {
+                // a button's label (a slot's text is its count)
+                var label = now.GetComponent<VelsaVel.EasyInventory.Slot>() != null ? null
+                    : now.GetComponentsInChildren<TMPro.TMP_Text>().Select(t => t.text).FirstOrDefault(t => !string.IsNullOrEmpty(t));
+                Console.WriteLine("[selected] " + now.name + (label != null && label != now.name ? ": " + label : ""));
+            }
+            selected = now;
             foreach (var ui in UnityEngine.Object.FindObjectsOfType<BasicUI>(true))
             {
                 bool visible = ui.IsVisible;
