@@ -75,11 +75,15 @@ namespace Start
             var root = Make("overlay-inventory-canvas", null, typeof(Canvas));
             var slots = root.AddComponent<VelsaVel.EasyInventory.SlotsManager>();
             var tooltips = root.AddComponent<VelsaVel.EasyInventory.TooltipManager>();
-            Set(slots, "activeMoveItemSlot", Add<VelsaVel.EasyInventory.Slot>("Move Item Slot", root.transform));
+            // the carried item follows the pointer and takes no clicks itself, nor is it a button to move to
+            var moveItemSlot = Add<VelsaVel.EasyInventory.Slot>("Move Item Slot", root.transform);
+            Set(moveItemSlot, "draggable", false);
+            Set(slots, "activeMoveItemSlot", moveItemSlot);
             var tooltip = Make("Tooltip", root.transform, typeof(Image), typeof(LayoutElement));
             Set(tooltips, "tooltipTransform", tooltip.transform);
             Set(tooltips, "tooltipContentText", Add<TMPro.TextMeshProUGUI>("Content", tooltip.transform));
             Fill(root);
+            ((Button)Get(moveItemSlot, "button")).interactable = false;
             return root;
         }
 

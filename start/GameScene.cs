@@ -1,5 +1,7 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 using VelsaVel.EasyInventory;
 using static Start.Wiring;
@@ -158,17 +160,70 @@ namespace Start
         {
             var canvas = Make("Interface", null, typeof(Canvas));
             var inventory = Make("Player Inventory", canvas.transform, typeof(PlayerInventory));
+            // the equipment in a column left of the backpack's four columns of three
             var equipment = Add<Inventory>("Equipment", inventory.transform);
+            SlotGrid(equipment.gameObject, -240, 0, 1, 5);
             foreach (var type in new[] { ItemType.Head, ItemType.Face, ItemType.Body, ItemType.Weapon, ItemType.Tool })
             {
-                var slot = Add<Slot>(type + " Slot", equipment.transform);
+                var slot = SlotParts(Make(type + " Slot", equipment.transform, typeof(Slot)));
                 Set(slot, "allTypesSupported", false);
                 Set(slot, "supportedTypes", new[] { type });
             }
             var backpack = Add<Inventory>("Backpack", inventory.transform);
-            for (int i = 0; i < 12; i++) Add<Slot>("Slot " + i, backpack.transform);
+            SlotGrid(backpack.gameObject, 40, 0, 4, 3);
+            for (int i = 0; i < 12; i++) SlotParts(Make("Slot " + i, backpack.transform, typeof(Slot)));
+            // a click with an item carried drops it unless over these; over the player's preview it uses the item
+            Set(inventory.GetComponent<PlayerInventory>(), "inventoryRects", new[] { (RectTransform)equipment.transform, (RectTransform)backpack.transform });
+            Set(inventory.GetComponent<PlayerInventory>(), "playerRect", At(Make("Player Preview", inventory.transform).transform, -360, 0));
             var pause = Make("Pause Menu", canvas.transform, typeof(PauseMenu));
             Fill(canvas);
+        }
+
+        /// <summary>Lays a container's slots out in a grid of 60-pixel cells, the given number of columns wide and rows
+        /// high, centred at the given place on its parent.</summary>
+        static void SlotGrid(GameObject container, float x, float y, int columns, int rows)
+        {
+            var grid = container.AddComponent<GridLayoutGroup>();
+            grid.cellSize = new Vector2(60, 60);
+            grid.spacing = new Vector2(10, 10);
+            ((RectTransform)container.transform).sizeDelta = new Vector2(columns * 70 - 10, rows * 70 - 10);
+            At(container.transform, x, y);
+        }
+
+        /// <summary>Places an object of the interface at a point from its parent's centre.</summary>
+        static T At<T>(T part, float x, float y) where T : Component
+        {
+            ((RectTransform)part.transform).anchoredPosition = new Vector2(x, y);
+            return part;
+        }
+
+        /// <summary>A slot as the game's slot prefab has it: a background, its button on the slot itself, and an event
+        /// trigger that tells the slot when the pointer enters or leaves it and when it is selected.</summary>
+        static Slot SlotParts(GameObject slot)
+        {
+            slot.AddComponent<Image>();
+            var script = slot.GetComponent<Slot>();
+            Set(script, "button", slot.GetComponent<Button>() ?? slot.AddComponent<Button>());
+            slot.AddComponent<SlotEvents>();
+            return script;
+        }
+
+        /// <summary>The slot prefab's event trigger, which each copy makes to its own slot.</summary>
+        class SlotEvents : MonoBehaviour
+        {
+            void Awake()
+            {
+                var slot = GetComponent<Slot>();
+                var trigger = gameObject.AddComponent<EventTrigger>();
+                foreach (var (type, call) in new (EventTriggerType, UnityEngine.Events.UnityAction<BaseEventData>)[]
+                    { (EventTriggerType.PointerEnter, slot.OnPointerEnter), (EventTriggerType.PointerExit, slot.OnPointerExit),
+                      (EventTriggerType.Select, slot.OnSelect), (EventTriggerType.Deselect, slot.OnDeselect) })
+                {
+                    var entry = new EventTrigger.Entry { eventID = type };
+                    entry.callback.AddListener(call);
+                    trigger.triggers.Add(entry);
+                }
+            }
         }
     }
 }

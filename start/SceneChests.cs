@@ -21,7 +21,9 @@ namespace Start
             var chests = Make("Chests Manager", canvas, typeof(ChestsManager));
             var chestWindow = Make("Chest Window", chests.transform, typeof(ChestWindow), typeof(WindowColorController));
             Set(chestWindow.GetComponent<ChestWindow>(), "nameHeaderText", Add<TextMeshProUGUI>("Chest Name", chestWindow.transform));
-            Set(chestWindow.GetComponent<ChestWindow>(), "windowLayoutElement", Add<LayoutElement>("Chest Slots", chestWindow.transform));
+            var chestSlots = Make("Chest Slots", chestWindow.transform, typeof(LayoutElement));
+            SlotGrid(chestSlots, -200, 0, 3, 3);
+            Set(chestWindow.GetComponent<ChestWindow>(), "windowLayoutElement", chestSlots.GetComponent<LayoutElement>());
             PlayerSlots(chests.transform);
             Fill(chests);
 
@@ -30,6 +32,12 @@ namespace Start
             {
                 var processor = Make(style + " Window", furnaces.transform, typeof(ProcessorWindow));
                 Set(processor.GetComponent<ProcessorWindow>(), "headerText", Add<TextMeshProUGUI>(style + " Name", processor.transform));
+                foreach (var side in new[] { "Input", "Output" })
+                {
+                    var slots = Make(side + " Slots", processor.transform);
+                    SlotGrid(slots, side == "Input" ? -300 : -140, 0, 2, 1);
+                    Set(processor.GetComponent<ProcessorWindow>(), side.ToLower() + "SlotsBase", slots.transform);
+                }
                 Set(furnaces.GetComponent<FurnacesManager>(), "generic" + style + "Window", processor.GetComponent<ProcessorWindow>());
             }
             PlayerSlots(furnaces.transform);
@@ -70,11 +78,18 @@ namespace Start
             Fill(furnace);
         }
 
-        /// <summary>The player's slots shown beside a chest or furnace; Use moves the selected item across.</summary>
+        /// <summary>The player's slots shown beside a chest or furnace; Use moves the selected item across. A click with an
+        /// item carried drops it only outside the window.</summary>
         static void PlayerSlots(Transform window)
         {
             var slots = Make("Player Inventory Instance", window, typeof(PlayerInventoryInstance)).GetComponent<PlayerInventoryInstance>();
             Set(slots, "mayItemsBeUsedViaInteractInput", true);
+            ((RectTransform)window).sizeDelta = new Vector2(800, 400);
+            Set(slots, "noDiscardBounds", new[] { (RectTransform)window });
+            // the player's slots come here while the window is open: right of the window's own, four to a row
+            var slotsBase = Make("Player Slots", slots.transform);
+            SlotGrid(slotsBase, 200, 0, 4, 5);
+            Set(slots, "slotsBase", slotsBase.transform);
         }
 
         /// <summary>A slot prefab on the UI: a RectTransform with the slot's components.</summary>
@@ -83,6 +98,7 @@ namespace Start
             var slot = new GameObject(name);
             slot.AddComponent<RectTransform>();
             foreach (var t in components) slot.AddComponent(t);
+            SlotParts(slot);
             Fill(slot);
             return slot;
         }

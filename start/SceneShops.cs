@@ -20,15 +20,17 @@ namespace Start
                 var go = Make("Shop Window " + count, shops.transform);
                 Set(window, "window", go);
                 Set(window, "shopNameText", Add<TextMeshProUGUI>("Shop Name", go.transform));
+                var slots = Make("Shop Slots", go.transform);
+                SlotGrid(slots, 0, 40, 6, 2);
                 for (int i = 0; i < count; i++)
                 {
-                    var slotObject = Make("Shop Slot " + i, go.transform, typeof(Image), typeof(Button), typeof(ShopSlot));
-                    var slot = slotObject.GetComponent<ShopSlot>();
-                    Set(slot, "button", slotObject.GetComponent<Button>());
-                    slotObject.GetComponent<Button>().onClick.AddListener(slot.OnInteract);
+                    var slot = (ShopSlot)SlotParts(Make("Shop Slot " + i, slots.transform, typeof(Button), typeof(ShopSlot)));
+                    // a click buys from the slot (its button), it does not pick the item up
+                    Set(slot, "draggable", false);
+                    slot.GetComponent<Button>().onClick.AddListener(slot.OnInteract);
                 }
             }
-            Button("Close", shops.transform, shops.OnCloseButton, "X");
+            At(Button("Close", shops.transform, shops.OnCloseButton, "X"), 240, 160);
             // the player's balance, kept up to date by the element itself
             var balance = Make("Balance", shops.transform, typeof(MoneyInfoElement)).GetComponent<MoneyInfoElement>();
             Set(balance, "text", Add<TextMeshProUGUI>("Balance Text", balance.transform));
@@ -38,13 +40,17 @@ namespace Start
             var price = Make("Price", popup.transform, typeof(MoneyInfoElement));
             Set(price.GetComponent<MoneyInfoElement>(), "text", Add<TextMeshProUGUI>("Price Text", price.transform));
             Set(shops, "priceElement", price.GetComponent<MoneyInfoElement>());
-            Set(shops, "buySlot", Add<Slot>("Buy Slot", popup.transform));
+            Set(shops, "buySlot", At(Add<Slot>("Buy Slot", popup.transform), 0, 120));
             Set(shops, "buyCountText", Add<TextMeshProUGUI>("Buy Count", popup.transform));
-            Set(shops, "buyLessCountButton", Button("Less", popup.transform, shops.OnLessAmountButton, "-"));
-            Set(shops, "buyMiddleCountButton", Button("Middle", popup.transform, shops.OnMiddleAmountButton, "1/32"));
-            Set(shops, "buyMoreCountButton", Button("More", popup.transform, shops.OnMoreAmountButton, "+"));
-            Set(shops, "buyButton", Button("Buy", popup.transform, shops.OnBuyButton, "Buy"));
-            Button("Close Popup", popup.transform, shops.OnCloseBuyPopupWindowButton, "X");
+            // the count's buttons in a row above the Buy button
+            var counts = Add<HorizontalLayoutGroup>("Count Buttons", popup.transform);
+            counts.spacing = 10;
+            ((RectTransform)counts.transform).sizeDelta = new Vector2(320, 60);
+            Set(shops, "buyLessCountButton", Button("Less", counts.transform, shops.OnLessAmountButton, "-"));
+            Set(shops, "buyMiddleCountButton", Button("Middle", counts.transform, shops.OnMiddleAmountButton, "1/32"));
+            Set(shops, "buyMoreCountButton", Button("More", counts.transform, shops.OnMoreAmountButton, "+"));
+            Set(shops, "buyButton", At(Button("Buy", popup.transform, shops.OnBuyButton, "Buy"), 0, -100));
+            At(Button("Close Popup", popup.transform, shops.OnCloseBuyPopupWindowButton, "X"), 180, 160);
             Fill(shops.gameObject);
 
             var keeper = Make("Mountain Shop", null, typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(BoxCollider2D), typeof(MountainShopNew));

@@ -28,7 +28,7 @@ namespace Start
             return cam;
         }
 
-        static void EventSystem() => Make("EventSystem", null, typeof(UnityEngine.EventSystems.EventSystem));
+        static UnityEngine.EventSystems.EventSystem EventSystem() => Add<UnityEngine.EventSystems.EventSystem>("EventSystem");
 
         static Button Button(string name, Transform parent, UnityEngine.Events.UnityAction onClick, string label)
         {
@@ -54,21 +54,28 @@ namespace Start
             loading.allLoadingScreenGUI = new[] { loading.loadingScreenGUI };
             loading.loadingScreenGUI.color = new Color(1, 1, 1, 0);
             loading.loadingProgressSlider = Add<Slider>("Progress", canvas.transform);
+            // a bar that shows progress, not a control
+            loading.loadingProgressSlider.interactable = false;
             loading.backdrops = new[] { Sprite.Blank("loading backdrop") };
         }
 
         static void Menu()
         {
             Camera();
-            EventSystem();
+            var events = EventSystem();
             LoadingScreen();
             Make("Demo Helper", null, typeof(DemoHelper));
             var canvas = Make("Menu Canvas", null, typeof(Canvas));
             var menu = canvas.AddComponent<MenuScript>();
             canvas.AddComponent<AudioSource>().clip = AudioClip.Silent("click", 0.1f);
-            menu.playButton = Button("Play", canvas.transform, menu.PlayGame, "Play").gameObject;
-            Button("Settings", canvas.transform, () => menu.SettingsActive(true), "Settings");
-            Button("Exit", canvas.transform, menu.ExitGame, "Exit");
+            // the buttons one under another; Play is selected first, so the arrow keys move from it
+            var buttons = Add<VerticalLayoutGroup>("Menu Buttons", canvas.transform);
+            buttons.spacing = 20;
+            ((RectTransform)buttons.transform).sizeDelta = new Vector2(300, 240);
+            menu.playButton = Button("Play", buttons.transform, menu.PlayGame, "Play").gameObject;
+            events.firstSelectedGameObject = menu.playButton;
+            Button("Settings", buttons.transform, () => menu.SettingsActive(true), "Settings");
+            Button("Exit", buttons.transform, menu.ExitGame, "Exit");
             menu.fadeOut = Make("Fade Out", canvas.transform, typeof(Image));
             menu.fadeOut.SetActive(false);
             var fade = menu.fadeOut.AddComponent<Fade>();
