@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using VelsaVel.EasyInventory;
 using Xunit;
@@ -7,16 +6,12 @@ namespace Tests
 {
     public class ChestTests
     {
-        /// <summary>The pointer over one of the player's slots shown in an open window, as a player hovers it before pressing Use.</summary>
-        static void PointAt(int itemID)
-            => Object.FindObjectsOfType<Slot>().First(slot => slot.Item != null && slot.Item.ID == itemID && slot.GetComponentInParent<PlayerInventoryInstance>() != null).OnPointerEnter(null);
-
         /// <summary>From the menu's Play through the intro into the game, as a player comes (the windows open only once the loading screen reports the scene loaded).</summary>
         static Play IntoTheGame()
         {
             var play = new Play();
             play.Run(1);
-            play.Type("enter enter");
+            play.Type("enter");
             play.Run(Start.Assets.VideoLength + 4);
             return play;
         }
@@ -31,8 +26,8 @@ namespace Tests
             play.Type("d:2 wait:0.3 e wait:0.3");
             Assert.True(ChestsManager.IsAnyVisible);
             Assert.Contains("[ui] Chest Name: Chest", play.Log);
-            PointAt(3);
-            play.Type("u");
+            // the player's slots shown beside the chest's: the drumsticks lie in the backpack's first
+            play.Type("point:Player_Slots/Slot_0 u");
             Assert.Equal(2, chest.Inventory.ContainsCount(3));
             Assert.Equal(0, PlayerInventory.ContainsCount(3));
             play.Type("e");
@@ -56,13 +51,11 @@ namespace Tests
 
             play.Type("d:2.7 wait:0.3 e wait:0.3");
             Assert.True(FurnacesManager.IsAnyVisible);
-            // a drumstick cannot be baked: the furnace does not take it
-            PointAt(3);
-            play.Type("u");
+            // a drumstick (in the backpack's second slot) cannot be baked: the furnace does not take it
+            play.Type("point:Slot_1 u");
             Assert.Equal(0, furnace.InputInventory.ContainsCount(3));
             Assert.Equal(1, PlayerInventory.ContainsCount(3));
-            PointAt(93);
-            play.Type("u");
+            play.Type("point:Slot_0 u");
             Assert.Equal(1, furnace.InputInventory.ContainsCount(93));
 
             play.Run(2);

@@ -21,7 +21,7 @@ namespace Tests
             SceneManager.LoadScene("Menu");
             play.Run(1);
             Assert.False(DemoHelper.popupOpen);
-            play.Type("enter enter");
+            play.Type("enter");
             play.Run(2);
             Assert.Equal("Menu", SceneManager.GetActiveScene().name);
             Assert.True(DemoHelper.popupOpen);

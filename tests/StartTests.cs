@@ -13,8 +13,8 @@ namespace Tests
             play.Run(1);
             Assert.Equal("Menu", SceneManager.GetActiveScene().name);
 
-            // the first Enter selects Play, the second presses it; a new account starts with the intro
-            play.Type("enter enter");
+            // Enter presses Play, which the menu selects first; a new account starts with the intro
+            play.Type("enter");
             play.Run(2);
             Assert.Equal("IntroMovie", SceneManager.GetActiveScene().name);
             play.Run(Start.Assets.VideoLength + 2);
