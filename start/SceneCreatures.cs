@@ -84,7 +84,7 @@ namespace Start
             float from = at;
             at = at < 0 ? 0 : at + Time.deltaTime * animator.speed;
             foreach (var e in clip.events)
-                if (e.time > from && e.time <= at) SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
+                if (e.time > from && e.time <= at) SendMessage(e.functionName, e.intParameter, SendMessageOptions.DontRequireReceiver);
             if (at >= clip.length) at = -1;
         }
     }
