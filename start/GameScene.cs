@@ -135,7 +135,8 @@ namespace Start
 
         static GameObject Player()
         {
-            var player = Make("Player", null, typeof(Rigidbody2D), typeof(Animator), typeof(AudioSource), typeof(PlayerColliders), typeof(Player));
+            // the player's own SpriteRenderer, which the lighting zones read (Lighting2, EnableLightingWhenInTrigger)
+            var player = Make("Player", null, typeof(Rigidbody2D), typeof(Animator), typeof(AudioSource), typeof(SpriteRenderer), typeof(PlayerColliders), typeof(Player));
             player.tag = "Player";
             player.layer = 8;
             player.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
@@ -155,7 +156,6 @@ namespace Start
             Set(colliders, "feetCollider", feet);
             Set(colliders, "groundCheckCollider", ground);
             Set(colliders, "centerCollider", center);
-            Add<SpriteRenderer>("Sprite", player.transform);
             return player;
         }
 

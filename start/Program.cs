@@ -68,9 +68,10 @@ namespace Start
         static readonly Dictionary<string, bool> shown = new Dictionary<string, bool>();
         static readonly Dictionary<BaseHealth, int> healths = new Dictionary<BaseHealth, int>();
         static Vector3? playerAt;
+        static int? playerHealth;
 
         /// <summary>Prints what a player would see change that no text shows: a window opening or closing, a creature
-        /// hurt, the player moving.</summary>
+        /// or the player hurt, the player moving.</summary>
         static void Watch()
         {
             foreach (var ui in UnityEngine.Object.FindObjectsOfType<BasicUI>(true))
@@ -90,6 +91,9 @@ namespace Start
             if (at.HasValue && (!playerAt.HasValue || Vector3.Distance(at.Value, playerAt.Value) > 0.1f))
                 Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "[player] at ({0:0.0}, {1:0.0})", at.Value.x, at.Value.y));
             playerAt = at;
+            int? life = player != null ? (int)global::Player.Health : (int?)null;
+            if (life.HasValue && playerHealth.HasValue && life != playerHealth) Console.WriteLine("[health] Player: " + life);
+            playerHealth = life;
         }
 
         static float Seconds(string s, float fallback) => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : fallback;
