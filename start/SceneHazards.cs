@@ -16,24 +16,13 @@ namespace Start
 
             var splashes = Make("Splash Pool", null, typeof(SplashPool)).GetComponent<SplashPool>();
             for (int i = 0; i < 3; i++) Make("Splash " + i, splashes.transform, typeof(AudioSource));
-            splashes.waterClips.Add(AudioClip.Silent("splash", 0.5f));
-            splashes.lavaClips.Add(AudioClip.Silent("lava splash", 0.5f));
+            Fill(splashes.gameObject);
 
-            var water = Zone("Water", null, 63, 0.4f, 6, 3, typeof(Water)).GetComponent<Water>();
-            water.gameObject.layer = 4;
-            // what plays under the water and again above it: the music and the four ambient tracks
-            water.enterWaterTracks = new AudioClip[5];
-            water.exitWaterTracks = new AudioClip[5];
-            for (int i = 0; i < 5; i++)
-            {
-                water.enterWaterTracks[i] = AudioClip.Silent("under water " + i, 4);
-                water.exitWaterTracks[i] = AudioClip.Silent("above water " + i, 4);
-            }
-            Fill(water.gameObject);
+            var water = Zone("Water", null, 63, 0.4f, 6, 3, typeof(Water));
+            water.layer = 4;
+            Fill(water);
 
-            var cold = Zone("Cold Zone", null, 71, 0.9f, 6, 4, typeof(ColdZone)).GetComponent<ColdZone>();
-            Set(cold, "freezingAudioClips", new[] { AudioClip.Silent("freezing", 1) });
-            Fill(cold.gameObject);
+            Fill(Zone("Cold Zone", null, 71, 0.9f, 6, 4, typeof(ColdZone)));
 
             var thorns = Zone("Thorns", null, 77, -0.6f, 2, 1, typeof(DamageEntity)).GetComponent<DamageEntity>();
             Set(thorns, "affectPlayer", true);

@@ -74,7 +74,6 @@ namespace Start
             {
                 var arrow = Thrown("Arrow", new Vector2(0.6f, 0.1f), typeof(PlayerArrow));
                 arrow.GetComponent<PlayerArrow>().rigidbody2d = arrow.GetComponent<Rigidbody2D>();
-                Set(arrow.GetComponent<PlayerArrow>(), "hitClips", new[] { AudioClip.Silent("arrow hit", 0.3f) });
                 Fill(arrow);
                 return arrow;
             });
@@ -83,7 +82,6 @@ namespace Start
                 var tomahawk = Thrown("Tomahawk", new Vector2(0.4f, 0.4f), typeof(Tomahawk), typeof(DamageEntity));
                 // flies away from the player's front, which is at -x while the scale is positive
                 Set(tomahawk.GetComponent<Tomahawk>(), "throwStrength", new Vector2(-12, 1));
-                Set(tomahawk.GetComponent<Tomahawk>(), "hitClips", new[] { AudioClip.Silent("tomahawk hit", 0.3f) });
                 HurtsWith(tomahawk.GetComponent<DamageEntity>(), ItemNameID.Tomahawk, true);
                 // its handle lands on the ground (layer 28 meets only the ground) where its blade misses
                 var handle = Add<BoxCollider2D>("Handle", tomahawk.transform);
