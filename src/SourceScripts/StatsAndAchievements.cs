@@ -1170,8 +1170,6 @@ public class StatsAndAchievements : MonoBehaviour
             StatsAndAchievementsSaveData data = (StatsAndAchievementsSaveData)bf.Deserialize(file);
             file.Close();
 
-            sepiaOn = data.sepiaOn;
-
             if (data.achievements != null)
             {
                 for (int i = 0; i < data.achievements.Length; i++)
@@ -1270,6 +1268,7 @@ public class StatsAndAchievements : MonoBehaviour
             offendedPumpkin = data.offendedPumpkin;
             enteredHillsTower = data.enteredHillsTower;
             hasAllAppleTypes = data.hasAllAppleTypes;
+            sepiaOn = data.sepiaOn;
         }
     }
 
