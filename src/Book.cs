@@ -301,6 +301,10 @@ public class Book : MonoBehaviour
                                          StatsAndAchievements.getInstance.allAchievements[this.activeAchievement + 3].GetIcon(),
                                          StatsAndAchievements.getInstance.allAchievements[this.activeAchievement + 3].name,
                                          StatsAndAchievements.getInstance.allAchievements[this.activeAchievement + 3].identification);
+            this.achievements[4].SetData(StatsAndAchievements.getInstance.allAchievements[this.activeAchievement + 4].Achieved,
+                                         StatsAndAchievements.getInstance.allAchievements[this.activeAchievement + 4].GetIcon(),
+                                         StatsAndAchievements.getInstance.allAchievements[this.activeAchievement + 4].name,
+                                         StatsAndAchievements.getInstance.allAchievements[this.activeAchievement + 4].identification);
         }
         this.ArrowCheck();
     }
@@ -420,7 +424,6 @@ public class Book : MonoBehaviour
             if (File.Exists(SData.SpecificAccountDataPath(i) + "Data.secure"))
             {
                 BinaryFormatter bf = new BinaryFormatter();
-                bf.Binder = new SaveDataBinder(typeof(GameDataSave));
                 FileStream file = File.Open(SData.SpecificAccountDataPath(i) + "Data.secure", FileMode.Open);
                 GameDataSave data = (GameDataSave)bf.Deserialize(file);
                 file.Close();
