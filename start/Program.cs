@@ -14,10 +14,12 @@ namespace Start
 
         public static int Main(string[] args)
         {
-            string data = Game.DefaultDataPath();
+            string data = Game.DefaultDataPath(), enums = null;
             for (int i = 0; i < args.Length; i++)
                 if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
+                else if (args[i] == "--generate-enums" && i + 1 < args.Length) enums = args[++i];
             Engine.Logged += (type, text) => Console.WriteLine(type == LogType.Log ? text : "[" + type + "] " + text);
+            if (enums != null) return Enums.Generate(enums);
             UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("[scene] " + scene.name);
             // a text prints as it stands once it stops changing: several changes in a frame, or a line typed
             // out a letter a frame, print once

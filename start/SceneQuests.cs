@@ -100,6 +100,8 @@ namespace Start
                     new DialogueAnnouncer((int)Announcer.Tree, nameof(Announcer.Tree), Sprite.Blank("tree")),
                     new DialogueAnnouncer((int)Announcer.MentalCowboy, nameof(Announcer.MentalCowboy), Sprite.Blank("mental cowboy")) { audioPitch = 0.8f },
                 });
+                // the namespace the database's enum generators write in, as the game's Announcer and Region are
+                foreach (var settings in new[] { "regionSettings", "annoucerSettings" }) Set(Get(database, settings), "namespaceValue", "VelsaVel.EasyDialogue");
                 return database;
             });
         }

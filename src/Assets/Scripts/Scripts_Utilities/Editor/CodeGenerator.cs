@@ -7,7 +7,7 @@ namespace VelsaVel.Utilities
     {
         public static void GenerateEnumClass(string customNamespace, string enumName, string filePath, params EnumCodeValue[] enumValues)
         {
-            if (!Directory.Exists(filePath))
+            if (filePath != "" && !Directory.Exists(filePath))
             {
                 Directory.CreateDirectory(filePath);
             }
