@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 using VelsaVel.EasyInventory;
 using static Start.Wiring;
@@ -37,7 +40,7 @@ namespace Start
             data.dreamMoneyBag = Make("Dream Money Bag", data.transform, typeof(StealMoney)).GetComponent<StealMoney>();
             Make("Dream Handler", null, typeof(DreamHandler));
             Make("Demo Helper", null, typeof(DemoHelper));
-            Make("Stats And Achievements", null, typeof(StatsAndAchievements));
+            AchievementPopup(Make("Stats And Achievements", null, typeof(StatsAndAchievements)).transform);
             Interface();
             World();
             var ground = Make("Ground", null, typeof(BoxCollider2D));
@@ -122,26 +125,72 @@ namespace Start
             foreach (var people in new[] { new[] { typeof(McleanController) }, new[] { typeof(Airship) }, new[] { typeof(Oldman), typeof(AlwaysFacePlayer) }, new[] { typeof(WheelMan) },
                 new[] { typeof(RockzinGuard) }, new[] { typeof(Hobo), typeof(HoboController) }, new[] { typeof(Ranger) } })
             {
+                x += 5;
+                if (people[0] == typeof(Airship))
+                {
+                    Airship(x);
+                    continue;
+                }
                 var person = Make(people[0].Name, null, new[] { typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource) }.Concat(people).ToArray());
-                person.transform.position = new Vector3(x += 5, 0, 0);
-                if (people[0] == typeof(Airship)) Make("Airship Checkpoint", person.transform, typeof(BoxCollider2D), typeof(Checkpoint));
+                person.transform.position = new Vector3(x, 0, 0);
                 Fill(person);
+                Person(person, typeof(Dialogue).IsAssignableFrom(people[0]));
             }
             var dog = Make("Dog", null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(Dog));
             dog.transform.position = new Vector3(-9, 0, 0);
-            dog.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
             Fill(dog);
+            Person(dog, true);
+        }
+
+        /// <summary>The airship, which its own code moves by its transform: its box is the trigger that tells it the
+        /// player is aboard, its deck (airshipColliders) ground that the player stands on above the way, its
+        /// checkpoint a trigger.</summary>
+        static void Airship(float x)
+        {
+            var airship = Make("Airship", null, typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(global::Airship));
+            airship.transform.position = new Vector3(x, 0, 0);
+            var aboard = airship.GetComponent<BoxCollider2D>();
+            aboard.isTrigger = true;
+            aboard.size = new Vector2(6, 2);
+            aboard.offset = new Vector2(0, 3);
+            var deck = Add<BoxCollider2D>("Airship Deck", airship.transform);
+            deck.gameObject.layer = LayerMask.NameToLayer("Locations");
+            deck.size = new Vector2(6, 0.4f);
+            deck.offset = new Vector2(0, 2);
+            airship.GetComponent<global::Airship>().airshipColliders = deck.gameObject;
+            Make("Airship Checkpoint", airship.transform, typeof(BoxCollider2D), typeof(Checkpoint)).GetComponent<BoxCollider2D>().isTrigger = true;
+            Fill(airship);
+        }
+
+        /// <summary>A person's (or the dog's) body, which the player walks through: on layer 12, which the game's
+        /// IgnoreLayerCollision sets to ignore the player's layer 8, with the parts the wiring gave it. One that the
+        /// player talks to (or interacts with) on coming near has its own box as the trigger that waits for the
+        /// player, and its body on a child.</summary>
+        static void Person(GameObject person, bool talks)
+        {
+            person.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
+            if (!talks)
+            {
+                foreach (var part in person.GetComponentsInChildren<Transform>(true)) part.gameObject.layer = 12;
+                return;
+            }
+            var near = person.GetComponent<BoxCollider2D>();
+            near.isTrigger = true;
+            near.size = new Vector2(2, 2);
+            Add<BoxCollider2D>("Body", person.transform).gameObject.layer = 12;
         }
 
         static GameObject Player()
         {
-            var player = Make("Player", null, typeof(Rigidbody2D), typeof(Animator), typeof(AudioSource), typeof(PlayerColliders), typeof(Player));
+            // the player's own SpriteRenderer, which the lighting zones read (Lighting2, EnableLightingWhenInTrigger)
+            var player = Make("Player", null, typeof(Rigidbody2D), typeof(Animator), typeof(AudioSource), typeof(SpriteRenderer), typeof(PlayerColliders), typeof(Player));
             player.tag = "Player";
             player.layer = 8;
             player.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
             var body = player.AddComponent<BoxCollider2D>();
             body.size = new Vector2(0.8f, 1.8f);
             var feet = Add<BoxCollider2D>("Feet", player.transform);
+            feet.gameObject.layer = 8;
             feet.size = new Vector2(0.6f, 0.2f);
             feet.offset = new Vector2(0, -0.9f);
             var ground = Add<BoxCollider2D>("Ground Check", player.transform);
@@ -155,20 +204,25 @@ namespace Start
             Set(colliders, "feetCollider", feet);
             Set(colliders, "groundCheckCollider", ground);
             Set(colliders, "centerCollider", center);
-            Add<SpriteRenderer>("Sprite", player.transform);
             return player;
         }
 
         static void Audio()
         {
             var audio = Make("Audio", null, typeof(AudioHandler)).GetComponent<AudioHandler>();
-            audio.universalTracks = new AudioClip[0];
+            // the clips the handler switches the tracks to, each at half volume on its track
+            audio.nightMusic = AudioClip.Silent("night-music", 0);
+            audio.nightAmbient = AudioClip.Silent("night-ambient", 0);
+            audio.darkMusic = AudioClip.Silent("dark-music", 0);
             var names = new[] { "Music", "Ambient 1", "Ambient 2", "Ambient 3", "Ambient 4" };
             var sources = new AudioSource[names.Length];
             for (int i = 0; i < names.Length; i++)
             {
                 var track = Make(names[i], audio.transform, typeof(AudioSource), typeof(VolumeController)).GetComponent<VolumeController>();
                 track.audioSource = sources[i] = track.GetComponent<AudioSource>();
+                track.trackType = i == 0 ? AudioInformation.AudioType.Music : AudioInformation.AudioType.Ambient;
+                track.tracks = i == 0 ? new List<AudioTrack> { new AudioTrack(audio.nightMusic, 0.5f), new AudioTrack(audio.darkMusic, 0.5f) }
+                    : new List<AudioTrack> { new AudioTrack(audio.nightAmbient, 0.5f) };
                 audio.tracks[i] = track;
             }
             audio.musicTrack = sources[0];
@@ -177,6 +231,16 @@ namespace Start
             audio.ambTrack3 = sources[3];
             audio.ambTrack4 = sources[4];
             Fill(audio.gameObject);
+        }
+
+        /// <summary>The popup that an unlocked achievement shows (its animator restarted, its icon the achievement's), with its title.</summary>
+        static void AchievementPopup(Transform stats)
+        {
+            var canvas = Make("Achievement Canvas", stats, typeof(Canvas));
+            var popup = Make("Achievement Popup", canvas.transform, typeof(Animator), typeof(InGameAchievementData));
+            popup.GetComponent<InGameAchievementData>().icon = Add<UnityEngine.UI.Image>("Achievement Icon", popup.transform);
+            Add<UnityEngine.UI.Text>("Achievement Title", popup.transform).text = "Achievement unlocked!";
+            popup.SetActive(false);
         }
 
         static void Sun()
@@ -202,17 +266,70 @@ namespace Start
         {
             var canvas = Make("Interface", null, typeof(Canvas));
             var inventory = Make("Player Inventory", canvas.transform, typeof(PlayerInventory));
+            // the equipment in a column left of the backpack's four columns of three
             var equipment = Add<Inventory>("Equipment", inventory.transform);
+            SlotGrid(equipment.gameObject, -240, 0, 1, 5);
             foreach (var type in new[] { ItemType.Head, ItemType.Face, ItemType.Body, ItemType.Weapon, ItemType.Tool })
             {
-                var slot = Add<Slot>(type + " Slot", equipment.transform);
+                var slot = SlotParts(Make(type + " Slot", equipment.transform, typeof(Slot)));
                 Set(slot, "allTypesSupported", false);
                 Set(slot, "supportedTypes", new[] { type });
             }
             var backpack = Add<Inventory>("Backpack", inventory.transform);
-            for (int i = 0; i < 12; i++) Add<Slot>("Slot " + i, backpack.transform);
+            SlotGrid(backpack.gameObject, 40, 0, 4, 3);
+            for (int i = 0; i < 12; i++) SlotParts(Make("Slot " + i, backpack.transform, typeof(Slot)));
+            // a click with an item carried drops it unless over these; over the player's preview it uses the item
+            Set(inventory.GetComponent<PlayerInventory>(), "inventoryRects", new[] { (RectTransform)equipment.transform, (RectTransform)backpack.transform });
+            Set(inventory.GetComponent<PlayerInventory>(), "playerRect", At(Make("Player Preview", inventory.transform).transform, -360, 0));
             var pause = Make("Pause Menu", canvas.transform, typeof(PauseMenu));
             Fill(canvas);
+        }
+
+        /// <summary>Lays a container's slots out in a grid of 60-pixel cells, the given number of columns wide and rows
+        /// high, centred at the given place on its parent.</summary>
+        static void SlotGrid(GameObject container, float x, float y, int columns, int rows)
+        {
+            var grid = container.AddComponent<GridLayoutGroup>();
+            grid.cellSize = new Vector2(60, 60);
+            grid.spacing = new Vector2(10, 10);
+            ((RectTransform)container.transform).sizeDelta = new Vector2(columns * 70 - 10, rows * 70 - 10);
+            At(container.transform, x, y);
+        }
+
+        /// <summary>Places an object of the interface at a point from its parent's centre.</summary>
+        static T At<T>(T part, float x, float y) where T : Component
+        {
+            ((RectTransform)part.transform).anchoredPosition = new Vector2(x, y);
+            return part;
+        }
+
+        /// <summary>A slot as the game's slot prefab has it: a background, its button on the slot itself, and an event
+        /// trigger that tells the slot when the pointer enters or leaves it and when it is selected.</summary>
+        static Slot SlotParts(GameObject slot)
+        {
+            slot.AddComponent<Image>();
+            var script = slot.GetComponent<Slot>();
+            Set(script, "button", slot.GetComponent<Button>() ?? slot.AddComponent<Button>());
+            slot.AddComponent<SlotEvents>();
+            return script;
+        }
+
+        /// <summary>The slot prefab's event trigger, which each copy makes to its own slot.</summary>
+        class SlotEvents : MonoBehaviour
+        {
+            void Awake()
+            {
+                var slot = GetComponent<Slot>();
+                var trigger = gameObject.AddComponent<EventTrigger>();
+                foreach (var (type, call) in new (EventTriggerType, UnityEngine.Events.UnityAction<BaseEventData>)[]
+                    { (EventTriggerType.PointerEnter, slot.OnPointerEnter), (EventTriggerType.PointerExit, slot.OnPointerExit),
+                      (EventTriggerType.Select, slot.OnSelect), (EventTriggerType.Deselect, slot.OnDeselect) })
+                {
+                    var entry = new EventTrigger.Entry { eventID = type };
+                    entry.callback.AddListener(call);
+                    trigger.triggers.Add(entry);
+                }
+            }
         }
     }
 }
