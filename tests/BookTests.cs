@@ -1,16 +1,11 @@
 using System.IO;
 using System.Linq;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityStandIn;
 using Xunit;
 
 namespace Tests
 {
     public class BookTests
     {
-        static void Click(string button) => UI.Click(Object.FindObjectsOfType<Button>(true).First(b => b.name == button));
-
         [Fact]
         public void TheBookPlaysAnUnlockedMovieRefusesALockedOneAndPagesToTheLastAchievement()
         {
@@ -22,23 +17,23 @@ namespace Tests
             play.Run(1);
             Assert.DoesNotContain(play.Log, l => l.Contains("SerializationException"));
 
-            Click("Open Book");
+            play.Type("point:Open_Book click");
             Assert.Contains("[ui] Current Movie: Intro", play.Log);
-            Click("Intro");
+            play.Type("point:Intro click");
             Assert.True(VideoManager.isPlaying);
             Assert.Equal("0-intro", VideoManager.ActiveVideoClipName);
             play.Run(Start.Assets.VideoLength + 1);
             Assert.False(VideoManager.isVisible);
 
-            Click("Movie Right");
+            play.Type("point:Movie_Right click");
             Assert.Contains("[ui] Current Movie: Fighter Tree", play.Log);
-            Click("Fighter Tree");
+            play.Type("point:Fighter_Tree click");
             Assert.False(VideoManager.isPlaying);
 
-            Click("Page Right");
+            play.Type("point:Page_Right click");
             Assert.Contains("[ui] Achievement 1 Name: Chef's Helper", play.Log);
-            for (int i = 0; i < 100; i++) Click("Achievements Down");
-            Assert.Equal("Apple Collector", Object.FindObjectsOfType<Text>().First(t => t.name == "Achievement 5 Name").text);
+            play.Type("point:Achievements_Down " + string.Concat(Enumerable.Repeat("click ", 100)));
+            Assert.Contains("[ui] Achievement 5 Name: Apple Collector", play.Log);
         }
 
         [Fact]
