@@ -6,7 +6,7 @@ namespace Start
 {
     public static partial class Scenes
     {
-        /// <summary>The book on the interface: a Book button opens it; a page of the movies (each plays through the
+        /// <summary>The book on the interface: the Open Book button opens it; a page of the movies (each plays through the
         /// video manager once unlocked) and a page of the achievements, five rows at a time. And the screenshotter.</summary>
         static partial void Book()
         {
