@@ -108,6 +108,8 @@ namespace Start
                     new DialogueAnnouncer((int)Announcer.PasscodeCowboy, nameof(Announcer.PasscodeCowboy), Sprite.Blank("passcode cowboy")),
                     new DialogueAnnouncer((int)Announcer.Generic1, nameof(Announcer.Generic1), Sprite.Blank("villager")),
                 });
+                // the namespace the database's enum generators write in, as the game's Announcer and Region are
+                foreach (var settings in new[] { "regionSettings", "annoucerSettings" }) Set(Get(database, settings), "namespaceValue", "VelsaVel.EasyDialogue");
                 return database;
             });
         }
