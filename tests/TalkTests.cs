@@ -81,6 +81,7 @@ namespace Tests
             Assert.True(Hobo.Instance.Busy);
             for (int i = 0; i < 60 && Hobo.Instance.Busy; i++) play.Run(2);
             Assert.InRange(Hobo.Instance.transform.position.x, 46, 54);
+            PutPlayerAt(play, Hobo.Instance.transform.position.x);
             play.Type("e wait:2.5");
             Assert.Matches("found|discovered|got", play.Log.Last(l => l.StartsWith("[ui] Dialogue Text: I ")));
         }
