@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using UnityStandIn;
 
 namespace Start
@@ -35,6 +36,7 @@ namespace Start
                 foreach (var pair in changed) growing[pair.Key] = pair.Value;
                 changed.Clear();
             };
+            Engine.EndOfFrame += Bars(Console.WriteLine);
             Game.Boot(data);
             Run(0.5f);
             string line;
@@ -90,6 +92,26 @@ namespace Start
             if (at.HasValue && (!playerAt.HasValue || Vector3.Distance(at.Value, playerAt.Value) > 0.1f))
                 Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "[player] at ({0:0.0}, {1:0.0})", at.Value.x, at.Value.y));
             playerAt = at;
+        }
+
+        /// <summary>Prints each bar (Slider) of an active interface as a player sees it change: once a frame, in whole
+        /// numbers as the game's tooltips show them (a bar of 0 to 1 in hundredths); again when it is shown again.</summary>
+        public static Action Bars(Action<string> print)
+        {
+            var bars = new Dictionary<Slider, string>();
+            return () =>
+            {
+                // a bar drawn see-through (faded out) is not seen
+                var shown = UnityEngine.Object.FindObjectsOfType<Slider>().Where(b => !(b.GetComponent<Image>() is Image image && image.color.a == 0)).ToList();
+                foreach (var gone in bars.Keys.Except(shown).ToList()) bars.Remove(gone);
+                foreach (var bar in shown)
+                {
+                    string value = bar.maxValue - bar.minValue > 1 ? (int)bar.value + "/" + (int)bar.maxValue
+                        : string.Format(CultureInfo.InvariantCulture, "{0:0.##}/{1:0.##}", bar.value, bar.maxValue);
+                    if (!bars.TryGetValue(bar, out var was) || was != value) print("[bar] " + bar.name + ": " + value);
+                    bars[bar] = value;
+                }
+            };
         }
 
         static float Seconds(string s, float fallback) => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : fallback;

@@ -51,9 +51,12 @@ namespace Start
             var canvas = Make("Loading Screen Canvas", null, typeof(Canvas));
             var loading = canvas.AddComponent<global::LoadingScreen>();
             loading.loadingScreenGUI = Add<Image>("Backdrop", canvas.transform);
-            loading.allLoadingScreenGUI = new[] { loading.loadingScreenGUI };
             loading.loadingScreenGUI.color = new Color(1, 1, 1, 0);
             loading.loadingProgressSlider = Add<Slider>("Progress", canvas.transform);
+            // the progress bar fades in and out with the backdrop
+            var bar = loading.loadingProgressSlider.gameObject.AddComponent<Image>();
+            bar.color = new Color(1, 1, 1, 0);
+            loading.allLoadingScreenGUI = new[] { loading.loadingScreenGUI, bar };
             loading.backdrops = new[] { Sprite.Blank("loading backdrop") };
         }
 

@@ -14,11 +14,13 @@ namespace Tests
     {
         public readonly List<string> Log = new List<string>();
         public readonly string Data = Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
+        readonly Action bars;
 
         public Play(string firstScene = Start.Game.FirstScene)
         {
             Engine.Logged += Record;
             UIText.Changed += RecordText;
+            Engine.EndOfFrame += bars = Start.Program.Bars(Log.Add);
             Start.Game.Boot(Data, firstScene);
         }
 
@@ -32,6 +34,7 @@ namespace Tests
         {
             Engine.Logged -= Record;
             UIText.Changed -= RecordText;
+            Engine.EndOfFrame -= bars;
             Engine.Reset();
             try { Directory.Delete(Data, true); } catch (IOException) { }
         }
