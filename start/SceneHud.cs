@@ -1,0 +1,112 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using static Start.Wiring;
+
+namespace Start
+{
+    public static partial class Scenes
+    {
+        /// <summary>The player's HUD on the interface (health, hunger and energy bars, the money, the boss, autosave and
+        /// level-up bars, the quests tab), and the dead menu's part of the pause menu: its header and its Resume/Respawn button.</summary>
+        static partial void Hud()
+        {
+            var canvas = GameObject.Find("Interface").transform;
+            var hud = Make("Static Display", canvas, typeof(StaticDisplay)).GetComponent<StaticDisplay>();
+            foreach (var stat in new[] { "health", "hunger", "energy" })
+            {
+                var bar = Bar(char.ToUpper(stat[0]) + stat.Substring(1) + " Bar", hud.transform);
+                Set(hud, stat + "Bar", bar);
+                Set(hud, stat + "Tooltip", bar.GetComponent<TooltipElement>());
+            }
+            Set(hud, "healthBarFillImage", Add<Image>("Health Fill", ((Slider)Get(hud, "healthBar")).transform));
+            Set(hud, "moneyBalanceText", Add<TextMeshProUGUI>("Money", hud.transform));
+            var boss = Shown("Boss Bar Frame", hud.transform, 0);
+            var bossBar = Bar("Boss Bar", boss.bar.transform);
+            Set(hud, "bossBarAnimator", boss.animator);
+            Set(hud, "bossBarSlider", bossBar);
+            Set(hud, "bossBarTooltip", bossBar.GetComponent<TooltipElement>());
+            var save = Shown("Auto Save Bar", hud.transform, 2);
+            Add<TextMeshProUGUI>("Auto Save Text", save.bar.transform).text = "Saving";
+            Set(hud, "autoSaveBarAnimator", save.animator);
+            var level = Shown("Level Up Bar", hud.transform, 2);
+            Add<TextMeshProUGUI>("Level Up Text", level.bar.transform).text = "Level up";
+            Set(hud, "levelUpBarAnimator", level.animator);
+            var quests = Button("Quests Tab", hud.transform, hud.QuestsTabButton, "Quests");
+            Set(hud, "questsTabElement", quests.gameObject.AddComponent<BasicPointerUI>());
+            Set(hud, "questsTabButton", quests);
+            Set(hud, "timeKeeperTabElement", Make("Time Keeper Tab", hud.transform).GetComponent<RectTransform>());
+            Fill(hud.gameObject);
+
+            // dying opens the pause menu's window as the dead menu: its header says so and its button respawns
+            var pause = canvas.Find("Pause Menu").GetComponent<PauseMenu>();
+            var window = (GameObject)Get(pause, "window");
+            var header = (TextMeshProUGUI)Get(pause, "windowHeaderText");
+            header.transform.SetParent(window.transform, false);
+            var respawn = Add<Button>("Resume Or Respawn", window.transform);
+            respawn.gameObject.AddComponent<Image>();
+            respawn.onClick.AddListener(pause.ResumeOrRespawnButton);
+            var label = (TextMeshProUGUI)Get(pause, "resumeAndRespawnButtonText");
+            label.transform.SetParent(respawn.transform, false);
+        }
+
+        /// <summary>A bar of the HUD, with the tooltip that shows its value.</summary>
+        static Slider Bar(string name, Transform parent)
+        {
+            var bar = Make(name, parent, typeof(Slider), typeof(TooltipElement)).GetComponent<Slider>();
+            bar.interactable = false;
+            Set(bar.GetComponent<TooltipElement>(), "slider", bar);
+            return bar;
+        }
+
+        /// <summary>A part of the HUD that its animator shows (see <see cref="ShownByAnimator"/>).</summary>
+        static ShownByAnimator Shown(string name, Transform parent, float seconds)
+        {
+            var shown = Make(name, parent, typeof(Animator), typeof(ShownByAnimator)).GetComponent<ShownByAnimator>();
+            shown.animator = shown.GetComponent<Animator>();
+            shown.bar = Make(name + " Panel", shown.transform);
+            shown.bar.SetActive(false);
+            shown.seconds = seconds;
+            return shown;
+        }
+    }
+
+    /// <summary>
+    /// Stands in for the HUD's show and hide animations (editor assets, absent): the panel shows while the animator's
+    /// "visible" bool is on, or, given seconds, for that long each time the "visible" trigger is set.
+    /// </summary>
+    public class ShownByAnimator : MonoBehaviour
+    {
+        public Animator animator;
+        public GameObject bar;
+        public float seconds;
+        float shownUntil;
+
+        void Update()
+        {
+            bool visible = animator.GetBool("visible");
+            if (seconds > 0 && visible)
+            {
+                animator.ResetTrigger("visible");
+                shownUntil = Time.unscaledTime + seconds;
+            }
+            bool show = seconds > 0 ? Time.unscaledTime < shownUntil : visible;
+            if (bar.activeSelf != show) bar.SetActive(show);
+        }
+    }
+
+    public static partial class Assets
+    {
+        /// <summary>The money bag that a level-up drops by the player (PrefabManager's MoneyBag).</summary>
+        static partial void HudAssets()
+        {
+            Prefab("Prefabs/Items/MoneyBag", () =>
+            {
+                var bag = Make("MoneyBag", null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(GiveMoney));
+                bag.GetComponent<BoxCollider2D>().isTrigger = true;
+                bag.GetComponent<GiveMoney>().moneyToAdd = 10;
+                return bag;
+            });
+        }
+    }
+}
