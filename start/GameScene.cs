@@ -139,17 +139,21 @@ namespace Start
             player.tag = "Player";
             player.layer = 8;
             player.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
+            // at the size the game's scene data gives the player (a respawn sets it), its colliders 0.8 by 1.8 in the world
+            float size = new SceneData().playerSize;
+            player.transform.localScale = new Vector3(size, size, 1);
             var body = player.AddComponent<BoxCollider2D>();
-            body.size = new Vector2(0.8f, 1.8f);
+            body.size = new Vector2(0.8f, 1.8f) / size;
             var feet = Add<BoxCollider2D>("Feet", player.transform);
-            feet.size = new Vector2(0.6f, 0.2f);
-            feet.offset = new Vector2(0, -0.9f);
+            feet.size = new Vector2(0.6f, 0.2f) / size;
+            feet.offset = new Vector2(0, -0.9f) / size;
             var ground = Add<BoxCollider2D>("Ground Check", player.transform);
             ground.isTrigger = true;
-            ground.size = new Vector2(0.6f, 0.2f);
-            ground.offset = new Vector2(0, -1f);
+            ground.size = new Vector2(0.6f, 0.2f) / size;
+            ground.offset = new Vector2(0, -1f) / size;
             var center = Add<CircleCollider2D>("Center", player.transform);
             center.isTrigger = true;
+            center.radius = 0.5f / size;
             var colliders = player.GetComponent<PlayerColliders>();
             Set(colliders, "bodyCollider", body);
             Set(colliders, "feetCollider", feet);

@@ -15,7 +15,9 @@ namespace Start
             clip.clip = AttackClip.Swing();
             var hand = Make("Hand", player.transform, typeof(PlayerItemsManager));
             // the player is drawn facing left: its front is at -x until it turns
-            hand.transform.localPosition = new Vector3(-0.5f, 0, 0);
+            hand.transform.localPosition = new Vector3(-0.5f / player.transform.localScale.x, 0, 0);
+            // the hand keeps world sizes, whatever the player's scale
+            hand.transform.localScale = new Vector3(1 / player.transform.localScale.x, 1 / player.transform.localScale.y, 1);
             // the generic weapon: shows and swings whatever item the Weapon slot holds
             var weapon = Make("generic-weapon", hand.transform, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(PlayerWeapon));
             var reach = weapon.GetComponent<BoxCollider2D>();
