@@ -61,8 +61,8 @@ namespace Tests
             play.Type("u");
             Assert.Equal(0, furnace.InputInventory.ContainsCount(3));
             Assert.Equal(1, PlayerInventory.ContainsCount(3));
-            PointAt(93);
-            play.Type("u");
+            // a raw steak is food, which Use eats: it goes across as a shift-click on its slot moves it
+            Assert.True(Object.FindObjectsOfType<Slot>().First(slot => slot.Item != null && slot.Item.ID == 93).TryMove());
             Assert.Equal(1, furnace.InputInventory.ContainsCount(93));
 
             play.Run(2);

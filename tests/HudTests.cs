@@ -1,0 +1,38 @@
+using System.Linq;
+using UnityEngine;
+using VelsaVel.EasyInventory;
+using Xunit;
+
+namespace Tests
+{
+    public class HudTests
+    {
+        /// <summary>The pointer over a backpack slot holding the item, as a player hovers it before pressing Use.</summary>
+        static void PointAt(ItemNameID item)
+            => Object.FindObjectsOfType<Slot>().First(slot => slot.Item != null && slot.Item.ID == (int)item && slot.GetComponentInParent<PlayerInventory>() != null).OnPointerEnter(null);
+
+        [Fact]
+        public void EatingAnAppleRaisesHealthOnTheBarAndAGingerbreadLevelsUp()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+            Player.instance.health = 50;
+            play.Type("` wait:0.2 text:add_apple_1 enter ` wait:0.2 text:add_gingerbreadformonger_1 enter tab");
+
+            PointAt(ItemNameID.Apple);
+            play.Type("u");
+            Assert.Equal(0, PlayerInventory.ContainsCount((int)ItemNameID.Apple));
+            Assert.Equal(60, Player.Health);
+            Assert.Contains("[bar] Health Bar: 60/100", play.Log);
+
+            var experience = Object.FindObjectsOfType<MonoBehaviour>().First(m => m.GetType().Name == "ExperienceManager");
+            Assert.Equal(0, Start.Wiring.Get(experience, "level"));
+            PointAt(ItemNameID.GingerbreadFormonger);
+            play.Type("u");
+            Assert.Equal(0, PlayerInventory.ContainsCount((int)ItemNameID.GingerbreadFormonger));
+            Assert.Equal(1, Start.Wiring.Get(experience, "level"));
+            Assert.Contains("[ui] Level Up Text: Level up", play.Log);
+            Assert.Equal("[bar] Health Bar: 100/100", play.Log.Last(l => l.StartsWith("[bar] Health Bar")));
+        }
+    }
+}
