@@ -124,7 +124,8 @@ namespace Start
             {
                 var person = Make(people[0].Name, null, new[] { typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource) }.Concat(people).ToArray());
                 person.transform.position = new Vector3(x += 5, 0, 0);
-                if (people[0] == typeof(Airship)) Make("Airship Checkpoint", person.transform, typeof(BoxCollider2D), typeof(Checkpoint));
+                // the airship's checkpoint: a respawn after passing by puts the player at the airship
+                if (people[0] == typeof(Airship)) Make("Airship Checkpoint", person.transform, typeof(BoxCollider2D), typeof(Checkpoint)).GetComponent<Checkpoint>().checkpointData = new SceneData { playerPosition = new Vector2(x, -0.1f) };
                 Fill(person);
             }
             var dog = Make("Dog", null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(Dog));
