@@ -94,11 +94,13 @@ namespace Start
             playerAt = at;
         }
 
-        /// <summary>Prints each bar (Slider) of an active interface as a player sees it change: once a frame, in whole
-        /// numbers as the game's tooltips show them (a bar of 0 to 1 in hundredths); again when it is shown again.</summary>
+        /// <summary>Prints each bar (Slider) of an active interface as a player sees it change: in whole numbers as the
+        /// game's tooltips show them (a bar of 0 to 1 in hundredths), once it has held still for a few frames (a bar that
+        /// drifts, as energy does while sprinting, prints where it comes to rest); again when it is shown again.</summary>
         public static Action Bars(Action<string> print)
         {
-            var bars = new Dictionary<Slider, string>();
+            const int settled = 6;
+            var bars = new Dictionary<Slider, (string value, int frames, string printed)>();
             return () =>
             {
                 // a bar drawn see-through (faded out) is not seen
@@ -108,8 +110,10 @@ namespace Start
                 {
                     string value = bar.maxValue - bar.minValue > 1 ? (int)bar.value + "/" + (int)bar.maxValue
                         : string.Format(CultureInfo.InvariantCulture, "{0:0.##}/{1:0.##}", bar.value, bar.maxValue);
-                    if (!bars.TryGetValue(bar, out var was) || was != value) print("[bar] " + bar.name + ": " + value);
-                    bars[bar] = value;
+                    bars.TryGetValue(bar, out var was);
+                    int frames = value == was.value ? was.frames + 1 : 0;
+                    if (frames == settled && value != was.printed) print("[bar] " + bar.name + ": " + value);
+                    bars[bar] = (value, frames, frames >= settled ? value : was.printed);
                 }
             };
         }

@@ -20,7 +20,7 @@ namespace Tests
             play.Type("` wait:0.2 text:add_apple_1 enter ` wait:0.2 text:add_gingerbreadformonger_1 enter tab");
 
             PointAt(ItemNameID.Apple);
-            play.Type("u");
+            play.Type("u wait:0.2");
             Assert.Equal(0, PlayerInventory.ContainsCount((int)ItemNameID.Apple));
             Assert.Equal(60, Player.Health);
             Assert.Contains("[bar] Health Bar: 60/100", play.Log);
@@ -28,11 +28,12 @@ namespace Tests
             var experience = Object.FindObjectsOfType<MonoBehaviour>().First(m => m.GetType().Name == "ExperienceManager");
             Assert.Equal(0, Start.Wiring.Get(experience, "level"));
             PointAt(ItemNameID.GingerbreadFormonger);
-            play.Type("u");
+            play.Type("u wait:0.2");
             Assert.Equal(0, PlayerInventory.ContainsCount((int)ItemNameID.GingerbreadFormonger));
             Assert.Equal(1, Start.Wiring.Get(experience, "level"));
             Assert.Contains("[ui] Level Up Text: Level up", play.Log);
             Assert.Equal("[bar] Health Bar: 100/100", play.Log.Last(l => l.StartsWith("[bar] Health Bar")));
         }
+
     }
 }
