@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityStandardAssets.ImageEffects;
@@ -37,7 +38,7 @@ namespace Start
             data.dreamMoneyBag = Make("Dream Money Bag", data.transform, typeof(StealMoney)).GetComponent<StealMoney>();
             Make("Dream Handler", null, typeof(DreamHandler));
             Make("Demo Helper", null, typeof(DemoHelper));
-            Make("Stats And Achievements", null, typeof(StatsAndAchievements));
+            AchievementPopup(Make("Stats And Achievements", null, typeof(StatsAndAchievements)).transform);
             Interface();
             World();
             var ground = Make("Ground", null, typeof(BoxCollider2D));
@@ -122,16 +123,61 @@ namespace Start
             foreach (var people in new[] { new[] { typeof(McleanController) }, new[] { typeof(Airship) }, new[] { typeof(Oldman), typeof(AlwaysFacePlayer) }, new[] { typeof(WheelMan) },
                 new[] { typeof(RockzinGuard) }, new[] { typeof(Hobo), typeof(HoboController) }, new[] { typeof(Ranger) } })
             {
+                x += 5;
+                if (people[0] == typeof(Airship))
+                {
+                    Airship(x);
+                    continue;
+                }
                 var person = Make(people[0].Name, null, new[] { typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource) }.Concat(people).ToArray());
-                person.transform.position = new Vector3(x += 5, 0, 0);
-                // the airship's checkpoint: a respawn after passing by puts the player at the airship
-                if (people[0] == typeof(Airship)) Make("Airship Checkpoint", person.transform, typeof(BoxCollider2D), typeof(Checkpoint)).GetComponent<Checkpoint>().checkpointData = new SceneData { playerPosition = new Vector2(x, -0.1f) };
+                person.transform.position = new Vector3(x, 0, 0);
                 Fill(person);
+                Person(person, typeof(Dialogue).IsAssignableFrom(people[0]));
             }
             var dog = Make("Dog", null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(Dog));
             dog.transform.position = new Vector3(-9, 0, 0);
-            dog.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
             Fill(dog);
+            Person(dog, true);
+        }
+
+        /// <summary>The airship, which its own code moves by its transform: its box is the trigger that tells it the
+        /// player is aboard, its deck (airshipColliders) ground that the player stands on above the way, its
+        /// checkpoint a trigger.</summary>
+        static void Airship(float x)
+        {
+            var airship = Make("Airship", null, typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(global::Airship));
+            airship.transform.position = new Vector3(x, 0, 0);
+            var aboard = airship.GetComponent<BoxCollider2D>();
+            aboard.isTrigger = true;
+            aboard.size = new Vector2(6, 2);
+            aboard.offset = new Vector2(0, 3);
+            var deck = Add<BoxCollider2D>("Airship Deck", airship.transform);
+            deck.gameObject.layer = LayerMask.NameToLayer("Locations");
+            deck.size = new Vector2(6, 0.4f);
+            deck.offset = new Vector2(0, 2);
+            airship.GetComponent<global::Airship>().airshipColliders = deck.gameObject;
+            Make("Airship Checkpoint", airship.transform, typeof(BoxCollider2D), typeof(Checkpoint)).GetComponent<BoxCollider2D>().isTrigger = true;
+            // the airship's checkpoint: a respawn after passing by puts the player by the airship
+            airship.GetComponentInChildren<Checkpoint>().checkpointData = new SceneData { playerPosition = new Vector2(x, -0.1f) };
+            Fill(airship);
+        }
+
+        /// <summary>A person's (or the dog's) body, which the player walks through: on layer 12, which the game's
+        /// IgnoreLayerCollision sets to ignore the player's layer 8, with the parts the wiring gave it. One that the
+        /// player talks to (or interacts with) on coming near has its own box as the trigger that waits for the
+        /// player, and its body on a child.</summary>
+        static void Person(GameObject person, bool talks)
+        {
+            person.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
+            if (!talks)
+            {
+                foreach (var part in person.GetComponentsInChildren<Transform>(true)) part.gameObject.layer = 12;
+                return;
+            }
+            var near = person.GetComponent<BoxCollider2D>();
+            near.isTrigger = true;
+            near.size = new Vector2(2, 2);
+            Add<BoxCollider2D>("Body", person.transform).gameObject.layer = 12;
         }
 
         static GameObject Player()
@@ -146,6 +192,7 @@ namespace Start
             var body = player.AddComponent<BoxCollider2D>();
             body.size = new Vector2(0.8f, 1.8f) / size;
             var feet = Add<BoxCollider2D>("Feet", player.transform);
+            feet.gameObject.layer = 8;
             feet.size = new Vector2(0.6f, 0.2f) / size;
             feet.offset = new Vector2(0, -0.9f) / size;
             var ground = Add<BoxCollider2D>("Ground Check", player.transform);
@@ -167,13 +214,19 @@ namespace Start
         static void Audio()
         {
             var audio = Make("Audio", null, typeof(AudioHandler)).GetComponent<AudioHandler>();
-            audio.universalTracks = new AudioClip[0];
+            // the clips the handler switches the tracks to, each at half volume on its track
+            audio.nightMusic = AudioClip.Silent("night-music", 0);
+            audio.nightAmbient = AudioClip.Silent("night-ambient", 0);
+            audio.darkMusic = AudioClip.Silent("dark-music", 0);
             var names = new[] { "Music", "Ambient 1", "Ambient 2", "Ambient 3", "Ambient 4" };
             var sources = new AudioSource[names.Length];
             for (int i = 0; i < names.Length; i++)
             {
                 var track = Make(names[i], audio.transform, typeof(AudioSource), typeof(VolumeController)).GetComponent<VolumeController>();
                 track.audioSource = sources[i] = track.GetComponent<AudioSource>();
+                track.trackType = i == 0 ? AudioInformation.AudioType.Music : AudioInformation.AudioType.Ambient;
+                track.tracks = i == 0 ? new List<AudioTrack> { new AudioTrack(audio.nightMusic, 0.5f), new AudioTrack(audio.darkMusic, 0.5f) }
+                    : new List<AudioTrack> { new AudioTrack(audio.nightAmbient, 0.5f) };
                 audio.tracks[i] = track;
             }
             audio.musicTrack = sources[0];
@@ -182,6 +235,16 @@ namespace Start
             audio.ambTrack3 = sources[3];
             audio.ambTrack4 = sources[4];
             Fill(audio.gameObject);
+        }
+
+        /// <summary>The popup that an unlocked achievement shows (its animator restarted, its icon the achievement's), with its title.</summary>
+        static void AchievementPopup(Transform stats)
+        {
+            var canvas = Make("Achievement Canvas", stats, typeof(Canvas));
+            var popup = Make("Achievement Popup", canvas.transform, typeof(Animator), typeof(InGameAchievementData));
+            popup.GetComponent<InGameAchievementData>().icon = Add<UnityEngine.UI.Image>("Achievement Icon", popup.transform);
+            Add<UnityEngine.UI.Text>("Achievement Title", popup.transform).text = "Achievement unlocked!";
+            popup.SetActive(false);
         }
 
         static void Sun()
