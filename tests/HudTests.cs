@@ -35,5 +35,29 @@ namespace Tests
             Assert.Equal("[bar] Health Bar: 100/100", play.Log.Last(l => l.StartsWith("[bar] Health Bar")));
         }
 
+        [Fact]
+        public void APlayerPoisonedToDeathRespawnsStandingAtTheLastCheckpoint()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+            // walking right, the player passes the airship's checkpoint, which says where a respawn puts it
+            play.Type("d:1 ` wait:0.2 text:add_poisonfruit_7 enter tab");
+
+            // each poison fruit takes 15 health: the seventh kills, and the dead menu opens two seconds later
+            PointAt(ItemNameID.PoisonFruit);
+            play.Type("u u u u u u u wait:2.5");
+            Assert.Contains("[bar] Health Bar: 0/100", play.Log);
+            Assert.True(PauseMenu.IsActive);
+            Assert.Contains("[ui] windowHeaderText: Dead", play.Log);
+            Assert.Contains("[ui] resumeAndRespawnButtonText: Respawn", play.Log);
+
+            UnityStandIn.UI.Click(GameObject.Find("Resume Or Respawn").GetComponent<UnityEngine.UI.Button>());
+            play.Run(2);
+            Assert.False(PauseMenu.IsActive);
+            Assert.Equal("[bar] Health Bar: 85/100", play.Log.Last(l => l.StartsWith("[bar] Health Bar")));
+            Assert.Equal(2.5f, Player.Transform.localScale.y);
+            Assert.True(Player.instance.grounded);
+            Assert.Equal(new Vector2(30, -0.1f), Player.Position);
+        }
     }
 }
