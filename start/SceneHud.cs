@@ -12,30 +12,34 @@ namespace Start
         static partial void Hud()
         {
             var canvas = GameObject.Find("Interface").transform;
-            var hud = Make("Static Display", canvas, typeof(StaticDisplay)).GetComponent<StaticDisplay>();
+            // the HUD's place on the 1920 by 1080 screen: its bars at the top left, the boss, autosave and level-up bars
+            // at the top centre
+            var hud = At(Make("Static Display", canvas, typeof(StaticDisplay)).GetComponent<StaticDisplay>(), -760, 440);
+            ((RectTransform)hud.transform).sizeDelta = new Vector2(360, 160);
+            float y = 60;
             foreach (var stat in new[] { "health", "hunger", "energy" })
             {
-                var bar = Bar(char.ToUpper(stat[0]) + stat.Substring(1) + " Bar", hud.transform);
+                var bar = At(Bar(char.ToUpper(stat[0]) + stat.Substring(1) + " Bar", hud.transform), 0, y -= 30);
                 Set(hud, stat + "Bar", bar);
                 Set(hud, stat + "Tooltip", bar.GetComponent<TooltipElement>());
             }
             Set(hud, "healthBarFillImage", Add<Image>("Health Fill", ((Slider)Get(hud, "healthBar")).transform));
-            Set(hud, "moneyBalanceText", Add<TextMeshProUGUI>("Money", hud.transform));
-            var boss = Shown("Boss Bar Frame", hud.transform, 0);
+            Set(hud, "moneyBalanceText", At(Add<TextMeshProUGUI>("Money", hud.transform), -100, -60));
+            var boss = At(Shown("Boss Bar Frame", hud.transform, 0), 760, 0);
             var bossBar = Bar("Boss Bar", boss.bar.transform);
             Set(hud, "bossBarAnimator", boss.animator);
             Set(hud, "bossBarSlider", bossBar);
             Set(hud, "bossBarTooltip", bossBar.GetComponent<TooltipElement>());
-            var save = Shown("Auto Save Bar", hud.transform, 2);
+            var save = At(Shown("Auto Save Bar", hud.transform, 2), 760, -40);
             Add<TextMeshProUGUI>("Auto Save Text", save.bar.transform).text = "Saving";
             Set(hud, "autoSaveBarAnimator", save.animator);
-            var level = Shown("Level Up Bar", hud.transform, 2);
+            var level = At(Shown("Level Up Bar", hud.transform, 2), 760, -80);
             Add<TextMeshProUGUI>("Level Up Text", level.bar.transform).text = "Level up";
             Set(hud, "levelUpBarAnimator", level.animator);
-            var quests = Button("Quests Tab", hud.transform, hud.QuestsTabButton, "Quests");
+            var quests = At(Button("Quests Tab", hud.transform, hud.QuestsTabButton, "Quests"), 100, -60);
             Set(hud, "questsTabElement", quests.gameObject.AddComponent<BasicPointerUI>());
             Set(hud, "questsTabButton", quests);
-            Set(hud, "timeKeeperTabElement", Make("Time Keeper Tab", hud.transform).GetComponent<RectTransform>());
+            Set(hud, "timeKeeperTabElement", At(Make("Time Keeper Tab", hud.transform).GetComponent<RectTransform>(), 0, -60));
             Fill(hud.gameObject);
 
             // dying opens the pause menu's window as the dead menu: its header says so and its button respawns
@@ -54,6 +58,7 @@ namespace Start
         static Slider Bar(string name, Transform parent)
         {
             var bar = Make(name, parent, typeof(Slider), typeof(TooltipElement)).GetComponent<Slider>();
+            ((RectTransform)bar.transform).sizeDelta = new Vector2(300, 20);
             bar.interactable = false;
             Set(bar.GetComponent<TooltipElement>(), "slider", bar);
             return bar;

@@ -7,10 +7,6 @@ namespace Tests
 {
     public class HudTests
     {
-        /// <summary>The pointer over a backpack slot holding the item, as a player hovers it before pressing Use.</summary>
-        static void PointAt(ItemNameID item)
-            => Object.FindObjectsOfType<Slot>().First(slot => slot.Item != null && slot.Item.ID == (int)item && slot.GetComponentInParent<PlayerInventory>() != null).OnPointerEnter(null);
-
         [Fact]
         public void EatingAnAppleRaisesHealthOnTheBarAndAGingerbreadLevelsUp()
         {
@@ -19,16 +15,14 @@ namespace Tests
             Player.instance.health = 50;
             play.Type("` wait:0.2 text:add_apple_1 enter ` wait:0.2 text:add_gingerbreadformonger_1 enter tab");
 
-            PointAt(ItemNameID.Apple);
-            play.Type("u wait:0.2");
+            play.Type("point:Slot_0 u wait:0.2");
             Assert.Equal(0, PlayerInventory.ContainsCount((int)ItemNameID.Apple));
             Assert.Equal(60, Player.Health);
             Assert.Contains("[bar] Health Bar: 60/100", play.Log);
 
             var experience = Object.FindObjectsOfType<MonoBehaviour>().First(m => m.GetType().Name == "ExperienceManager");
             Assert.Equal(0, Start.Wiring.Get(experience, "level"));
-            PointAt(ItemNameID.GingerbreadFormonger);
-            play.Type("u wait:0.2");
+            play.Type("point:Slot_1 u wait:0.2");
             Assert.Equal(0, PlayerInventory.ContainsCount((int)ItemNameID.GingerbreadFormonger));
             Assert.Equal(1, Start.Wiring.Get(experience, "level"));
             Assert.Contains("[ui] Level Up Text: Level up", play.Log);
@@ -44,15 +38,13 @@ namespace Tests
             play.Type("d:1 ` wait:0.2 text:add_poisonfruit_7 enter tab");
 
             // each poison fruit takes 15 health: the seventh kills, and the dead menu opens two seconds later
-            PointAt(ItemNameID.PoisonFruit);
-            play.Type("u u u u u u u wait:2.5");
+            play.Type("point:Slot_0 u u u u u u u wait:2.5");
             Assert.Contains("[bar] Health Bar: 0/100", play.Log);
             Assert.True(PauseMenu.IsActive);
             Assert.Contains("[ui] windowHeaderText: Dead", play.Log);
             Assert.Contains("[ui] resumeAndRespawnButtonText: Respawn", play.Log);
 
-            UnityStandIn.UI.Click(GameObject.Find("Resume Or Respawn").GetComponent<UnityEngine.UI.Button>());
-            play.Run(2);
+            play.Type("point:Resume_Or_Respawn click wait:2");
             Assert.False(PauseMenu.IsActive);
             Assert.Equal("[bar] Health Bar: 85/100", play.Log.Last(l => l.StartsWith("[bar] Health Bar")));
             Assert.Equal(2.5f, Player.Transform.localScale.y);
