@@ -21,7 +21,7 @@ namespace UnityStandIn
             public readonly List<GameObject> Objects = new List<GameObject>();
         }
 
-        class ComponentState { public bool Awake, Enabled, Started; }
+        class ComponentState { public bool Awake, Enabled, Started, Destroyed; }
 
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -382,6 +382,8 @@ namespace UnityStandIn
             {
                 foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
                 if (go.activeInHierarchy) foreach (var c in go.components.ToArray()) Deactivate(c);
+                // each OnDestroy still finds the object's other components, as in Unity
+                foreach (var c in go.components.ToArray()) SendDestroy(c);
                 foreach (var c in go.components.ToArray()) DestroyComponent(c);
                 go.destroyed = true;
                 go.transform.parentValue?.children.Remove(go.transform);
@@ -403,10 +405,14 @@ namespace UnityStandIn
             }
         }
 
+        static void SendDestroy(Component c)
+        {
+            if (states.TryGetValue(c, out var s) && s.Awake && !s.Destroyed && c is MonoBehaviour mb) { s.Destroyed = true; SendToObject(mb, "OnDestroy"); }
+        }
+
         static void DestroyComponent(Component c)
         {
-            bool awake = states.TryGetValue(c, out var s) && s.Awake;
-            if (awake && c is MonoBehaviour mb) SendToObject(mb, "OnDestroy");
+            SendDestroy(c);
             c.OnEngineDestroy();
             c.destroyed = true;
             states.Remove(c);
