@@ -72,6 +72,8 @@ namespace Start
             var give = item.GetComponent<GiveItemNew>();
             give.itemId = id;
             give.prefabItem = true;
+            // a drop is kept by the save: of the place it lies in (BaseScene), else of the game
+            give.registerPrefab = true;
             Fill(item);
             return item;
         }

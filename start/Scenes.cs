@@ -11,11 +11,12 @@ namespace Start
     {
         public static void Register()
         {
-            Assets.Register();
             Engine.RegisterScene("Splash", Splash);
             Engine.RegisterScene("Menu", Menu);
             Engine.RegisterScene("IntroMovie", IntroMovie);
             Engine.RegisterScene("Game", Game);
+            // after the game's scenes, whose build indexes it reads: the in-game places it loads by name
+            Assets.Register();
         }
 
         static GameObject Camera(params System.Type[] effects)
