@@ -92,7 +92,8 @@ namespace Start
         /// <summary>An item lying in the world, to be picked up: the plain prefab of each item by name.</summary>
         static GameObject ItemPrefab(string name, int id)
         {
-            var item = Make(name, null, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(PolygonCollider2D), typeof(AudioSource), typeof(GiveItemNew));
+            // the player walks through it
+            var item = Make(name, null, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(PolygonCollider2D), typeof(AudioSource), typeof(GiveItemNew), typeof(IgnoreCollisionPlayer));
             var give = item.GetComponent<GiveItemNew>();
             give.itemId = id;
             give.prefabItem = true;

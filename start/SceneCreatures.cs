@@ -34,7 +34,6 @@ namespace Start
             // a sword lying beside the player, to be picked up (E) into the empty Weapon slot
             var sword = (GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefabs/Items/Wooden Sword"), new Vector3(-1.5f, -0.6f, 0), Quaternion.identity);
             sword.GetComponent<GiveItemNew>().prefabItem = false;   // placed, not tossed out as a drop is
-            sword.AddComponent<IgnoreCollisionPlayer>();
 
             var boar = Make("Boar", null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(BaseGameObejct), typeof(IgnoreCollisionPlayer), typeof(PassiveBoarController), typeof(BoarHealth));
             // the save knows the boar by its id, fixed as the scene file kept it
