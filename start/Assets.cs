@@ -92,10 +92,13 @@ namespace Start
         /// <summary>An item lying in the world, to be picked up: the plain prefab of each item by name.</summary>
         static GameObject ItemPrefab(string name, int id)
         {
-            var item = Make(name, null, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(PolygonCollider2D), typeof(AudioSource), typeof(GiveItemNew));
+            // the player walks through it
+            var item = Make(name, null, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(PolygonCollider2D), typeof(AudioSource), typeof(GiveItemNew), typeof(IgnoreCollisionPlayer));
             var give = item.GetComponent<GiveItemNew>();
             give.itemId = id;
             give.prefabItem = true;
+            // a drop is kept by the save: of the place it lies in (BaseScene), else of the game
+            give.registerPrefab = true;
             Fill(item);
             return item;
         }
