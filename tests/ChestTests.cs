@@ -55,7 +55,8 @@ namespace Tests
             play.Type("point:Slot_1 u");
             Assert.Equal(0, furnace.InputInventory.ContainsCount(3));
             Assert.Equal(1, PlayerInventory.ContainsCount(3));
-            play.Type("point:Slot_0 u");
+            // a raw steak (in the first slot) is food, which Use eats: a shift-click moves it across
+            play.Type("point:Slot_0 shift+click");
             Assert.Equal(1, furnace.InputInventory.ContainsCount(93));
 
             play.Run(2);
