@@ -97,6 +97,7 @@ using System;
 
                 private static string SaveDataPath => SData.rootDataPath + "settings.data";
                 
+                [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.AfterSceneLoad)]
                 internal static void LateInitialize()
                 {
                     Load();

@@ -89,6 +89,7 @@ public class SettingsMenu : BasicUI
 
         base.Awake();
 
+        visibleTimeStamp = Time.realtimeSinceStartup;
         SetActive(false);
 
         InputManager.System.Actions.Exit.performed += OnExitInputDown;

@@ -72,6 +72,7 @@ public class LoadingScreen : MonoBehaviour
         }
 
         private void Awake() { Initialize(); }
+        private void OnDestroy() { UnityEngine.SceneManagement.SceneManager.sceneLoaded -= OnSceneWasLoaded; }
     #endregion
 
 
