@@ -212,6 +212,7 @@ namespace Start
             var backpack = Add<Inventory>("Backpack", inventory.transform);
             for (int i = 0; i < 12; i++) Add<Slot>("Slot " + i, backpack.transform);
             var pause = Make("Pause Menu", canvas.transform, typeof(PauseMenu));
+            PauseMenuWindow(pause.GetComponent<PauseMenu>());
             Fill(canvas);
         }
     }

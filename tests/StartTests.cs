@@ -32,7 +32,7 @@ namespace Tests
 
             play.Type("escape");
             Assert.True(PauseMenu.IsActive);
-            Assert.Contains("[ui] windowHeaderText: Paused", play.Log);
+            Assert.Contains("[ui] Pause Title: Paused", play.Log);
             Assert.Equal(0, Time.timeScale);
             play.Type("escape");
             Assert.False(PauseMenu.IsActive);
