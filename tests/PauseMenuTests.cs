@@ -1,0 +1,42 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    public class PauseMenuTests
+    {
+        [Fact]
+        public void ResumeClosesThePauseMenuAndMainMenuAsksFirstEscapeClosingTheQuestionAloneAndYesLoadingTheMenu()
+        {
+            using var play = new Play("Game");
+            play.Run(4);
+
+            // the pause menu opens on Resume: Enter presses it
+            play.Type("escape enter");
+            Assert.False(PauseMenu.IsActive);
+            Assert.Equal(1, Time.timeScale);
+
+            play.Type("escape");
+            UnityStandIn.UI.Click(GameObject.Find("Main Menu").GetComponent<Button>());
+            play.Run(0.2f);
+            Assert.True(PauseMenu.Instance.IsToMenuPromptVisible);
+            play.Type("escape");
+            Assert.False(PauseMenu.Instance.IsToMenuPromptVisible);
+            Assert.True(PauseMenu.IsActive);
+
+            UnityStandIn.UI.Click(GameObject.Find("Main Menu").GetComponent<Button>());
+            UnityStandIn.UI.Click(GameObject.Find("Yes").GetComponent<Button>());
+            play.Run(3);
+            Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+            Assert.Equal(1, Time.timeScale);
+
+            // and Play goes on from there, the loading screen kept from the game loading it
+            play.Type("enter enter");
+            play.Run(Start.Assets.VideoLength + 4);
+            Assert.Equal("Game", SceneManager.GetActiveScene().name);
+            Assert.DoesNotContain(play.Log, l => l.Contains("Coroutine couldn't be started"));
+        }
+    }
+}
