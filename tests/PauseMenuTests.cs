@@ -37,6 +37,8 @@ namespace Tests
             play.Run(Start.Assets.VideoLength + 4);
             Assert.Equal("Game", SceneManager.GetActiveScene().name);
             Assert.DoesNotContain(play.Log, l => l.Contains("Coroutine couldn't be started"));
+            // the menu's accounts keep which account played, once the menu is left
+            Assert.True(System.IO.File.Exists(SData.rootDataPath + "accounts.secure"));
         }
     }
 }
