@@ -11,7 +11,9 @@ namespace Start
         /// <summary>The pause menu's window: Resume (Respawn when dead), Settings, Main Menu and its Yes/No prompt.</summary>
         static void PauseMenuWindow(PauseMenu pause)
         {
+            // a column at the left, beside the settings menu that it opens
             var window = Make("Pause Window", pause.transform, typeof(VerticalLayoutGroup));
+            Assets.Place(window.transform, -700, 0, 300, 400);
             window.SetActive(false);
             Set(pause, "window", window);
             Set(pause, "windowHeaderText", Add<TextMeshProUGUI>("Pause Title", window.transform));
@@ -37,6 +39,13 @@ namespace Start
 
     public static partial class Assets
     {
+        /// <summary>Places a part of the interface at a point from its parent's centre, at the given size.</summary>
+        internal static void Place(Transform part, float x, float y, float width, float height)
+        {
+            ((RectTransform)part).anchoredPosition = new Vector2(x, y);
+            ((RectTransform)part).sizeDelta = new Vector2(width, height);
+        }
+
         static partial void SettingsAssets() => Prefab("settings-menu", SettingsMenuPrefab);
 
         /// <summary>The settings menu: tabs for its audio, gameplay, graphics and controls windows, each hidden until
@@ -45,7 +54,9 @@ namespace Start
         {
             var root = Make("settings-menu", null, typeof(Canvas), typeof(SettingsMenuCalls));
             var menu = root.AddComponent<SettingsMenu>();
-            var tabs = Make("Settings Tabs", root.transform, typeof(HorizontalLayoutGroup)).transform;
+            // the tabs in a column, each window to their right; a window gives the selection back to its tab when it closes
+            var tabs = Make("Settings Tabs", root.transform, typeof(VerticalLayoutGroup)).transform;
+            Place(tabs, -400, 0, 200, 600);
             foreach (var tab in new[] { "Audio", "Gameplay", "Graphics", "Controls", "Close" }) Button(tab, tabs);
             Set(tabs.GetChild(0).gameObject.AddComponent<SelectOnEnable>(), "target", tabs.GetChild(0).GetComponent<Button>());
 
@@ -87,6 +98,8 @@ namespace Start
             Set(rebind, "waitingForInputObject", waiting.gameObject);
             Set(rebind, "buttonLayoutGroups", new[] { Make("Bindings", controls, typeof(VerticalLayoutGroup)).transform });
             var binding = Make("Binding", null, typeof(Image), typeof(Button), typeof(InputRebinderButton));
+            // a row that shows an action or a binding: nothing to press, so the arrow keys pass it by
+            binding.GetComponent<Button>().navigation = new Navigation { mode = Navigation.Mode.None };
             Set(binding.GetComponent<InputRebinderButton>(), "button", binding.GetComponent<Button>());
             Set(binding.GetComponent<InputRebinderButton>(), "text", Add<Text>("Binding Label", binding.transform));
             Set(rebind, "inputRebindButtonPrefab", binding);
@@ -98,7 +111,9 @@ namespace Start
         static Transform Window(string name, Transform parent)
         {
             var window = Make(name, parent, typeof(VerticalLayoutGroup));
+            Place(window.transform, 100, 0, 600, 600);
             window.SetActive(false);
+            Set(window.AddComponent<SelectOnDisable>(), "target", parent.Find("Settings Tabs/" + name.Replace(" Window", "")).GetComponent<Button>());
             return window.transform;
         }
 

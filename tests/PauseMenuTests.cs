@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
@@ -18,22 +17,20 @@ namespace Tests
             Assert.False(PauseMenu.IsActive);
             Assert.Equal(1, Time.timeScale);
 
-            play.Type("escape");
-            UnityStandIn.UI.Click(GameObject.Find("Main Menu").GetComponent<Button>());
-            play.Run(0.2f);
+            // Main Menu asks first, on No; Escape closes the question alone
+            play.Type("escape down down enter");
             Assert.True(PauseMenu.Instance.IsToMenuPromptVisible);
             play.Type("escape");
             Assert.False(PauseMenu.Instance.IsToMenuPromptVisible);
             Assert.True(PauseMenu.IsActive);
 
-            UnityStandIn.UI.Click(GameObject.Find("Main Menu").GetComponent<Button>());
-            UnityStandIn.UI.Click(GameObject.Find("Yes").GetComponent<Button>());
+            play.Type("enter left enter");
             play.Run(3);
             Assert.Equal("Menu", SceneManager.GetActiveScene().name);
             Assert.Equal(1, Time.timeScale);
 
             // and Play goes on from there, the loading screen kept from the game loading it
-            play.Type("enter enter");
+            play.Type("enter");
             play.Run(Start.Assets.VideoLength + 4);
             Assert.Equal("Game", SceneManager.GetActiveScene().name);
             Assert.DoesNotContain(play.Log, l => l.Contains("Coroutine couldn't be started"));

@@ -1,28 +1,17 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
 {
     public class SettingsTests
     {
-        static void Click(string name) => UnityStandIn.UI.Click(GameObject.Find(name).GetComponent<Button>());
-
         [Fact]
         public void AVolumeSetInTheSettingsComesBackInTheNextRun()
         {
             using var play = new Play("Game");
             play.Run(4);
-            play.Type("escape");
-            Click("Settings");
-            play.Run(0.6f);
-            Assert.True(SettingsMenu.IsActive);
-            play.Type("enter");
-            var music = GameObject.Find("Music Volume").GetComponent<Slider>();
-            Assert.Equal(0.8f, music.value, 3);
-            EventSystem.current.SetSelectedGameObject(music.gameObject);
-            play.Type("left left");
+            // pause, Settings, Audio, right to the music's slider, two steps to the left
+            play.Type("escape down enter wait:0.5 enter right left left");
             Assert.Equal(0.6f, Settings.musicVolume, 3);
             play.Type("escape escape");
             Assert.False(SettingsMenu.IsActive);
@@ -40,10 +29,8 @@ namespace Tests
             using var play = new Play("Game");
             play.Run(4);
             var boar = GameObject.Find("Boar").GetComponent<BoarHealth>();
-            play.Type("a:0.3 e:0.3 escape");
-            Click("Settings");
-            Click("Controls");
-            Click("Rebind Attack");
+            // take the sword; pause, Settings, Controls, Rebind Attack, K
+            play.Type("a:0.3 e:0.3 escape down enter wait:0.5 down down down enter right enter");
             Assert.Contains("[ui] Waiting For Input: Press a key for Attack", play.Log);
             play.Type("k escape escape");
             Assert.False(PauseMenu.IsActive);
@@ -53,12 +40,8 @@ namespace Tests
             play.Type("k wait:0.5");
             Assert.Equal(40, boar.currentHealth);
 
-            // the bindings live as long as the game runs: back to J for the next test
-            play.Type("escape");
-            Click("Settings");
-            Click("Controls");
-            Click("Rebind Attack");
-            play.Type("j");
+            // the bindings last as long as the game runs: back to J for the next test
+            play.Type("escape down enter wait:0.5 down down down enter right enter j escape escape");
         }
     }
 }
