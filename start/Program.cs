@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using UnityStandIn;
 
 namespace Start
@@ -14,10 +15,12 @@ namespace Start
 
         public static int Main(string[] args)
         {
-            string data = Game.DefaultDataPath();
+            string data = Game.DefaultDataPath(), enums = null;
             for (int i = 0; i < args.Length; i++)
                 if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
+                else if (args[i] == "--generate-enums" && i + 1 < args.Length) enums = args[++i];
             Engine.Logged += (type, text) => Console.WriteLine(type == LogType.Log ? text : "[" + type + "] " + text);
+            if (enums != null) return Enums.Generate(enums);
             UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("[scene] " + scene.name);
             // a text prints as it stands once it stops changing: several changes in a frame, or a line typed
             // out a letter a frame, print once
@@ -51,6 +54,7 @@ namespace Start
                 (fading, fadingNow) = (fadingNow, fading);
                 fadingNow.Clear();
             };
+            Engine.EndOfFrame += Bars(Console.WriteLine);
             Game.Boot(data);
             Run(0.5f);
             string line;
@@ -149,6 +153,30 @@ namespace Start
             int? life = player != null ? (int)global::Player.Health : (int?)null;
             if (life.HasValue && playerHealth.HasValue && life != playerHealth) Console.WriteLine("[health] Player: " + life);
             playerHealth = life;
+        }
+
+        /// <summary>Prints each bar (Slider) of an active interface as a player sees it change: in whole numbers as the
+        /// game's tooltips show them (a bar of 0 to 1 in hundredths), once it has held still for a few frames (a bar that
+        /// drifts, as energy does while sprinting, prints where it comes to rest); again when it is shown again.</summary>
+        public static Action Bars(Action<string> print)
+        {
+            const int settled = 6;
+            var bars = new Dictionary<Slider, (string value, int frames, string printed)>();
+            return () =>
+            {
+                // a bar drawn see-through (faded out) is not seen
+                var shown = UnityEngine.Object.FindObjectsOfType<Slider>().Where(b => !(b.GetComponent<Image>() is Image image && image.color.a == 0)).ToList();
+                foreach (var gone in bars.Keys.Except(shown).ToList()) bars.Remove(gone);
+                foreach (var bar in shown)
+                {
+                    string value = bar.maxValue - bar.minValue > 1 ? (int)bar.value + "/" + (int)bar.maxValue
+                        : string.Format(CultureInfo.InvariantCulture, "{0:0.##}/{1:0.##}", bar.value, bar.maxValue);
+                    bars.TryGetValue(bar, out var was);
+                    int frames = value == was.value ? was.frames + 1 : 0;
+                    if (frames == settled && value != was.printed) print("[bar] " + bar.name + ": " + value);
+                    bars[bar] = (value, frames, frames >= settled ? value : was.printed);
+                }
+            };
         }
 
         static float Seconds(string s, float fallback) => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : fallback;
