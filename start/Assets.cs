@@ -96,6 +96,9 @@ namespace Start
             var give = item.GetComponent<GiveItemNew>();
             give.itemId = id;
             give.prefabItem = true;
+            // it lies on layer 20, which the game's IgnoreLayerCollision lets meet only the ground and the player (who
+            // picks it up): what is thrown or shot flies past it to the creature
+            item.layer = 20;
             Fill(item);
             return item;
         }

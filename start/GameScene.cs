@@ -199,6 +199,7 @@ namespace Start
             ground.offset = new Vector2(0, -1f);
             var center = Add<CircleCollider2D>("Center", player.transform);
             center.isTrigger = true;
+            center.gameObject.layer = 8;
             var colliders = player.GetComponent<PlayerColliders>();
             Set(colliders, "bodyCollider", body);
             Set(colliders, "feetCollider", feet);

@@ -53,5 +53,16 @@ namespace Tests
             Assert.Equal(20, boar.currentHealth);
             Assert.False(PlayerInventory.IsEquipedWeapon(ItemNameID.Tomahawk));
         }
+
+        [Fact]
+        public void TheTomahawkFliesPastTheSwordLyingBetweenThePlayerAndTheBoar()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+            var boar = GameObject.Find("Boar").GetComponent<BoarHealth>();
+
+            play.Type("` wait:0.2 text:add_tomahawk_1 enter a:0.05 j wait:0.5");
+            Assert.Equal(35, boar.currentHealth);
+        }
     }
 }
