@@ -15,7 +15,9 @@ namespace Start
             clip.clip = AttackClip.Swing();
             var hand = Make("Hand", player.transform, typeof(PlayerItemsManager));
             // the player is drawn facing left: its front is at -x until it turns
-            hand.transform.localPosition = new Vector3(-0.5f, 0, 0);
+            hand.transform.localPosition = new Vector3(-0.5f / player.transform.localScale.x, 0, 0);
+            // the hand keeps world sizes, whatever the player's scale
+            hand.transform.localScale = new Vector3(1 / player.transform.localScale.x, 1 / player.transform.localScale.y, 1);
             // the generic weapon: shows and swings whatever item the Weapon slot holds
             var weapon = Make("generic-weapon", hand.transform, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(PlayerWeapon));
             var reach = weapon.GetComponent<BoxCollider2D>();
@@ -34,7 +36,6 @@ namespace Start
             // a sword lying beside the player, to be picked up (E) into the empty Weapon slot
             var sword = (GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefabs/Items/Wooden Sword"), new Vector3(-1.5f, -0.6f, 0), Quaternion.identity);
             sword.GetComponent<GiveItemNew>().prefabItem = false;   // placed, not tossed out as a drop is
-            sword.AddComponent<IgnoreCollisionPlayer>();
 
             var boar = Make("Boar", null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(BaseGameObejct), typeof(IgnoreCollisionPlayer), typeof(PassiveBoarController), typeof(BoarHealth));
             // the save knows the boar by its id, fixed as the scene file kept it

@@ -11,11 +11,12 @@ namespace Start
     {
         public static void Register()
         {
-            Assets.Register();
             Engine.RegisterScene("Splash", Splash);
             Engine.RegisterScene("Menu", Menu);
             Engine.RegisterScene("IntroMovie", IntroMovie);
             Engine.RegisterScene("Game", Game);
+            // after the game's scenes, whose build indexes it reads: the in-game places it loads by name
+            Assets.Register();
         }
 
         static GameObject Camera(params System.Type[] effects)
@@ -51,11 +52,14 @@ namespace Start
             var canvas = Make("Loading Screen Canvas", null, typeof(Canvas));
             var loading = canvas.AddComponent<global::LoadingScreen>();
             loading.loadingScreenGUI = Add<Image>("Backdrop", canvas.transform);
-            loading.allLoadingScreenGUI = new[] { loading.loadingScreenGUI };
             loading.loadingScreenGUI.color = new Color(1, 1, 1, 0);
             loading.loadingProgressSlider = Add<Slider>("Progress", canvas.transform);
             // a bar that shows progress, not a control
             loading.loadingProgressSlider.interactable = false;
+            // the progress bar fades in and out with the backdrop
+            var bar = loading.loadingProgressSlider.gameObject.AddComponent<Image>();
+            bar.color = new Color(1, 1, 1, 0);
+            loading.allLoadingScreenGUI = new[] { loading.loadingScreenGUI, bar };
             loading.backdrops = new[] { Sprite.Blank("loading backdrop") };
         }
 
