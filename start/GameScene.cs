@@ -205,6 +205,7 @@ namespace Start
             var center = Add<CircleCollider2D>("Center", player.transform);
             center.isTrigger = true;
             center.radius = 0.5f / size;
+            center.gameObject.layer = 8;
             var colliders = player.GetComponent<PlayerColliders>();
             Set(colliders, "bodyCollider", body);
             Set(colliders, "feetCollider", feet);
@@ -288,6 +289,7 @@ namespace Start
             Set(inventory.GetComponent<PlayerInventory>(), "inventoryRects", new[] { (RectTransform)equipment.transform, (RectTransform)backpack.transform });
             Set(inventory.GetComponent<PlayerInventory>(), "playerRect", At(Make("Player Preview", inventory.transform).transform, -360, 0));
             var pause = Make("Pause Menu", canvas.transform, typeof(PauseMenu));
+            PauseMenuWindow(pause.GetComponent<PauseMenu>());
             Fill(canvas);
         }
 
