@@ -13,8 +13,8 @@ namespace Tests
             play.Run(1);
             Assert.Equal("Menu", SceneManager.GetActiveScene().name);
 
-            // the first Enter selects Play, the second presses it; a new account starts with the intro
-            play.Type("enter enter");
+            // Enter presses Play, which the menu selects first; a new account starts with the intro
+            play.Type("enter");
             play.Run(2);
             Assert.Equal("IntroMovie", SceneManager.GetActiveScene().name);
             play.Run(Start.Assets.VideoLength + 2);
@@ -32,7 +32,7 @@ namespace Tests
 
             play.Type("escape");
             Assert.True(PauseMenu.IsActive);
-            Assert.Contains("[ui] windowHeaderText: Paused", play.Log);
+            Assert.Contains("[ui] Pause Title: Paused", play.Log);
             Assert.Equal(0, Time.timeScale);
             play.Type("escape");
             Assert.False(PauseMenu.IsActive);
