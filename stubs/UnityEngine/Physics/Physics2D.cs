@@ -25,6 +25,9 @@ namespace UnityEngine
         static readonly bool[,] ignoredLayers = new bool[32, 32];
         static Dictionary<(Collider2D, Collider2D), bool> contacts = new Dictionary<(Collider2D, Collider2D), bool>();
         const float Skin = 0.01f;
+        // the boxes of the live colliders, worked out once a step: the solid ones as the bodies move (each body's
+        // own as it moves), then all of them for the contacts
+        static readonly Dictionary<Collider2D, Bounds> boxes = new Dictionary<Collider2D, Bounds>();
 
         static Physics2D()
         {
@@ -68,6 +71,8 @@ namespace UnityEngine
         /// <summary>Moves the bodies by their velocities over a step of the given length, then sends the contact messages.</summary>
         public static bool Simulate(float step)
         {
+            boxes.Clear();
+            foreach (var c in Colliders) if (!c.isTrigger && c.Live) boxes[c] = c.bounds;
             foreach (var body in Bodies.ToArray()) if (!body.destroyed && body.simulated) Move(body, step);
             SendContacts();
             return true;
@@ -103,10 +108,8 @@ namespace UnityEngine
                 foreach (var own in solids)
                 {
                     var ob = own.bounds;
-                    foreach (var other in Colliders)
+                    foreach (var (other, b) in boxes)
                     {
-                        if (other.isTrigger || !other.Live) continue;
-                        var b = other.bounds;
                         int across = 1 - axis;
                         // only what lies across our path and isn't overlapping already
                         if (ob.min[across] >= b.max[across] - Skin || ob.max[across] <= b.min[across] + Skin) continue;
@@ -122,6 +125,7 @@ namespace UnityEngine
                 body.position = p;
                 if (allowed != d) v[axis] = 0;
             }
+            foreach (var own in solids) boxes[own] = own.bounds;
             // what it rests on slows it down, as the default material's friction does under its weight
             if (support != null) v.x = Mathf.MoveTowards(v.x, 0, Friction(supportOwn, support) * Mathf.Abs(gravity.y * body.gravityScale) * dt);
             body.velocity = v;
@@ -155,11 +159,16 @@ namespace UnityEngine
         {
             var now = new Dictionary<(Collider2D, Collider2D), bool>();
             var live = Colliders.Where(c => c.Live).ToArray();
-            var boxes = live.Select(c => c.bounds).ToArray();
-            for (int i = 0; i < live.Length; i++)
-                for (int j = i + 1; j < live.Length; j++)
-                    if (Near(boxes[i], boxes[j], Skin) && CanPair(live[i], live[j]))
+            var box = live.Select(c => boxes[c] = c.bounds).ToArray();
+            // sweeping along x: each box is compared only with those that start before it ends
+            var order = Enumerable.Range(0, live.Length).OrderBy(i => box[i].min.x).ToArray();
+            for (int a = 0; a < order.Length; a++)
+                for (int b = a + 1; b < order.Length && box[order[b]].min.x <= box[order[a]].max.x + Skin; b++)
+                {
+                    int i = Math.Min(order[a], order[b]), j = Math.Max(order[a], order[b]);
+                    if (Near(box[i], box[j], Skin) && CanPair(live[i], live[j]))
                         now[(live[i], live[j])] = live[i].isTrigger || live[j].isTrigger;
+                }
             var before = contacts;
             contacts = now;
             foreach (var pair in now) Send(pair.Key, pair.Value, before.ContainsKey(pair.Key) ? "Stay" : "Enter");
@@ -179,8 +188,8 @@ namespace UnityEngine
             if (!trigger)
             {
                 var rs = self.attachedRigidbody; var ro = other.attachedRigidbody;
-                Vector2 point = Object.IsNull(self) || Object.IsNull(other) ? Vector2.zero : (Vector2)self.bounds.ClosestPoint(other.bounds.center);
-                Vector2 normal = Object.IsNull(self) || Object.IsNull(other) ? Vector2.zero : ((Vector2)(self.bounds.center - other.bounds.center)).normalized;
+                Vector2 point = Object.IsNull(self) || Object.IsNull(other) ? Vector2.zero : (Vector2)Box(self).ClosestPoint(Box(other).center);
+                Vector2 normal = Object.IsNull(self) || Object.IsNull(other) ? Vector2.zero : ((Vector2)(Box(self).center - Box(other).center)).normalized;
                 arg = new Collision2D
                 {
                     collider = other, otherCollider = self,
@@ -193,6 +202,8 @@ namespace UnityEngine
             var body = self.attachedRigidbody;
             if (body != null && body.gameObject != self.gameObject) Engine.SendToGameObject(body.gameObject, message, arg);
         }
+
+        static Bounds Box(Collider2D c) => boxes.TryGetValue(c, out var b) ? b : c.bounds;
 
         // ---------- queries ----------
         static IEnumerable<Collider2D> Query(int layerMask, Func<Collider2D, bool> hit) =>
