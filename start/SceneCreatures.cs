@@ -27,6 +27,8 @@ namespace Start
             hand.transform.localScale = new Vector3(1 / player.transform.localScale.x, 1 / player.transform.localScale.y, 1);
             // the generic weapon: shows and swings whatever item the Weapon slot holds
             var weapon = Make("generic-weapon", hand.transform, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(PlayerWeapon));
+            // on the player's layer, as the player's parts are: creatures on layers 19 and 20 meet only that one
+            weapon.layer = 8;
             var reach = weapon.GetComponent<BoxCollider2D>();
             reach.isTrigger = true;
             reach.size = new Vector2(1.2f, 1.2f);
@@ -64,18 +66,14 @@ namespace Start
             ground.transform.position = new Vector3((Start.Creatures.First + end) / 2, -1.6f, 0);
             ground.transform.localScale = new Vector3(Start.Creatures.First - end + 40, 1, 1);
             int swimmers = kinds.Count(k => k.Height == Start.Creatures.Swim);
-            var pool = Make("Creature Pool", null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Water));
+            var pool = Zone("Creature Pool", null, end + (swimmers + 1) * Start.Creatures.Spacing / 2, 0.4f, 1, 1, typeof(SpriteRenderer), typeof(Water));
             pool.layer = 4;
+            // its sprite spans the water: the shark swims to points in it
             pool.GetComponent<SpriteRenderer>().sprite = Sprite.Blank("pool");
-            pool.GetComponent<BoxCollider2D>().isTrigger = true;
-            pool.transform.position = new Vector3(end + (swimmers + 1) * Start.Creatures.Spacing / 2, 0.4f, 0);
             pool.transform.localScale = new Vector3(swimmers * Start.Creatures.Spacing, 3, 1);
-            var water = pool.GetComponent<Water>();
-            water.enterWaterTracks = new AudioClip[5];
-            water.exitWaterTracks = new AudioClip[5];
             Fill(pool);
             for (int i = 0; i < kinds.Length; i++)
-                Start.Creatures.Build(kinds[i], Start.Creatures.First - i * Start.Creatures.Spacing, true);
+                Start.Creatures.Build(kinds[i], Start.Creatures.First - i * Start.Creatures.Spacing);
         }
     }
 
@@ -87,30 +85,35 @@ namespace Start
             Resources.Register("entity-database", () =>
             {
                 var database = ScriptableObject.CreateInstance<EntityDatabase>();
-                var definitions = new[] { EntityNameID.Bee, EntityNameID.AngryBee, EntityNameID.Spider, EntityNameID.Porki, EntityNameID.Crow, EntityNameID.Boar, EntityNameID.RexLizard, EntityNameID.Scorpion }
-                    .Select(id => new EntityDefinition((int)id, id.ToString(), Sprite.Blank(id.ToString()))).ToArray();
-                foreach (var d in definitions) Set(d, "prefab", Resources.Load<GameObject>("Prefabs/Creatures/" + (EntityNameID)d.ID));
+                // an entity of each EntityNameID, with the prefab of the first kind of that id
+                var definitions = Enum.GetValues<EntityNameID>().Where(id => id != EntityNameID.NULL).Select(id =>
+                {
+                    var definition = new EntityDefinition((int)id, id.ToString(), Sprite.Blank(id.ToString()));
+                    var kind = Creatures.Kinds.FirstOrDefault(k => k.Values.Contains(id));
+                    if (kind != null) Set(definition, "prefab", Resources.Load<GameObject>("Prefabs/Creatures/" + kind.Name));
+                    return definition;
+                }).ToArray();
                 Set(Get(database, "entitiesDetails"), "definitions", definitions);
                 return database;
             });
             foreach (var kind in Creatures.Kinds)
             {
                 var k = kind;
-                Prefab("Prefabs/Creatures/" + k.Name, () => Creatures.Build(k, 0, false));
+                Prefab("Prefabs/Creatures/" + k.Name, () => Creatures.Build(k, 0));
             }
-            Prefab("Prefabs/MiniSkyBird", () => Creatures.Build(Creatures.Kinds.First(k => k.Name == "Mini Sky Bird"), 0, false));
-            Prefab("Prefabs/FlorpMinion", () => Creatures.Build(Creatures.Kinds.First(k => k.Name == "Florp Minion"), 0, false));
-            Prefab("Prefabs/Items/MoneyBag", () =>
+            Prefab("Prefabs/MiniSkyBird", () => Creatures.Build(Creatures.Kinds.First(k => k.Name == "Mini Sky Bird Controller"), 0));
+            Prefab("Prefabs/FlorpMinion", () => Creatures.Build(Creatures.Kinds.First(k => k.Name == "Florp Minion"), 0));
+            Prefab("Prefabs/Dart", () =>
             {
-                var bag = Make("MoneyBag", null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(GiveMoney));
-                bag.GetComponent<BoxCollider2D>().isTrigger = true;
-                return bag;
+                var dart = Thrown("Dart", typeof(Dart));
+                // it flies at 15 units a second, fast enough to reach the player before it falls
+                dart.GetComponent<Dart>().SpeedX = 15;
+                return dart;
             });
-            Prefab("Prefabs/Dart", () => Thrown("Dart", typeof(Dart)));
             Prefab("Prefabs/Slime Ball", () => Thrown("Slime Ball", typeof(SpikeBall)));
             Prefab("Prefabs/Energy", () =>
             {
-                var energy = Make("Energy", null, typeof(SpriteRenderer), typeof(Animator), typeof(Energy), typeof(AttackClip));
+                var energy = Make("Energy", null, typeof(SpriteRenderer), typeof(Animator), typeof(Energy));
                 AttackClip.Add(energy, ": Destroy@1");
                 Fill(energy);
                 return energy;
@@ -155,7 +158,8 @@ namespace Start
 
         /// <summary>A span of x around where the creature stands (bounds that its code keeps it in).</summary>
         public struct Span { public float From, To; }
-        /// <summary>A point near where the creature stands (x from it, y above the ground), as a Vector2 or Vector3 field wants it.</summary>
+        /// <summary>A point near where the creature stands (x from it, y above the ground), as a Vector2 or Vector3 field
+        /// wants it (a float field takes its x).</summary>
         public struct Near { public float X, Y; }
 
         static Span S(float from, float to) => new Span { From = from, To = to };
@@ -169,6 +173,9 @@ namespace Start
         static Func<GameObject, object> Child(int i) => g => g.transform.GetChild(i).gameObject;
         static Func<GameObject, object> Load(string path) => g => Resources.Load<GameObject>(path);
 
+        /// <summary>A body of the given mass, for a kind whose code jumps, walks or is knocked back with forces meant for one.</summary>
+        static Action<GameObject> Heavy(float mass) => g => g.GetComponent<Rigidbody2D>().mass = mass;
+
         /// <summary>A place of the creature's own beside it (a home, a nest), given to the fields named.</summary>
         static Action<GameObject> Mark(string name, string tag, params string[] fields) => g =>
         {
@@ -176,6 +183,14 @@ namespace Start
             mark.transform.position = g.transform.position;
             if (tag != null) mark.tag = tag;
             foreach (var f in fields) Put(g, f, mark, 0);
+        };
+
+        /// <summary>A place the creature stands in, whose local x its code keeps it in (the monkey's tree fort, 2.4 to 5.1).</summary>
+        static Action<GameObject> Within(string name) => g =>
+        {
+            var place = new GameObject(name);
+            place.transform.position = g.transform.position;
+            g.transform.SetParent(place.transform, true);
         };
 
         /// <summary>The points of a path the creature walks or swims along, x from where it stands.</summary>
@@ -197,12 +212,12 @@ namespace Start
             K("Rex Lizard", 0, Bite2021, T(typeof(RexLizard)), "entityNameID", EntityNameID.RexLizard, Drops(ItemNameID.RawSteak)),
             K("Lizard", 0, Strike, T(typeof(LizardController), typeof(LizardHealth)), "followRange", 8f, Drops(ItemNameID.RawSteak)),
             K("Crab", 0, Strike, T(typeof(CrabbyController), typeof(CrabbyHealth)), "followRange", 8f, "jumpRadius", 3f, "randomJumpHeight", new Vector2(300, 400), "dropAmount", new Vector2(1, 2)),
-            K("Worm", 0, "Walking: GoPlaces@.5", T(typeof(WormController), typeof(WormHealth)), "bounds", S(-5, 5), Drops(ItemNameID.WormBit), (Action<GameObject>)(g => g.GetComponent<Animator>().SetBool("Walking", true))),
-            K("Slug", 0, "", T(typeof(SlugController), typeof(SlugHealth)), "bounds", S(-4, 4), Drops(ItemNameID.Slime)),
+            K("Worm", 0, ": GoPlaces@.5", T(typeof(WormController), typeof(WormHealth)), Heavy(4), "bounds", S(-5, 5), "attackCooldown", 1f, Drops(ItemNameID.WormBit)),
+            K("Slug", 0, "", T(typeof(SlugController), typeof(SlugHealth)), Heavy(4), "bounds", S(-4, 4), Drops(ItemNameID.Slime)),
             K("Larva", 0, Bite + "; Walking: Move@.5", T(typeof(Larva)), Drops(ItemNameID.WormBit)),
             K("Slime", 0, "Attacking: GiveDamage@.25 ResetAttack@.5; Walking: MoveSludge@.5", T(typeof(Slime)), Drops(ItemNameID.Slime), "bounds", S(-6, 6), "attackRangeIsTrigger", false, "customAttackRange", 20f, "slimeBall", Load("Prefabs/Slime Ball")),
             K("Red Slime", 0, Bite2021, T(typeof(RedSlime)), Drops(ItemNameID.Slime)),
-            K("Baby Slime", 0, "", T(typeof(BabySlime), typeof(BabySlimeHealth)), Drops(ItemNameID.Slime), "MinX", -6f, "MaxX", 6f, "MinmaxSpeed", 2f, "MaxmaxSpeed", 4f, "RespawnLocation", P(0)),
+            K("Baby Slime", 0, "", T(typeof(BabySlime), typeof(BabySlimeHealth)), Drops(ItemNameID.Slime), "MinX", P(-6), "MaxX", P(6), "MinmaxSpeed", 2f, "MaxmaxSpeed", 4f),
             K("Frog", 0, "", T(typeof(FrogController), typeof(FrogHealth)), "points", new[] { P(-4), P(4) }, Drops(ItemNameID.RawSteak)),
             K("Snoki", 0, "", T(typeof(SnokiController), typeof(SnokiHealth)), "pointAPointB", S(-5, 5), "home", P(0)),
             K("Shroom", 0, "Open: AttackAllowed@.3; !Open: AttackNotAllowed@0", T(typeof(ShroomController), typeof(ShroomHealth)), "attackDamage", 8, "closeRange", 6f, Drops(ItemNameID.CaveFlower)),
@@ -213,9 +228,9 @@ namespace Start
             K("Blorz", 0, "Attacking: Attack@.25 ResetAttackAnim@.5", T(typeof(BlorzController), typeof(BlorzHealth)), Drops(ItemNameID.Slime), "followRange", 10f, "bounds", S(-5, 5), "attackDamage", 10, "timeBetweenAttacks", 1f),
             K("Morphus", 0, Bite, T(typeof(Morphus)), "size", Size.Medium),
             K("Dark Being", 0, Bite + "; Jump!: Jump@.2", T(typeof(DarkBeing)), Drops(ItemNameID.Cloth)),
-            K("Florp", 0, Bite, T(typeof(Florp)), "jumpingAudio", Child(1)),
-            K("Florp Controller", 0, "", T(typeof(FlorpController), typeof(FlorpHealth), typeof(FlorpAttack)), "FollowRadius", 10f, "randomSpeed", new Vector2(3, 5), "jumpHeight", 400f),
-            K("Florp Minion", 0, "", T(typeof(FlorpController), typeof(FlorpHealth), typeof(FlorpAttack)), "minion", true, "randomSpeed", new Vector2(3, 5), "jumpHeight", 400f),
+            K("Florp", 0, Bite, T(typeof(Florp)), Heavy(5), "jumpingAudio", Child(1)),
+            K("Florp Controller", 0, "", T(typeof(FlorpController), typeof(FlorpHealth), typeof(FlorpAttack)), Heavy(5), "FollowRadius", 10f, "randomSpeed", new Vector2(3, 5), "jumpHeight", 2300f),
+            K("Florp Minion", 0, "", T(typeof(FlorpController), typeof(FlorpHealth), typeof(FlorpAttack)), Heavy(5), "minion", true, "randomSpeed", new Vector2(3, 5), "jumpHeight", 2300f),
             K("Gweed", 0, Bite, T(typeof(Gweed)), Drops(ItemNameID.HealingLeaves), "bounds", S(-8, 8)),
             K("Gweed Controller", 0, "", T(typeof(GweedController), typeof(GweedHealth)), Drops(ItemNameID.HealingLeaves), "maxSpeed", 5f, "scareRadius", 6f, "frightForce", new Vector2(150, 300), "minAndMaxCords", S(-8, 8), Mark("Gweed Home", "GH")),
             K("Umbee", 0, Bite, T(typeof(Umbee)), Drops(ItemNameID.Berries), "bounds", S(-6, 6)),
@@ -229,7 +244,7 @@ namespace Start
             K("Rino", 0, "Attacking: RandomizeAttack@0 GiveDamage@.25 ResetAttack@.5", T(typeof(Rino)), Drops(ItemNameID.RawSteak), "bounds", S(-6, 6)),
             K("Rino Controller", 0, "", T(typeof(RinoContoller), typeof(RinoHealth), typeof(RinoAttack)), "chargeSpeed", 7f, "walkSpeed", 3f),
             K("Rockzin", 0, "Attacking: RandomizeAttack@0 GiveDamage@.25 ResetAttack@.5", T(typeof(Rockzin))),
-            K("Monkey", 0, "", T(typeof(MonkeyController), typeof(MonkeyHealth)), Drops(ItemNameID.Bananas), "IsPrefab", true, "NeedsRandom", true, Mark("Monkey Home", null, "Home")),
+            K("Monkey", 0, "", T(typeof(MonkeyController), typeof(MonkeyHealth)), Drops(ItemNameID.Bananas), "IsPrefab", true, "NeedsRandom", true, Mark("Monkey Home", null, "Home"), Within("Monkey Tree Fort")),
             K("Monkey NEW", 0, Lunge, T(typeof(MonkeyNEWController), typeof(MonkeyNEWHealth)), Drops(ItemNameID.Bananas), "dartMonkey", true, "attackAllowed", true, "bounds", S(-6, 6)),
             K("Moonkee", 0, Bite2021, T(typeof(Moonkee)), Drops(ItemNameID.Bananas), "type", 1, "dartPrefab", Load("Prefabs/Dart"), "walkRandomly", true),
             K("Bat", Air, Bite, T(typeof(Bat)), "home", P(0, Air)),
@@ -238,8 +253,22 @@ namespace Start
             K("Angry Bee", Air, Bite2021, T(typeof(Bee)), "entityNameID", EntityNameID.AngryBee, "type", Bee.Type.Angry, Drops(ItemNameID.Honey)),
             K("Crow", Air, Bite2021 + "; peck!:", T(typeof(Crow)), "entityNameID", EntityNameID.Crow, Drops(ItemNameID.RawBird)),
             K("Toucan", Air, Bite2021, T(typeof(Toucan)), Drops(ItemNameID.ToucanFeather)),
-            K("Toucan Controller", Air, "", T(typeof(ToucanControllernew), typeof(ToucanHealth), typeof(ToucanAttack)), "Toucan", Self, Mark("Toucan Nest", null, "hive", "RespawnPoint")),
-            K("Sky Bird", Air + 2, Bite, T(typeof(SkyBird)), Drops(ItemNameID.RawBird), "bounds", S(-15, 15), "miniSkyBird", Load("Prefabs/Creatures/Mini Sky Bird")),
+            K("Toucan Controller", Air, "", T(typeof(ToucanControllernew), typeof(ToucanHealth), typeof(ToucanAttack)), "Toucan", Self, "CrowAudio", Child(0), Mark("Toucan Nest", null, "hive", "RespawnPoint", "CrowPlaceholder"), (Action<GameObject>)(g =>
+            {
+                // the nest shows the toucan asleep at home, and wakes it when the player comes near
+                var nest = g.GetComponent<ToucanControllernew>().hive.gameObject;
+                nest.AddComponent<SpriteRenderer>();
+                var wake = nest.AddComponent<ActivateEnemy>();
+                wake.Enemy = g;
+                wake.EnemyPlaceholder = nest;
+                wake.EnemyAwakeAound = g.transform.GetChild(0).gameObject;
+                wake.SpawnX = nest.transform.position.x;
+                wake.SpawnY = nest.transform.position.y;
+                var near = nest.AddComponent<BoxCollider2D>();
+                near.isTrigger = true;
+                near.size = new Vector2(24, 8);
+            })),
+            K("Sky Bird", Air, Bite, T(typeof(SkyBird)), Drops(ItemNameID.RawBird), "bounds", S(-15, 15), "miniSkyBird", Load("Prefabs/Creatures/Mini Sky Bird")),
             K("Mini Sky Bird", Air, Bite, T(typeof(MiniSkyBird)), Drops(ItemNameID.RawBird)),
             K("Mini Sky Bird Controller", Air, "", T(typeof(MiniSkyBirdController), typeof(MiniSkyBirdHealth), typeof(MiniSkyBirdAttack)), Drops(ItemNameID.RawBird)),
             K("Etle", Swim, Bite, T(typeof(Etle)), Drops(ItemNameID.Goldfish)),
@@ -263,14 +292,16 @@ namespace Start
         };
 
         /// <summary>Builds a creature of the kind at x: its body, the trigger its bite reaches with, its scripts and clips.</summary>
-        public static GameObject Build(Kind kind, float x, bool inScene)
+        public static GameObject Build(Kind kind, float x)
         {
             bool flies = kind.Height > 0;
             var go = Make(kind.Name, null, new[] { typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(BaseGameObejct) }.Concat(kind.Scripts).ToArray());
             go.transform.position = new Vector3(x, Ground + kind.Height, 0);
             var body = go.GetComponent<Rigidbody2D>();
             body.constraints = RigidbodyConstraints2D.FreezeRotation;
-            if (flies) body.gravityScale = 0;
+            // what walks falls at four times the world's gravity, which keeps its code's jumps and hops a few units
+            // high; flyers and swimmers float
+            body.gravityScale = flies ? 0 : 4;
             go.GetComponent<CircleCollider2D>().radius = 0.5f;
             var reach = go.GetComponent<BoxCollider2D>();
             reach.isTrigger = true;
@@ -287,7 +318,8 @@ namespace Start
                 if (kind.Values[i] is Action<GameObject> setup) setup(go);
                 else Put(go, (string)kind.Values[i], kind.Values[++i], x);
             // what the scene files set alike on every creature: its own animator, renderer and body (an animator
-            // left empty, as Creature's overrideAnim, is its own too), the player's layer and the ground's
+            // left empty, as Creature's overrideAnim, is its own too), the player's layer and the ground's, a sound in
+            // each list of sounds to pick from
             foreach (var c in go.GetComponents<MonoBehaviour>())
                 for (var t = c.GetType(); t != null && t.Assembly == Game.Scripts; t = t.BaseType)
                     foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
@@ -297,6 +329,8 @@ namespace Start
                             f.SetValue(c, (LayerMask)(n.Contains("player") ? 1 << 8 : n.Contains("ground") ? 1 << 31 : 0));
                         else if ((f.FieldType == typeof(Animator) || f.FieldType == typeof(SpriteRenderer) || f.FieldType == typeof(Rigidbody2D)) && f.GetValue(c) as Object == null)
                             f.SetValue(c, go.GetComponent(f.FieldType));
+                        else if (f.FieldType == typeof(AudioClipData[]) && !(f.GetValue(c) is AudioClipData[] { Length: > 0 }))
+                            f.SetValue(c, new[] { new AudioClipData { clip = AudioClip.Silent(f.Name, 1), volume = 1 } });
                     }
             // the area lies beyond the distance at which creatures unload until the scene changes: they stay loaded
             foreach (var c in go.GetComponents<Creature>()) c.unloadAtDistance = false;
@@ -318,7 +352,7 @@ namespace Start
         {
             if (value is Func<GameObject, object> find) value = find(go);
             if (value is Span s) return new Vector2(x + s.From, x + s.To);
-            if (value is Near p) return type == typeof(Vector3) ? new Vector3(x + p.X, Ground + p.Y, 0) : (object)new Vector2(x + p.X, Ground + p.Y);
+            if (value is Near p) return type == typeof(float) ? x + p.X : type == typeof(Vector3) ? new Vector3(x + p.X, Ground + p.Y, 0) : (object)new Vector2(x + p.X, Ground + p.Y);
             if (value is Near[] ps)
             {
                 var array = Array.CreateInstance(type.GetElementType(), ps.Length);

@@ -135,7 +135,7 @@ public class Creature : MonoBehaviour, IPosition, IActiveStatus, IDamageableEnti
 
     public int healthPercent { get { return health * 100 / StartingHealth; } }
 
-    public EntityNameID NameID { get { return EntityNameID.NULL; } }
+    public EntityNameID NameID { get { return entityNameID; } }
 
     protected virtual void Awake()
     {
