@@ -184,40 +184,40 @@ public class AudioHandler : MonoBehaviour {
                         {
                             musicTrack.clip = nightMusic;
                             FlickerTrack(track);
-                            if (newTrack != nightMusic) savedTracks[0] = newTrack;
                         }
+                        if (newTrack != nightMusic) savedTracks[0] = newTrack;
                         break;
                     case (1):
                         if (ambTrack1.clip != nightAmbient)
                         {
                             ambTrack1.clip = nightAmbient;
                             FlickerTrack(track);
-                            if (newTrack != nightAmbient) savedTracks[1] = newTrack;
                         }
+                        if (newTrack != nightAmbient) savedTracks[1] = newTrack;
                         break;
                     case (2):
                         if (ambTrack2.clip != nightAmbient)
                         {
                             ambTrack2.clip = nightAmbient;
                             FlickerTrack(track);
-                            if (newTrack != nightAmbient) savedTracks[2] = newTrack;
                         }
+                        if (newTrack != nightAmbient) savedTracks[2] = newTrack;
                         break;
                     case (3):
                         if (ambTrack3.clip != nightAmbient)
                         {
                             ambTrack3.clip = nightAmbient;
                             FlickerTrack(track);
-                            if (newTrack != nightAmbient) savedTracks[3] = newTrack;
                         }
+                        if (newTrack != nightAmbient) savedTracks[3] = newTrack;
                         break;
                     case (4):
                         if (ambTrack4.clip != nightAmbient)
                         {
                             ambTrack4.clip = nightAmbient;
                             FlickerTrack(track);
-                            if (newTrack != nightAmbient) savedTracks[4] = newTrack;
                         }
+                        if (newTrack != nightAmbient) savedTracks[4] = newTrack;
                         break;
                 }
             }
