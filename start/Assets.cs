@@ -74,7 +74,7 @@ namespace Start
         {
             var database = ScriptableObject.CreateInstance<VelsaVel.EasyAudio.AudioClipDatabase>();
             var tags = Enum.GetValues<VelsaVel.EasyAudio.EasyAudioCore.ClipTag>().Where(t => t != VelsaVel.EasyAudio.EasyAudioCore.ClipTag.Null)
-                .Select(t => (t, t.ToString())).Concat(new[] { "experience-level-up", "steam-puff-long", "door-wood-open", "jump" }
+                .Select(t => (t, t.ToString())).Concat(new[] { "experience-level-up", "steam-puff-long", "door-wood-open", "jump", "steps-dirt" }
                 .Select(name => (VelsaVel.EasyAudio.EasyAudioCore.ClipTag.Null, name)));
             Set(database, "items", tags.Select(tag =>
             {

@@ -211,9 +211,9 @@ namespace Start
         {
             var audio = Make("Audio", null, typeof(AudioHandler)).GetComponent<AudioHandler>();
             // the clips the handler switches the tracks to, each at half volume on its track
-            audio.nightMusic = AudioClip.Silent("night-music", 0);
-            audio.nightAmbient = AudioClip.Silent("night-ambient", 0);
-            audio.darkMusic = AudioClip.Silent("dark-music", 0);
+            audio.nightMusic = Resources.Load<AudioClip>("Audio/Music/night-music");
+            audio.nightAmbient = Resources.Load<AudioClip>("Audio/Ambient/night-ambient");
+            audio.darkMusic = Resources.Load<AudioClip>("Audio/Music/dark-music");
             var names = new[] { "Music", "Ambient 1", "Ambient 2", "Ambient 3", "Ambient 4" };
             var sources = new AudioSource[names.Length];
             for (int i = 0; i < names.Length; i++)

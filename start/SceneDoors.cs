@@ -44,6 +44,7 @@ namespace Start
             Set(root.GetComponent<UniqueIdentifier>(), "value", "mountain-mines");
             Set(root.GetComponent<BaseScene>(), "scene", SceneField("Mountain Mines"));
             Room("Mines", new Vector2(100, -40), 40).SetParent(root.transform, true);
+            MinesAudio(root.transform);
 
             var exit = Make("Mines Exit", root.transform, typeof(Animator), typeof(AudioSource), typeof(SwitchScene));
             exit.transform.localPosition = new Vector3(0, -0.1f, 0);
