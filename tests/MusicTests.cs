@@ -21,7 +21,6 @@ namespace Tests
             using var play = new Play("Game");
             play.Run(1.5f);
             Assert.Equal(("home-music", "home-ambient"), (Music, Ambience));
-            Assert.Equal(0.7f, AudioHandler.instance.musicTrack.volume, 2);
             MoveTo(play, 55);
             Assert.Equal(("mountain-village-music", "mountain-village-ambient"), (Music, Ambience));
             MoveTo(play, 45);
@@ -63,6 +62,20 @@ namespace Tests
             new Sun.SaveData(true, false, 11 * 150f - 5, 0.1f, white, white, white).Load(sun);
             play.Run(40);
             Assert.Equal(("mountain-village-music", "mountain-village-ambient"), (Music, Ambience));
+        }
+
+        [Fact]
+        public void TheSettingsMusicSliderMovesTheMusicTrackAlone()
+        {
+            using var play = new Play("Game");
+            play.Run(4);
+            var audio = AudioHandler.instance;
+            // each track heard at its clip's volume times the settings' (0.8 by default)
+            Assert.Equal(0.7f * 0.8f, audio.musicTrack.volume, 3);
+            Assert.Equal(0.6f * 0.8f, audio.ambTrack1.volume, 3);
+            play.Type("escape down enter wait:0.5 enter right left left wait:0.2");
+            Assert.Equal(0.7f * 0.6f, audio.musicTrack.volume, 3);
+            Assert.Equal(0.6f * 0.8f, audio.ambTrack1.volume, 3);
         }
     }
 }
