@@ -82,5 +82,17 @@ namespace Tests
             Assert.InRange(now.x, aboard.x - 0.05f, aboard.x + 0.05f);
             Assert.InRange(now.y, aboard.y - 0.05f, aboard.y + 0.05f);
         }
+
+        [Fact]
+        public void AnItemDroppedHalfInsideTheGroundIsPushedUpToRestOnIt()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+            var top = GameObject.Find("Ground").GetComponent<Collider2D>().bounds.max.y;
+            var knife = (GameObject)ExtraFunctions.DropItem(new Vector2(5, top), (int)ItemNameID.Knife);
+            knife.GetComponent<Rigidbody2D>().velocity = Vector2.zero;   // not tossed up out of it
+            play.Run(2);
+            Assert.InRange(knife.GetComponent<Collider2D>().bounds.min.y, top - 0.02f, top + 0.02f);
+        }
     }
 }

@@ -1,6 +1,6 @@
-// Stand-in for UnityEngine.Physics2D and LayerMask: the fixed step that moves the Rigidbody2Ds (with friction
-// on what they rest on, which carries them when it moves) and sends OnTrigger*2D / OnCollision*2D, the overlap
-// queries, and the ignore lists (pairs and the layer matrix).
+// Stand-in for UnityEngine.Physics2D and LayerMask: the fixed step that moves the Rigidbody2Ds (pushed out of
+// what they overlap, with friction on what they rest on, which carries them when it moves) and sends
+// OnTrigger*2D / OnCollision*2D, the overlap queries, and the ignore lists (pairs and the layer matrix).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,7 +24,7 @@ namespace UnityEngine
         static readonly HashSet<(Collider2D, Collider2D)> ignoredPairs = new HashSet<(Collider2D, Collider2D)>();
         static readonly bool[,] ignoredLayers = new bool[32, 32];
         static Dictionary<(Collider2D, Collider2D), bool> contacts = new Dictionary<(Collider2D, Collider2D), bool>();
-        const float Skin = 0.01f;
+        const float Skin = 0.01f, MaxCorrection = 0.2f;
 
         static Physics2D()
         {
@@ -95,6 +95,23 @@ namespace UnityEngine
             var solids = body.bodyType == RigidbodyType2D.Dynamic
                 ? body.GetComponentsInChildren<Collider2D>().Where(c => !c.isTrigger && c.Live && c.attachedRigidbody == body).ToList() : new List<Collider2D>();
             Collider2D support = null, supportOwn = null;
+            // one already overlapping a solid collider is pushed out of it the shortest way, over a step or a few, as Unity's solver does
+            foreach (var own in solids)
+                foreach (var other in Colliders)
+                {
+                    Bounds ob = own.bounds, b = other.bounds;
+                    // how far out it is each way: right, up, left, down
+                    var outs = new[] { b.max.x - ob.min.x, b.max.y - ob.min.y, ob.max.x - b.min.x, ob.max.y - b.min.y };
+                    float depth = outs.Min();
+                    if (depth <= Skin || other.isTrigger || !CanPair(own, other)) continue;
+                    int way = Array.IndexOf(outs, depth), axis = way % 2;
+                    float sign = way < 2 ? 1 : -1;
+                    var p = body.position;
+                    p[axis] += sign * Mathf.Min(depth, MaxCorrection);
+                    body.position = p;
+                    if (v[axis] * sign < 0) v[axis] = 0;
+                    if (way == 1) { support = other; supportOwn = own; }
+                }
             for (int axis = 0; axis < 2; axis++)
             {
                 float d = v[axis] * dt;

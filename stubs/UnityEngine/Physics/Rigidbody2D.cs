@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Rigidbody2D: a body whose velocity, gravity and forces move its transform each
-// fixed step (see Physics2D.Simulate); it stops against solid colliders along the axis it moves on, slows on
-// what it rests on, and goes with it when that moves.
+// fixed step (see Physics2D.Simulate); it stops against solid colliders along the axis it moves on, is pushed
+// out of one it overlaps, slows on what it rests on, and goes with it when that moves.
 using System;
 
 namespace UnityEngine
