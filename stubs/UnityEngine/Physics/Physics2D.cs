@@ -28,6 +28,10 @@ namespace UnityEngine
         // the boxes of the live colliders, worked out once a step: the solid ones as the bodies move (each body's
         // own as it moves), then all of them for the contacts
         static readonly Dictionary<Collider2D, Bounds> boxes = new Dictionary<Collider2D, Bounds>();
+        // the solid ones by the columns of x (8 wide) that their boxes spanned as the step began, so that a body looks
+        // only at those about it
+        static readonly Dictionary<int, List<Collider2D>> columns = new Dictionary<int, List<Collider2D>>();
+        const float Column = 8;
 
         static Physics2D()
         {
@@ -73,6 +77,10 @@ namespace UnityEngine
         {
             boxes.Clear();
             foreach (var c in Colliders) if (!c.isTrigger && c.Live) boxes[c] = c.bounds;
+            columns.Clear();
+            foreach (var (c, b) in boxes)
+                for (int i = Mathf.FloorToInt(b.min.x / Column); i <= Mathf.FloorToInt(b.max.x / Column); i++)
+                    (columns.TryGetValue(i, out var list) ? list : columns[i] = new List<Collider2D>()).Add(c);
             foreach (var body in Bodies.ToArray()) if (!body.destroyed && body.simulated) Move(body, step);
             SendContacts();
             return true;
@@ -104,7 +112,7 @@ namespace UnityEngine
             foreach (var own in solids)
             {
                 var ob = own.bounds;
-                foreach (var (other, b) in boxes)
+                foreach (var (other, b) in About(ob, 0))
                 {
                     if (!Near(ob, b, -Skin)) continue;
                     // how far out it is each way: right, up, left, down
@@ -129,7 +137,7 @@ namespace UnityEngine
                 foreach (var own in solids)
                 {
                     var ob = own.bounds;
-                    foreach (var (other, b) in boxes)
+                    foreach (var (other, b) in About(ob, Mathf.Abs(d)))
                     {
                         int across = 1 - axis;
                         // only what lies across our path and isn't overlapping already
@@ -225,6 +233,17 @@ namespace UnityEngine
         }
 
         static Bounds Box(Collider2D c) => boxes.TryGetValue(c, out var b) ? b : c.bounds;
+
+        /// <summary>The solid colliders, with their boxes as they stand, that lay within a column of a box (and of as
+        /// far as it goes) as the step began: a body moves less than a column a step.</summary>
+        static IEnumerable<(Collider2D, Bounds)> About(Bounds box, float reach)
+        {
+            var seen = new HashSet<Collider2D>();
+            for (int i = Mathf.FloorToInt((box.min.x - reach) / Column) - 1; i <= Mathf.FloorToInt((box.max.x + reach) / Column) + 1; i++)
+                if (columns.TryGetValue(i, out var list))
+                    foreach (var c in list)
+                        if (seen.Add(c)) yield return (c, boxes[c]);
+        }
 
         // ---------- queries ----------
         static IEnumerable<Collider2D> Query(int layerMask, Func<Collider2D, bool> hit) =>
