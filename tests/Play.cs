@@ -1,6 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityStandIn;
 using Xunit;
@@ -21,7 +27,40 @@ namespace Tests
             Engine.Logged += Record;
             UIText.Changed += RecordText;
             Engine.EndOfFrame += bars = Start.Program.Bars(Log.Add);
+            RestoreStatics();
             Start.Game.Boot(Data, firstScene);
+        }
+
+        static List<(FieldInfo field, object value, object[] items)> statics;
+        static MethodInfo Add(object collection) => collection.GetType().GetMethods().FirstOrDefault(m => m.Name == "Add" && m.GetParameters().Length == (collection is System.Collections.IDictionary ? 2 : 1));
+
+        /// <summary>The game's static state as a new process has it, as each run of the start begins: every game
+        /// class's statics as its class constructor left them, collections with the items they held then.</summary>
+        static void RestoreStatics()
+        {
+            if (statics == null)
+            {
+                statics = new List<(FieldInfo, object, object[])>();
+                foreach (var type in Start.Game.Scripts.GetTypes().Where(t => !t.ContainsGenericParameters))
+                {
+                    RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+                    foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(f => !f.IsLiteral))
+                    {
+                        var value = f.GetValue(null);
+                        bool refill = value is System.Collections.ICollection && !(value is Array) && value.GetType().GetMethod("Clear", System.Type.EmptyTypes) != null && Add(value) != null;
+                        statics.Add((f, value, refill ? ((System.Collections.ICollection)value).Cast<object>().ToArray() : null));
+                    }
+                }
+            }
+            foreach (var (field, value, items) in statics)
+            {
+                if (!field.IsInitOnly) field.SetValue(null, value);
+                if (items == null) continue;
+                value.GetType().GetMethod("Clear", System.Type.EmptyTypes).Invoke(value, null);
+                var add = Add(value);
+                foreach (var item in items)
+                    add.Invoke(value, value is System.Collections.IDictionary ? new[] { item.GetType().GetProperty("Key").GetValue(item), item.GetType().GetProperty("Value").GetValue(item) } : new[] { item });
+            }
         }
 
         void Record(LogType type, string text) => Log.Add(text);
