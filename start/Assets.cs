@@ -89,15 +89,29 @@ namespace Start
             return database;
         }
 
-        /// <summary>An item lying in the world, to be picked up: the plain prefab of each item by name.</summary>
+        /// <summary>An item lying in the world, to be picked up: the plain prefab of each item by name. One dropped in the
+        /// world is kept by the save (registerPrefab) until taken, known by its own guid.</summary>
         static GameObject ItemPrefab(string name, int id)
         {
-            var item = Make(name, null, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(PolygonCollider2D), typeof(AudioSource), typeof(GiveItemNew));
+            var item = Make(name, null, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(PolygonCollider2D), typeof(AudioSource), typeof(GiveItemNew), typeof(BaseGameObejct), typeof(OwnGuid));
             var give = item.GetComponent<GiveItemNew>();
             give.itemId = id;
             give.prefabItem = true;
+            give.registerPrefab = true;
+            // the save keeps a dropped item in GameData's prefabs, not as an object of the scene
+            item.GetComponent<BaseGameObejct>().register = false;
             Fill(item);
             return item;
+        }
+
+        /// <summary>Gives each dropped copy of an item prefab a guid of its own (its BaseGameObejct's, by which GameData
+        /// forgets a dropped item once taken), where a copy would keep its prefab's.</summary>
+        class OwnGuid : MonoBehaviour
+        {
+            void Awake()
+            {
+                if (GetComponent<GiveItemNew>().prefabItem) GetComponent<BaseGameObejct>().guid = ExtraFunctions.NewGUID();
+            }
         }
 
         /// <summary>The inventory's settings: defaults, and the plain prefab that a dropped item is made from.</summary>

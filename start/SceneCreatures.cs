@@ -35,6 +35,10 @@ namespace Start
             var sword = (GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefabs/Items/Wooden Sword"), new Vector3(-1.5f, -0.6f, 0), Quaternion.identity);
             sword.GetComponent<GiveItemNew>().prefabItem = false;   // placed, not tossed out as a drop is
             sword.AddComponent<IgnoreCollisionPlayer>();
+            // the save knows it by its id, and that it is gone once taken
+            var swordId = sword.GetComponent<BaseGameObejct>();
+            swordId.guid = "wooden-sword-by-the-player";
+            swordId.register = swordId.registerDestroy = true;
 
             var boar = Make("Boar", null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(BaseGameObejct), typeof(IgnoreCollisionPlayer), typeof(PassiveBoarController), typeof(BoarHealth));
             // the save knows the boar by its id, fixed as the scene file kept it

@@ -67,10 +67,13 @@ namespace Start
             Fill(keeper);
 
             // a bag of money lying on the way to the shop
-            var bag = Make("Money Bag", null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(GiveMoney));
+            var bag = Make("Money Bag", null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(GiveMoney), typeof(BaseGameObejct));
             bag.transform.position = new Vector3(3, -0.8f, 0);
             bag.GetComponent<BoxCollider2D>().isTrigger = true;
             bag.GetComponent<GiveMoney>().moneyToAdd = 30;
+            // the save knows it by its id, and that it is gone once taken
+            bag.GetComponent<BaseGameObejct>().guid = "money-bag-by-the-shop";
+            bag.GetComponent<BaseGameObejct>().registerDestroy = true;
         }
     }
 }
