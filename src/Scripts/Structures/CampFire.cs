@@ -38,5 +38,6 @@ public class Campfire : InteractableObject
 		EasyAudioCore.PlayClip("steam-puff-long", 0.8f, null, 1f, true, false, "");
 		interactableFurnace.DiscardAllItems();
 		giveItem.CollectItem(true);
+		OptionsPopupWindow.Hide();
 	}
 }
