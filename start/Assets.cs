@@ -89,16 +89,18 @@ namespace Start
             return database;
         }
 
-        /// <summary>An item lying in the world, to be picked up: the plain prefab of each item by name. One dropped in the
-        /// world is kept by the save (registerPrefab) until taken, known by its own guid.</summary>
+        /// <summary>An item lying in the world, to be picked up: the plain prefab of each item by name.</summary>
         static GameObject ItemPrefab(string name, int id)
         {
-            var item = Make(name, null, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(PolygonCollider2D), typeof(AudioSource), typeof(GiveItemNew), typeof(BaseGameObejct), typeof(OwnGuid));
+            // the player walks through it
+            var item = Make(name, null, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(PolygonCollider2D), typeof(AudioSource), typeof(GiveItemNew), typeof(IgnoreCollisionPlayer),
+                typeof(BaseGameObejct), typeof(OwnGuid));
             var give = item.GetComponent<GiveItemNew>();
             give.itemId = id;
             give.prefabItem = true;
+            // a drop is kept by the save: of the place it lies in (BaseScene), else of the game
             give.registerPrefab = true;
-            // the save keeps a dropped item in GameData's prefabs, not as an object of the scene
+            // (in the game's prefabs, by its guid; not as an object of the scene)
             item.GetComponent<BaseGameObejct>().register = false;
             Fill(item);
             return item;

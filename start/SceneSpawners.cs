@@ -5,8 +5,8 @@ namespace Start
 {
     public static partial class Scenes
     {
-        /// <summary>The ground from x 200 to 240, and on it from x 205: the item spawner with the items it picks from (205–219), and a berry bush (221) that drops
-        /// berries when picked and grows back.</summary>
+        /// <summary>The ground from x 200 to 240, and on it from x 205: the item spawner with the items it picks from
+        /// (205–219), and a berry bush (221) that drops berries when picked and grows back.</summary>
         static partial void Spawners()
         {
             // the way goes on past the ground's end at x 200, to 240
@@ -38,13 +38,11 @@ namespace Start
             Fill(bush);
         }
 
-        /// <summary>An item placed in the world from its prefab: it lies where put (not tossed out as a drop is) and the
-        /// player walks through it.</summary>
+        /// <summary>An item placed in the world from its prefab: it lies where put, not tossed out as a drop is.</summary>
         static GameObject PlacedItem(string name, Vector3 at)
         {
             var item = (GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefabs/Items/" + name), at, Quaternion.identity);
             item.GetComponent<GiveItemNew>().prefabItem = false;
-            item.AddComponent<IgnoreCollisionPlayer>();
             return item;
         }
     }
