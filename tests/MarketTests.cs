@@ -52,10 +52,11 @@ namespace Tests
         public void TheFleaMarketBuysWhatIsPutInItsSellSlotAtItsWorth()
         {
             using var play = AtTheFleaMarket();
+            int cash = Dialogue.Cash;
             play.Type("point:Player_Slots/Slot_0 click point:Sell_Slot click wait:0.2");
             Assert.Equal("[ui] Worth Value: $2", play.Log.Last(l => l.StartsWith("[ui] Worth Value")));
             play.Type("point:More click point:Sell click wait:0.2");
-            Assert.Equal(4, Dialogue.Cash);
+            Assert.Equal(cash + 4, Dialogue.Cash);
             Assert.Equal("[ui] Worth Value: $2", play.Log.Last(l => l.StartsWith("[ui] Worth Value")));
             Assert.Equal(1, Object.FindObjectOfType<FleaMarketMenu>().GetComponentsInChildren<Slot>().First(s => s.name == "Sell Slot").Item.Count);
             Assert.Equal(2, StatsAndAchievements.getInstance.itemsSoldAtMarket);
@@ -68,15 +69,16 @@ namespace Tests
         {
             using var play = AtTheFleaMarket();
             var sell = Object.FindObjectOfType<FleaMarketMenu>().GetComponentsInChildren<Slot>().First(s => s.name == "Sell Slot");
+            int cash = Dialogue.Cash;
             play.Type("point:Sell click wait:0.2");
-            Assert.Equal(0, Dialogue.Cash);
+            Assert.Equal(cash, Dialogue.Cash);
 
             // a hatchet has no worth
             PlayerInventory.Add((int)ItemNameID.Hatchet, 1);
             play.Type("point:Player_Slots/Slot_1 click point:Sell_Slot click point:Sell click wait:0.2");
             Assert.Equal((int)ItemNameID.Hatchet, sell.Item.ID);
             Assert.Equal("[ui] Worth Value: $0", play.Log.Last(l => l.StartsWith("[ui] Worth Value")));
-            Assert.Equal(0, Dialogue.Cash);
+            Assert.Equal(cash, Dialogue.Cash);
         }
     }
 }

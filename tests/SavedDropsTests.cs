@@ -20,6 +20,7 @@ namespace Tests
         {
             using var play = new Play("Game");
             play.Run(1.5f);
+            int cash = Dialogue.Cash;
             // the sword at x -1.5, the bag of 30 at x 3
             play.Type("a:0.3 e:0.3 d:0.85 e");
             Assert.Null(GameObject.Find("Money Bag"));
@@ -28,7 +29,7 @@ namespace Tests
             SaveAndReload(play);
             Assert.Null(GameObject.Find("Money Bag"));
             Assert.Empty(Lying(175));
-            Assert.Equal(30, Dialogue.Cash);
+            Assert.Equal(cash + 30, Dialogue.Cash);
             Assert.Equal(1, PlayerInventory.ContainsCount(175));
         }
 
