@@ -102,6 +102,9 @@ namespace Start
             give.registerPrefab = true;
             // (in the game's prefabs, by its guid; not as an object of the scene)
             item.GetComponent<BaseGameObejct>().register = false;
+            // it lies on layer 20, which the game's IgnoreLayerCollision lets meet only the ground and the player (who
+            // picks it up): what is thrown or shot flies past it to the creature
+            item.layer = 20;
             Fill(item);
             return item;
         }
