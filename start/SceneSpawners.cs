@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using UnityEngine;
+using VelsaVel.EasyInventory;
 using static Start.Wiring;
 
 namespace Start
@@ -28,13 +30,13 @@ namespace Start
             bush.GetComponent<BoxCollider2D>().size = new Vector2(1.5f, 1.5f);
             var berries = bush.GetComponent<GiveItemNew>();
             berries.guid = "berry-bush";
-            berries.itemId = (int)VelsaVel.EasyInventory.ItemNameID.Berries;
+            berries.itemId = (int)ItemNameID.Berries;
             // picked, it hides until it grows back, and drops a berry and a currant berry beside it
             berries.destroy = false;
             berries.respawn = true;
             berries.respawnTime = new Vector2(60, 90);
             berries.dropItemsOnCollect = true;
-            berries.dropItems = new System.Collections.Generic.List<ItemContainer> { new ItemContainer(15, new Vector2(1, 1)), new ItemContainer(197, new Vector2(1, 1)) };
+            berries.dropItems = new List<ItemContainer> { new ItemContainer((int)ItemNameID.Berries, new Vector2(1, 1)), new ItemContainer((int)ItemNameID.CurrantBerries, new Vector2(1, 1)) };
             Fill(bush);
         }
 
