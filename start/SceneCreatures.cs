@@ -98,6 +98,8 @@ namespace Start
                     return definition;
                 }).ToArray();
                 Set(Get(database, "entitiesDetails"), "definitions", definitions);
+                // and the damage types, as the DamageType enum generated from them names them
+                Set(Get(database, "damageTypes"), "values", Enum.GetValues<DamageType>().Where(t => t != DamageType.NULL).Select(t => new VelsaVel.Utilities.EnumCodeValue(t.ToString(), (int)t)).ToArray());
                 return database;
             });
             foreach (var kind in Creatures.Kinds)
