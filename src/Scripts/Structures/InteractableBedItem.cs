@@ -17,9 +17,16 @@ public class InteractableBedItem : InteractableObject
 			OptionsPopupWindow.Show("Bedroll", null, new BasicButtonDetails[] { new BasicButtonDetails("Sleep", OnSleep), new BasicButtonDetails("Pick Up", OnPickUp) });
 	}
 
+	protected override void OnPlayerEnter()
+	{
+		base.OnPlayerEnter();
+		Sun.instance.atBed = true;
+	}
+
 	protected override void OnPlayerExit()
 	{
 		base.OnPlayerExit();
+		Sun.instance.atBed = false;
 
 		if (OptionsPopupWindow.IsActiveAndVisible)
 			OptionsPopupWindow.Hide();
