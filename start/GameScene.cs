@@ -120,7 +120,7 @@ namespace Start
             general.GetComponent<FlorpGeneral>().enabled = false;
             Fill(general);
             float x = 20;
-            foreach (var people in new[] { new[] { typeof(McleanController) }, new[] { typeof(Airship) }, new[] { typeof(Oldman), typeof(AlwaysFacePlayer) }, new[] { typeof(WheelMan) },
+            foreach (var people in new[] { new[] { typeof(McleanController), typeof(Mclean) }, new[] { typeof(Airship) }, new[] { typeof(Oldman), typeof(AlwaysFacePlayer) }, new[] { typeof(WheelMan) },
                 new[] { typeof(RockzinGuard) }, new[] { typeof(Hobo), typeof(HoboController) }, new[] { typeof(Ranger) } })
             {
                 x += 5;
@@ -132,7 +132,7 @@ namespace Start
                 var person = Make(people[0].Name, null, new[] { typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource) }.Concat(people).ToArray());
                 person.transform.position = new Vector3(x, 0, 0);
                 Fill(person);
-                Person(person, typeof(Dialogue).IsAssignableFrom(people[0]));
+                Person(person, people.Any(typeof(Dialogue).IsAssignableFrom));
             }
             var dog = Make("Dog", null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(Dog));
             dog.transform.position = new Vector3(-9, 0, 0);
@@ -140,21 +140,23 @@ namespace Start
             Person(dog, true);
         }
 
-        /// <summary>The airship, which its own code moves by its transform: its box is the trigger that tells it the
-        /// player is aboard, its deck (airshipColliders) ground that the player stands on above the way, its
-        /// checkpoint a trigger.</summary>
+        /// <summary>The airship, landed at its building site, which its own code moves by its transform: its box is the
+        /// trigger that tells it the player is aboard, its deck (airshipColliders), off while it is landed, level with
+        /// the ground under McLean's place in it (0.14, 2.72 above it, where the player boards), its checkpoint a
+        /// trigger.</summary>
         static void Airship(float x)
         {
             var airship = Make("Airship", null, typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(global::Airship));
-            airship.transform.position = new Vector3(x, 0, 0);
+            airship.transform.position = new Vector3(x, -2.82f, 0);
             var aboard = airship.GetComponent<BoxCollider2D>();
             aboard.isTrigger = true;
             aboard.size = new Vector2(6, 2);
-            aboard.offset = new Vector2(0, 3);
+            aboard.offset = new Vector2(0, 2.72f);
             var deck = Add<BoxCollider2D>("Airship Deck", airship.transform);
             deck.gameObject.layer = LayerMask.NameToLayer("Locations");
             deck.size = new Vector2(6, 0.4f);
-            deck.offset = new Vector2(0, 2);
+            deck.offset = new Vector2(0, 1.52f);
+            deck.gameObject.SetActive(false);
             airship.GetComponent<global::Airship>().airshipColliders = deck.gameObject;
             Make("Airship Checkpoint", airship.transform, typeof(BoxCollider2D), typeof(Checkpoint)).GetComponent<BoxCollider2D>().isTrigger = true;
             Fill(airship);

@@ -69,7 +69,9 @@ namespace Tests
             play.Run(1);
             var ship = Airship.instance.transform;
             var player = GameInfo.player.transform;
-            player.position = ship.position + new Vector3(0, 3.5f, 0);
+            // aboard as McLean's word puts the player: the deck on, the player at his place in it
+            Airship.instance.airshipColliders.SetActive(true);
+            player.position = ship.position + new Vector3(0.14f, 2.72f, 0);
             play.Run(0.5f);
             var aboard = player.position - ship.position;
 
@@ -77,7 +79,7 @@ namespace Tests
             Airship.instance.toBuildingSitePoints = new List<Vector2> { new Vector2(40, 2), new Vector2(50, 2), new Vector2(60, 2) };
             Airship.instance.GoBuildingSite();
             play.Run(0.6f);
-            Assert.InRange(ship.position.x, 33, 40);
+            Assert.InRange(ship.position.x, 32, 40);
             var now = player.position - ship.position;
             Assert.InRange(now.x, aboard.x - 0.05f, aboard.x + 0.05f);
             Assert.InRange(now.y, aboard.y - 0.05f, aboard.y + 0.05f);

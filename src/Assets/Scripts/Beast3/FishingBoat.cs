@@ -12,6 +12,9 @@ public class FishingBoat : MonoBehaviour
 
 	public bool facingRight = false;
 
+	// where the boat stops: the island's shore, to the left, and the mainland's dock
+	public float islandX = -488.95f, mainlandX = -332.5f;
+
 	void Awake()
 	{
 		rigidbody2d = GetComponent<Rigidbody2D>();
@@ -21,7 +24,7 @@ public class FishingBoat : MonoBehaviour
 
 	void LoadCheck()
 	{
-		if (transform.position == new Vector3(-488.95f, transform.position.y, transform.position.z))
+		if (transform.position == new Vector3(islandX, transform.position.y, transform.position.z))
 		{
 			Invoke(nameof(BackToMainland), CRandom.Range(goBackTime));
 		}
@@ -45,7 +48,7 @@ public class FishingBoat : MonoBehaviour
 		}
 
 
-		if (transform.position.x < -488.95f)
+		if (transform.position.x < islandX)
 		{
 			if (Fisher1.Instance.d == 151)
 			{
@@ -58,10 +61,10 @@ public class FishingBoat : MonoBehaviour
 			Fisher1.Instance.toIsland = false;
 			Fisher1.Instance.d = 110;
 			boatSpeed = 0;
-			transform.position = new Vector2(-488.95f, transform.position.y);
+			transform.position = new Vector2(islandX, transform.position.y);
 		}
 
-		if (transform.position.x > -332.5f)
+		if (transform.position.x > mainlandX)
 		{
 			if (Fisher1.Instance.d == 151)
 			{
@@ -72,7 +75,7 @@ public class FishingBoat : MonoBehaviour
 			Fisher1.Instance.toMainland = false;
 			Fisher1.Instance.d = 100;
 			boatSpeed = 0;
-			transform.position = new Vector2(-332.6f, transform.position.y);
+			transform.position = new Vector2(mainlandX - 0.1f, transform.position.y);
 		}
 
 		rigidbody2d.velocity = new Vector2(boatSpeed, 0);

@@ -351,7 +351,7 @@ public class Airship : Vehicle
 		bodyRenderer.sortingLayerName = "ForgroundLighting";
 		bodyRenderer.sortingOrder = 5;
 		airshipColliders.SetActive(value: true);
-		GameInfo.player.transform.position = new Vector2(962.58f, 62.72f);
+		GameInfo.player.transform.position = (Vector2)transform.position + new Vector2(0.14f, 2.72f);
 		Invoke("TakeOffBuildingSite", 2f);
 	}
 

@@ -1,0 +1,34 @@
+using UnityEngine;
+using VelsaVel.EasyInventory;
+using Xunit;
+
+namespace Tests
+{
+    public class VehicleTests
+    {
+        [Fact]
+        public void TheElevatorRefusesUntilTheMinerHasHisLeverThenCarriesThePlayerUpIgnoringPressesOnTheWay()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+            var elevator = Object.FindObjectOfType<Elevator>().transform;
+            GameInfo.player.transform.position = new Vector3(168, -0.1f, 0);
+            play.Type("wait:0.5 e wait:2");
+            Assert.Equal(-1.3f, elevator.position.y, 2);
+
+            // the miner's talk, his quest taken (Yes) and done with the lever
+            GameInfo.player.transform.position = new Vector3(164, -0.1f, 0);
+            play.Type("wait:0.5 e e e e e e e e wait:1 enter e e");
+            PlayerInventory.Add((int)ItemNameID.Lever, 1);
+            play.Type("e");
+            Assert.True(Miner.instance.IsQuestCompleted);
+            Assert.Equal(0, PlayerInventory.ContainsCount((int)ItemNameID.Lever));
+
+            play.Type("e e d:0.7 e wait:1.2");
+            Assert.True(elevator.position.y > -1.2f);
+            play.Type("e wait:2");
+            Assert.Equal(5.7f, elevator.position.y, 2);
+            Assert.InRange(GameInfo.player.transform.position.y, 6.7f, 7.1f);
+        }
+    }
+}
