@@ -92,10 +92,16 @@ namespace Start
         /// <summary>An item lying in the world, to be picked up: the plain prefab of each item by name.</summary>
         static GameObject ItemPrefab(string name, int id)
         {
-            var item = Make(name, null, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(PolygonCollider2D), typeof(AudioSource), typeof(GiveItemNew));
+            // the player walks through it
+            var item = Make(name, null, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(PolygonCollider2D), typeof(AudioSource), typeof(GiveItemNew), typeof(IgnoreCollisionPlayer));
             var give = item.GetComponent<GiveItemNew>();
             give.itemId = id;
             give.prefabItem = true;
+            // a drop is kept by the save: of the place it lies in (BaseScene), else of the game
+            give.registerPrefab = true;
+            // it lies on layer 20, which the game's IgnoreLayerCollision lets meet only the ground and the player (who
+            // picks it up): what is thrown or shot flies past it to the creature
+            item.layer = 20;
             Fill(item);
             return item;
         }
@@ -113,11 +119,15 @@ namespace Start
             var root = Make("overlay-inventory-canvas", null, typeof(Canvas));
             var slots = root.AddComponent<VelsaVel.EasyInventory.SlotsManager>();
             var tooltips = root.AddComponent<VelsaVel.EasyInventory.TooltipManager>();
-            Set(slots, "activeMoveItemSlot", Add<VelsaVel.EasyInventory.Slot>("Move Item Slot", root.transform));
+            // the carried item follows the pointer and takes no clicks itself, nor is it a button to move to
+            var moveItemSlot = Add<VelsaVel.EasyInventory.Slot>("Move Item Slot", root.transform);
+            Set(moveItemSlot, "draggable", false);
+            Set(slots, "activeMoveItemSlot", moveItemSlot);
             var tooltip = Make("Tooltip", root.transform, typeof(Image), typeof(LayoutElement));
             Set(tooltips, "tooltipTransform", tooltip.transform);
             Set(tooltips, "tooltipContentText", Add<TMPro.TextMeshProUGUI>("Content", tooltip.transform));
             Fill(root);
+            ((Button)Get(moveItemSlot, "button")).interactable = false;
             return root;
         }
 
