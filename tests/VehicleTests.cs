@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityStandIn;
 using VelsaVel.EasyInventory;
 using Xunit;
 
@@ -7,7 +8,7 @@ namespace Tests
     public class VehicleTests
     {
         [Fact]
-        public void TheElevatorRefusesUntilTheMinerHasHisLeverThenCarriesThePlayerUpIgnoringPressesOnTheWay()
+        public void TheElevatorRefusesUntilTheMinerHasHisLeverThenCarriesThePlayerUpAndKeepsItsPlace()
         {
             using var play = new Play("Game");
             play.Run(1.5f);
@@ -24,11 +25,20 @@ namespace Tests
             Assert.True(Miner.instance.IsQuestCompleted);
             Assert.Equal(0, PlayerInventory.ContainsCount((int)ItemNameID.Lever));
 
+            // the button, a second after a press, starts it
             play.Type("e e d:0.7 e wait:1.2");
             Assert.True(elevator.position.y > -1.2f);
+            // a press on the way up is ignored: it goes on to the top, with the player
             play.Type("e wait:2");
             Assert.Equal(5.7f, elevator.position.y, 2);
             Assert.InRange(GameInfo.player.transform.position.y, 6.7f, 7.1f);
+
+            // its place is saved: up there when the game runs again
+            GameData.instance.Save();
+            Engine.Reset();
+            Start.Game.Boot(play.Data, "Game");
+            play.Run(1.5f);
+            Assert.Equal(5.7f, Object.FindObjectOfType<Elevator>().transform.position.y, 2);
         }
     }
 }
