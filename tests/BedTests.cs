@@ -38,7 +38,8 @@ namespace Tests
         public void AfterTheCrumpetWeedSleepBringsTheDreamWhoseWayOutLeadsBackToTheBedrollAndSaves()
         {
             using var play = new Play("Game");
-            play.Run(1.5f);
+            // past the first 3 seconds, in which the game takes the pointer for active and selects no option
+            play.Run(3.5f);
             GameInfo.player.transform.position = new Vector3(152, -0.1f, 0);
             // eaten (as eating it does) 29 seconds ago: it works after 30
             DreamHandler.instance.ateCrumpetWeed = true;

@@ -11,7 +11,8 @@ namespace Tests
         public void TheElevatorRefusesUntilTheMinerHasHisLeverThenCarriesThePlayerUpAndKeepsItsPlace()
         {
             using var play = new Play("Game");
-            play.Run(1.5f);
+            // past the first 3 seconds, in which the game takes the pointer for active and selects no answer
+            play.Run(3.5f);
             var elevator = Object.FindObjectOfType<Elevator>().transform;
             GameInfo.player.transform.position = new Vector3(168, -0.1f, 0);
             play.Type("wait:0.5 e wait:2");
