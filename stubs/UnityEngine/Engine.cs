@@ -646,7 +646,9 @@ namespace UnityStandIn
         /// <summary>Forgets every scene, object and timer: a fresh player, as at start-up.</summary>
         public static void Reset()
         {
-            foreach (var go in objects.Where(g => g.transform.parent == null).ToList()) DestroyNow(go);
+            // what a destroyed object's OnDisable or OnDestroy makes (a lazily made singleton) goes too
+            for (var roots = objects.Where(g => g.transform.parent == null).ToList(); roots.Count > 0; roots = objects.Where(g => g.transform.parent == null).ToList())
+                foreach (var go in roots) DestroyNow(go);
             objects.Clear(); behaviours.Clear(); states.Clear(); scenes.Clear(); coroutines.Clear();
             invokes.Clear(); pendingDestroy.Clear(); pendingLoads.Clear(); ScriptableObjects.Clear();
             active = null; dontDestroy = null; fixedAccumulator = 0; QuitRequested = false;
