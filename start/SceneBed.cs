@@ -1,7 +1,4 @@
-using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityStandIn;
 using VelsaVel.EasyInventory;
 using static Start.Wiring;
 
@@ -12,13 +9,11 @@ namespace Start
         /// <summary>Where the player falls asleep in the crumpet dream, and where it is left.</summary>
         const float DreamX = 165, DreamY = 40;
 
-        /// <summary>Sleep and dreams: the options popup, a bedroll at x 156 (E for its options, Z at night sleeps
+        /// <summary>Sleep and dreams: a bedroll at x 156 (E for its options in the options popup, Z at night sleeps
         /// there), the creepy dude that waking up sends away, the sky that the sun colours, and the crumpet dream up
         /// in the sky above the bedroll, which the player leaves by walking right into its way out.</summary>
         static partial void Bed()
         {
-            OptionsPopup(GameObject.Find("Interface").transform);
-
             var bed = Make("Bedroll", null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(AudioSource), typeof(GiveItemNew), typeof(InteractableBedItem));
             bed.transform.position = new Vector3(156, -0.6f, 0);
             var area = bed.GetComponent<BoxCollider2D>();
@@ -66,28 +61,6 @@ namespace Start
             var tracks = new AudioClip[5];
             tracks[0] = AudioClip.Silent("crumpet-dream", 0);
             sun.dreamSceneData = new SceneData("Player", new Vector2(DreamX, DreamY), player.localScale.y, new Vector2(DreamX, DreamY), camera.orthographicSize, tracks);
-        }
-
-        /// <summary>The popup of a thing's options (the bedroll's Sleep and Pick Up): a header and a column of buttons
-        /// made from its prefab, the first one selected.</summary>
-        static void OptionsPopup(Transform canvas)
-        {
-            var popup = Make("Options Popup Window", canvas, typeof(OptionsPopupWindow)).GetComponent<OptionsPopupWindow>();
-            Set(popup, "headerText", Add<TextMeshProUGUI>("Options Header", popup.transform));
-            Set(popup, "window", Make("Options", popup.transform, typeof(VerticalLayoutGroup)).transform);
-            Set(popup, "buttonPrefab", Engine.BuildAsset(() =>
-            {
-                var button = Make("Option Button", null, typeof(Image), typeof(Button), typeof(OptionsPopupWindowButton), typeof(OptionButtonCall));
-                Set(button.GetComponent<OptionsPopupWindowButton>(), "text", Add<TextMeshProUGUI>("Option", button.transform));
-                return button;
-            }));
-            Fill(popup.gameObject);
-        }
-
-        /// <summary>The option button prefab's onClick call to its own OptionsPopupWindowButton, which each copy makes to its own.</summary>
-        class OptionButtonCall : MonoBehaviour
-        {
-            void Awake() => GetComponent<Button>().onClick.AddListener(GetComponent<OptionsPopupWindowButton>().OnButtonPressed);
         }
     }
 }

@@ -9,9 +9,9 @@ namespace Start
     public static partial class Scenes
     {
         /// <summary>What carries the player: the airship's flight, which McLean starts (his quests, his walk to it),
-        /// from its building site at x 30 to the hills at x 208; the fishing boat with its fisher between its dock at
-        /// x 194 and the island at x 176..182; the mine's elevator at x 168, which its button sends up to the ledge
-        /// once the miner at x 164 has his lever.</summary>
+        /// from its building site at x 30 to the hills at x 249, past the market's ground; the fishing boat with its
+        /// fisher between its dock at x 194 and the island at x 176..182; the mine's elevator at x 168, which its
+        /// button sends up to the ledge once the miner at x 164 has his lever.</summary>
         static partial void Vehicles()
         {
             var player = GameObject.FindGameObjectWithTag("Player").transform;
@@ -33,11 +33,11 @@ namespace Start
             // down to the hills; and back from the first sky to the building site when the player is not aboard
             Vector2 site = ship.transform.position;
             ship.toPiratePoints = new List<Vector2> { site + new Vector2(0, 4), new Vector2(40, 5), new Vector2(55, 11), new Vector2(56, 11), new Vector2(80, 13) };
-            ship.toHillsPoints = new List<Vector2> { new Vector2(110, 15), new Vector2(140, 15), new Vector2(160, 13), new Vector2(161, 13), new Vector2(190, 6), new Vector2(208, -1), new Vector2(208, site.y) };
+            ship.toHillsPoints = new List<Vector2> { new Vector2(110, 15), new Vector2(140, 15), new Vector2(160, 13), new Vector2(161, 13), new Vector2(200, 8), new Vector2(249, -1), new Vector2(249, site.y) };
             ship.toBuildingSitePoints = new List<Vector2> { new Vector2(50, 8), new Vector2(38, 2), site };
             var hills = Make("Hills", null, typeof(BoxCollider2D));
             hills.layer = LayerMask.NameToLayer("Locations");
-            hills.transform.position = new Vector3(207, -1.6f, 0);
+            hills.transform.position = new Vector3(248, -1.6f, 0);
             hills.GetComponent<BoxCollider2D>().size = new Vector2(16, 1);
 
             // McLean: his four quests, the airship's building stages, the engine in his house behind its door at x 24
