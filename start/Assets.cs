@@ -99,6 +99,9 @@ namespace Start
             give.prefabItem = true;
             // a drop is kept by the save: of the place it lies in (BaseScene), else of the game
             give.registerPrefab = true;
+            // it lies on layer 20, which the game's IgnoreLayerCollision lets meet only the ground and the player (who
+            // picks it up): what is thrown or shot flies past it to the creature
+            item.layer = 20;
             Fill(item);
             return item;
         }

@@ -205,6 +205,7 @@ namespace Start
             var center = Add<CircleCollider2D>("Center", player.transform);
             center.isTrigger = true;
             center.radius = 0.5f / size;
+            center.gameObject.layer = 8;
             var colliders = player.GetComponent<PlayerColliders>();
             Set(colliders, "bodyCollider", body);
             Set(colliders, "feetCollider", feet);
