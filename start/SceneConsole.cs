@@ -7,7 +7,7 @@ namespace Start
     public static partial class Scenes
     {
         /// <summary>The development console on the interface canvas: its command field, whose text shows what is typed.
-        /// It hides itself on Awake and opens with the backquote key.</summary>
+        /// It hides itself on Awake and opens with the backquote key. And the fish sword cheat, on the scene's scripts.</summary>
         static partial void Console()
         {
             var canvas = GameObject.Find("Interface");
@@ -16,6 +16,8 @@ namespace Start
             field.textComponent = Add<TextMeshProUGUI>("Command", field.transform);
             Set(console.GetComponent<DevelopmentConsole>(), "inputField", field);
             Fill(console);
+            // the fish sword cheat: typing "fish" drops a fish sword by the player, once (GameData keeps that it was used)
+            GameObject.FindGameObjectWithTag("Scripts").AddComponent<FishSwordHack>();
         }
     }
 }

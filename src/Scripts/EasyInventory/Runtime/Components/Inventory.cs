@@ -270,7 +270,7 @@ namespace VelsaVel.EasyInventory
         public virtual void Clear()
         {
             foreach (Slot s in Slots)
-                if (s != null)
+                if (!s.IsNullOrEmpty())
                 {
                     int toRemoveCount = s.Item.Count;
                     s.RemoveCount(ref toRemoveCount);
