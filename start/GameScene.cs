@@ -137,7 +137,8 @@ namespace Start
                 Person(person, typeof(Dialogue).IsAssignableFrom(people[0]));
             }
             var dog = Make("Dog", null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(Dog));
-            dog.transform.position = new Vector3(-9, 0, 0);
+            // beside its owner, the Viking (x 240), who gives it to the player
+            dog.transform.position = new Vector3(237, 0, 0);
             Fill(dog);
             Person(dog, true);
         }

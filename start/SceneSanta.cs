@@ -44,8 +44,11 @@ namespace Start
             script.insideDoor = inside.GetComponent<SwitchScene>();
             script.giftPrefab = Engine.BuildAsset(GiftPrefab);
             Fill(santa);
-            // the player walks through him (the people's layer)
+            // the player walks through him (the people's layer), and so does the dog
             foreach (var part in santa.GetComponentsInChildren<Transform>(true)) part.gameObject.layer = 12;
+            var ignore = santa.AddComponent<IgnoreCollisionPlayer>();
+            ignore.ignoreSanta = false;
+            ignore.ignoreDoggie = true;
         }
 
         /// <summary>Santa's gift: it rests on the floor (the player walks through it) and opens with Interact beside it,

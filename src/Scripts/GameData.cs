@@ -434,7 +434,7 @@ public class GameData : MonoBehaviour {
 					Dog.instance.restTime = data.restTimeDoggie;
 				if (data.hungerDoggie != null)
 					Dog.instance.hunger = data.hungerDoggie;
-				if (data.currentItemIdDoggie != null)
+				if (data.currentItemIdDoggie != 0)
 					Dog.instance.fetchedItem = ItemDatabase.GetItem(data.currentItemIdDoggie);
 			}
 

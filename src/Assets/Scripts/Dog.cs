@@ -33,6 +33,7 @@ public class Dog : InteractableObject {
 
 	[Space(6)]
 	public GiveItemNew targetItem;
+	[System.NonSerialized]
 	public ItemDetails fetchedItem;
 
 	private Rigidbody2D rigidbody2d;
