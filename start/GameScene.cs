@@ -290,6 +290,7 @@ namespace Start
             Set(inventory.GetComponent<PlayerInventory>(), "inventoryRects", new[] { (RectTransform)equipment.transform, (RectTransform)backpack.transform });
             Set(inventory.GetComponent<PlayerInventory>(), "playerRect", At(Make("Player Preview", inventory.transform).transform, -360, 0));
             var pause = Make("Pause Menu", canvas.transform, typeof(PauseMenu));
+            PauseMenuWindow(pause.GetComponent<PauseMenu>());
             Fill(canvas);
         }
 

@@ -8,7 +8,7 @@ namespace Start
     public static partial class Scenes
     {
         /// <summary>The player's HUD on the interface (health, hunger and energy bars, the money, the boss, autosave and
-        /// level-up bars, the quests tab), and the dead menu's part of the pause menu: its header and its Resume/Respawn button.</summary>
+        /// level-up bars, the quests tab). The dead menu is the pause menu's window (start/SceneSettings.cs).</summary>
         static partial void Hud()
         {
             var canvas = GameObject.Find("Interface").transform;
@@ -41,17 +41,6 @@ namespace Start
             Set(hud, "questsTabButton", quests);
             Set(hud, "timeKeeperTabElement", At(Make("Time Keeper Tab", hud.transform).GetComponent<RectTransform>(), 0, -60));
             Fill(hud.gameObject);
-
-            // dying opens the pause menu's window as the dead menu: its header says so and its button respawns
-            var pause = canvas.Find("Pause Menu").GetComponent<PauseMenu>();
-            var window = (GameObject)Get(pause, "window");
-            var header = (TextMeshProUGUI)Get(pause, "windowHeaderText");
-            header.transform.SetParent(window.transform, false);
-            var respawn = Add<Button>("Resume Or Respawn", window.transform);
-            respawn.gameObject.AddComponent<Image>();
-            respawn.onClick.AddListener(pause.ResumeOrRespawnButton);
-            var label = (TextMeshProUGUI)Get(pause, "resumeAndRespawnButtonText");
-            label.transform.SetParent(respawn.transform, false);
         }
 
         /// <summary>A bar of the HUD, with the tooltip that shows its value.</summary>
