@@ -29,6 +29,8 @@ namespace Start
             table.transform.position = new Vector3(250, -20.5f, 0);
             table.GetComponent<BoxCollider2D>().isTrigger = true;
             table.GetComponent<BoxCollider2D>().size = new Vector2(9, 2);
+            // on the layer that meets every other, as the items lying in the world meet few
+            table.layer = IgnoreLayerCollision.collideAll;
 
             // Santa's place is his parent's point (-26.66, -51.98), where he waits and goes back to: on the way at x 262
             var place = Make("Santa's Place", null);

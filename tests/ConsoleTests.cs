@@ -25,6 +25,29 @@ namespace Tests
         }
 
         [Fact]
+        public void ClearEmptiesABackpackWithEmptySlotsBetweenItsItems()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+            play.Type("` wait:0.2 text:add_hatchet_2 enter ` wait:0.2 text:add_apple_3 enter ` wait:0.2 text:clear enter");
+
+            Assert.Equal(0, PlayerInventory.ContainsCount((int)ItemNameID.Hatchet) + PlayerInventory.ContainsCount((int)ItemNameID.Apple));
+            Assert.DoesNotContain(play.Log, l => l.Contains("Exception"));
+        }
+
+        [Fact]
+        public void TypingFishDropsAFishSwordByThePlayerOnce()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+
+            play.Type("text:f i s h wait:0.5 text:f i s h wait:2.5");
+            Assert.True(FishSwordHack.Used);
+            var sword = Object.FindObjectsOfType<GiveItemNew>().Single(item => item.itemId == (int)ItemNameID.FishSword);
+            Assert.InRange(sword.transform.position.x, -3, 3);
+        }
+
+        [Fact]
         public void AnUnknownCommandClosesTheConsoleAndChangesNothing()
         {
             using var play = new Play("Game");

@@ -13,7 +13,8 @@ namespace Tests
             using var play = new Play("Game");
             play.Run(1.5f);
             Player.instance.health = 50;
-            play.Type("` wait:0.2 text:add_apple_1 enter ` wait:0.2 text:add_gingerbreadformonger_1 enter tab");
+            // an f typed starts the fish sword cheat, which holds the interface for two seconds while it listens for "ish"
+            play.Type("` wait:0.2 text:add_apple_1 enter ` wait:0.2 text:add_gingerbreadformonger_1 enter wait:2 tab");
 
             play.Type("point:Slot_0 u wait:0.2");
             Assert.Equal(0, PlayerInventory.ContainsCount((int)ItemNameID.Apple));
@@ -35,7 +36,7 @@ namespace Tests
             using var play = new Play("Game");
             play.Run(1.5f);
             // walking right, the player passes the airship's checkpoint, which says where a respawn puts it
-            play.Type("d:1 ` wait:0.2 text:add_poisonfruit_7 enter tab");
+            play.Type("d:1 ` wait:0.2 text:add_poisonfruit_7 enter wait:2 tab");
 
             // each poison fruit takes 15 health: the seventh kills, and the dead menu opens two seconds later
             play.Type("point:Slot_0 u u u u u u u wait:2.5");

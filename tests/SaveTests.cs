@@ -44,6 +44,8 @@ namespace Tests
             Assert.True(Dog.instance.playerOwns);
             Assert.False(Dog.instance.fetchItems);
             Assert.Equal(7f, Dog.instance.hunger, 2);
+            // it had fetched nothing (saved as id 0), and brings back nothing
+            Assert.Null(Dog.instance.fetchedItem);
             Assert.Equal(2.5f, elevator.speed);
             Assert.Equal(40f, elevator.targetPosition.y, 3);
         }
