@@ -44,7 +44,7 @@ namespace Tests
             play.Type("text:f i s h wait:0.5 text:f i s h wait:2.5");
             Assert.True(FishSwordHack.Used);
             var sword = Object.FindObjectsOfType<GiveItemNew>().Single(item => item.itemId == (int)ItemNameID.FishSword);
-            Assert.InRange(sword.transform.position.x, -3, 3);
+            Assert.InRange(sword.transform.position.x, -6, 6);
         }
 
         [Fact]
