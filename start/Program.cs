@@ -119,6 +119,7 @@ namespace Start
         static Vector3? playerAt;
         static int? playerHealth;
         static GameObject selected;
+        static readonly Dictionary<Component, string> looks = new Dictionary<Component, string>();
 
         /// <summary>Prints what a player would see change that no text shows: a window opening or closing, a creature
         /// or the player hurt, the player moving, the highlighted (selected) button or slot.</summary>
@@ -153,6 +154,19 @@ namespace Start
             int? life = player != null ? (int)global::Player.Health : (int?)null;
             if (life.HasValue && playerHealth.HasValue && life != playerHealth) Console.WriteLine("[health] Player: " + life);
             playerHealth = life;
+            // the character's look, which no text shows: the parts the customization, the player and the previews show (the
+            // names of their sprites, the art being missing, with a colour), once shown and when it changes
+            var shownLooks = new[] { typeof(CharacterCustomization), typeof(CharacterCustomizationInstance), typeof(CCTree), typeof(CCSlotTree) }
+                .SelectMany(t => UnityEngine.Object.FindObjectsOfType(t)).Cast<Component>().ToList();
+            foreach (var gone in looks.Keys.Except(shownLooks).ToList()) looks.Remove(gone);
+            foreach (var look in shownLooks)
+            {
+                var parts = look.GetComponentsInChildren<Image>().Where(i => i.enabled && i.sprite != null).Select(i => (i.sprite.name, i.color))
+                    .Concat(look.GetComponentsInChildren<SpriteRenderer>().Where(r => r.enabled && r.sprite != null).Select(r => (r.sprite.name, r.color)));
+                string shows = string.Join(", ", parts.Select(p => p.color == Color.white ? p.name : p.name + " #" + ColorUtility.ToHtmlStringRGB(p.color)).Distinct());
+                if (!looks.TryGetValue(look, out var was) || was != shows) Console.WriteLine("[look] " + look.name + ": " + shows);
+                looks[look] = shows;
+            }
         }
 
         /// <summary>Prints each bar (Slider) of an active interface as a player sees it change: in whole numbers as the

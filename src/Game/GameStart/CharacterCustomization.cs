@@ -6,7 +6,7 @@ using VelsaVel.Utilities;
 using System.Collections.Generic;
 
 public class CharacterCustomization : BasicUI {
-    private const string dataFileName = "character-customization-data.secure";
+    private const string dataFileName = "Character Customization Data.secure";
     [SerializeField] private Button firstSelectedButton;
     [SerializeField] internal Sprite[] availableEyes = new Sprite[0];
     [SerializeField] internal Sprite[] availableMustaches = new Sprite[0];
@@ -44,6 +44,7 @@ public class CharacterCustomization : BasicUI {
     public static bool IsEliteDesign => instance != null && CColor.Diff(instance.SelectedBodyColor, Color.yellow) <= 0.5f;
 
     protected Color SelectedBodyColor => availableBodyColors.IsNullOrEmpty() ? Color.black : availableBodyColors[selectedBodyColorIndex];
+    protected Color SelectedShoeColor => availableShoeColors.IsNullOrEmpty() ? Color.black : availableShoeColors[selectedShoeColorIndex];
     public override bool IsCoreElement => true;
     protected bool wasShown;
     protected override void Awake() {
@@ -164,6 +165,9 @@ public class CharacterCustomization : BasicUI {
     }
     private void TriggerCustomizationChanged() {
         onCustomizationChanged?.Invoke(this);
+        CCData look = new Data(this);
+        body = look.body; eyes = look.eyes; mustache = look.mustache; mouth = look.mouth; beard = look.beard; shoes = look.shoes;
+        bodyColour = look.bodyColour.color; shoesColour = look.shoesColour.color;
 
         UpdateVisual(eyePreviewImage, selectedEyeIndex, availableEyes);
         UpdateVisual(mustachePreviewImage, selectedMustacheIndex, availableMustaches);
@@ -269,7 +273,7 @@ public class CharacterCustomization : BasicUI {
 
 
     [System.Serializable]
-    internal class Data {
+    internal class Data : CCData {
         private int selectedEyeIndex;
         private int selectedMustacheIndex;
         private int selectedMouthIndex;
@@ -291,6 +295,10 @@ public class CharacterCustomization : BasicUI {
             selectedBodyColorIndex = instance.selectedBodyColorIndex;
             selectedShoeIndex = instance.selectedShoeIndex;
             selectedShoeColorIndex = instance.selectedShoeColorIndex;
+            body = (Body)selectedBodyIndex; eyes = (Eyes)selectedEyeIndex; mustache = (Mustache)selectedMustacheIndex;
+            mouth = (Mouth)selectedMouthIndex; beard = (Beard)selectedBeardIndex; shoes = (Shoes)selectedShoeIndex;
+            bodyColour = new ColourSaveData(instance.SelectedBodyColor);
+            shoesColour = new ColourSaveData(instance.SelectedShoeColor);
         }
 
         internal void Apply(CharacterCustomization instance) {
