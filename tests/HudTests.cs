@@ -41,8 +41,8 @@ namespace Tests
             play.Type("point:Slot_0 u u u u u u u wait:2.5");
             Assert.Contains("[bar] Health Bar: 0/100", play.Log);
             Assert.True(PauseMenu.IsActive);
-            Assert.Contains("[ui] windowHeaderText: Dead", play.Log);
-            Assert.Contains("[ui] resumeAndRespawnButtonText: Respawn", play.Log);
+            Assert.Contains("[ui] Pause Title: Dead", play.Log);
+            Assert.Contains("[ui] Resume Or Respawn Label: Respawn", play.Log);
 
             play.Type("point:Resume_Or_Respawn click wait:2");
             Assert.False(PauseMenu.IsActive);
