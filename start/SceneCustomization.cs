@@ -81,6 +81,10 @@ namespace Start
             LookTree<CCTree>("Inventory Look", inventory);
         }
 
+        /// <summary>The account's preview in the menu, left of its buttons: the look saved in the account's folder (the
+        /// first account's, the only one the menu plays).</summary>
+        static void AccountPreview(Transform accounts) => At(LookTree<CCSlotTree>("Account Preview", accounts), -500, 0).slot = 1;
+
         /// <summary>A CCTree or CCSlotTree on the interface, with an image for each part it shows.</summary>
         static T LookTree<T>(string name, Transform parent) where T : MonoBehaviour
         {

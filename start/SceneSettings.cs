@@ -33,8 +33,8 @@ namespace Start
             Set(prompt.AddComponent<SelectOnDisable>(), "target", mainMenu);
         }
 
-        /// <summary>The main menu's accounts: which account is current, kept in accounts.secure.</summary>
-        static partial void Accounts(Transform canvas) => Make("Accounts", canvas, typeof(MenuAccounts));
+        /// <summary>The main menu's accounts: which account is current, kept in accounts.secure, and its preview.</summary>
+        static partial void Accounts(Transform canvas) => AccountPreview(Make("Accounts", canvas, typeof(MenuAccounts)).transform);
     }
 
     public static partial class Assets

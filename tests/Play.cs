@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityStandIn;
 using Xunit;
@@ -14,13 +15,18 @@ namespace Tests
     {
         public readonly List<string> Log = new List<string>();
         public readonly string Data = Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
-        readonly Action bars;
+        readonly Action bars, keepLook;
 
-        public Play(string firstScene = Start.Game.FirstScene)
+        /// <summary>A new account sees the character customization first: unless the test picks a look, the player keeps
+        /// the one shown and presses Done as soon as it opens.</summary>
+        public Play(string firstScene = Start.Game.FirstScene, bool pickLook = false)
         {
             Engine.Logged += Record;
             UIText.Changed += RecordText;
             Engine.EndOfFrame += bars = Start.Program.Bars(Log.Add);
+            var customization = typeof(CharacterCustomization).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic);
+            keepLook = () => { if (customization.GetValue(null) is CharacterCustomization c && c != null && c.IsVisible) c.DoneButton(); };
+            if (!pickLook) Engine.EndOfFrame += keepLook;
             Start.Game.Boot(Data, firstScene);
         }
 
@@ -35,6 +41,7 @@ namespace Tests
             Engine.Logged -= Record;
             UIText.Changed -= RecordText;
             Engine.EndOfFrame -= bars;
+            Engine.EndOfFrame -= keepLook;
             Engine.Reset();
             try { Directory.Delete(Data, true); } catch (IOException) { }
         }
