@@ -93,17 +93,30 @@ namespace Start
         static GameObject ItemPrefab(string name, int id)
         {
             // the player walks through it
-            var item = Make(name, null, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(PolygonCollider2D), typeof(AudioSource), typeof(GiveItemNew), typeof(IgnoreCollisionPlayer));
+            var item = Make(name, null, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(PolygonCollider2D), typeof(AudioSource), typeof(GiveItemNew), typeof(IgnoreCollisionPlayer),
+                typeof(BaseGameObejct), typeof(OwnGuid));
             var give = item.GetComponent<GiveItemNew>();
             give.itemId = id;
             give.prefabItem = true;
             // a drop is kept by the save: of the place it lies in (BaseScene), else of the game
             give.registerPrefab = true;
+            // (in the game's prefabs, by its guid; not as an object of the scene)
+            item.GetComponent<BaseGameObejct>().register = false;
             // it lies on layer 20, which the game's IgnoreLayerCollision lets meet only the ground and the player (who
             // picks it up): what is thrown or shot flies past it to the creature
             item.layer = 20;
             Fill(item);
             return item;
+        }
+
+        /// <summary>Gives each dropped copy of an item prefab a guid of its own (its BaseGameObejct's, by which GameData
+        /// forgets a dropped item once taken), where a copy would keep its prefab's.</summary>
+        class OwnGuid : MonoBehaviour
+        {
+            void Awake()
+            {
+                if (GetComponent<GiveItemNew>().prefabItem) GetComponent<BaseGameObejct>().guid = ExtraFunctions.NewGUID();
+            }
         }
 
         /// <summary>The inventory's settings: defaults, and the plain prefab that a dropped item is made from.</summary>
