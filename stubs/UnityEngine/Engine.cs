@@ -646,7 +646,10 @@ namespace UnityStandIn
         /// <summary>Forgets every scene, object and timer: a fresh player, as at start-up.</summary>
         public static void Reset()
         {
-            foreach (var go in objects.Where(g => g.transform.parent == null).ToList()) DestroyNow(go);
+            // an object made by another's OnDestroy (a lazily made singleton) goes too, not left behind unrun
+            for (var roots = objects.Where(g => g.transform.parent == null && !g.destroyed).ToList(); roots.Count > 0;
+                 roots = objects.Where(g => g.transform.parent == null && !g.destroyed).ToList())
+                roots.ForEach(go => DestroyNow(go));
             objects.Clear(); behaviours.Clear(); states.Clear(); scenes.Clear(); coroutines.Clear();
             invokes.Clear(); pendingDestroy.Clear(); pendingLoads.Clear(); ScriptableObjects.Clear();
             active = null; dontDestroy = null; fixedAccumulator = 0; QuitRequested = false;
