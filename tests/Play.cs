@@ -4,9 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using System.Linq;
-using System.Reflection;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityStandIn;
 using Xunit;
@@ -20,14 +17,19 @@ namespace Tests
     {
         public readonly List<string> Log = new List<string>();
         public readonly string Data = Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
-        readonly Action bars;
+        readonly Action bars, keepLook;
 
-        public Play(string firstScene = Start.Game.FirstScene)
+        /// <summary>A new account sees the character customization first: unless the test picks a look, the player keeps
+        /// the one shown and presses Done as soon as it opens.</summary>
+        public Play(string firstScene = Start.Game.FirstScene, bool pickLook = false)
         {
             Engine.Logged += Record;
             UIText.Changed += RecordText;
             Engine.EndOfFrame += bars = Start.Program.Bars(Log.Add);
             RestoreStatics();
+            var customization = typeof(CharacterCustomization).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic);
+            keepLook = () => { if (customization.GetValue(null) is CharacterCustomization c && c != null && c.IsVisible) c.DoneButton(); };
+            if (!pickLook) Engine.EndOfFrame += keepLook;
             Start.Game.Boot(Data, firstScene);
         }
 
@@ -74,6 +76,7 @@ namespace Tests
             Engine.Logged -= Record;
             UIText.Changed -= RecordText;
             Engine.EndOfFrame -= bars;
+            Engine.EndOfFrame -= keepLook;
             Engine.Reset();
             try { Directory.Delete(Data, true); } catch (IOException) { }
         }
