@@ -236,7 +236,7 @@ namespace Start
             K("Dark Being", 0, Bite + "; Jump!: Jump@.2", T(typeof(DarkBeing)), Drops(ItemNameID.Cloth)),
             K("Florp", 0, Bite, T(typeof(Florp)), Heavy(5), "jumpingAudio", Child(1)),
             K("Florp Controller", 0, "", T(typeof(FlorpController), typeof(FlorpHealth), typeof(FlorpAttack)), Heavy(5), "FollowRadius", 10f, "randomSpeed", new Vector2(3, 5), "jumpHeight", 2300f),
-            K("Florp Minion", 0, "", T(typeof(FlorpController), typeof(FlorpHealth), typeof(FlorpAttack)), Heavy(5), "minion", true, "randomSpeed", new Vector2(3, 5), "jumpHeight", 2300f),
+            K("Florp Minion", 0, "", T(typeof(FlorpController), typeof(FlorpHealth), typeof(FlorpAttack)), Heavy(5), "minion", true, "attackDamage", 10, "randomSpeed", new Vector2(3, 5), "jumpHeight", 2300f),
             K("Gweed", 0, Bite, T(typeof(Gweed)), Drops(ItemNameID.HealingLeaves), "bounds", S(-8, 8)),
             K("Gweed Controller", 0, "", T(typeof(GweedController), typeof(GweedHealth)), Drops(ItemNameID.HealingLeaves), "maxSpeed", 5f, "scareRadius", 6f, "frightForce", new Vector2(150, 300), "minAndMaxCords", S(-8, 8), Mark("Gweed Home", "GH")),
             K("Umbee", 0, Bite, T(typeof(Umbee)), Drops(ItemNameID.Berries), "bounds", S(-6, 6)),
