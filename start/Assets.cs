@@ -169,6 +169,8 @@ namespace Start
                 }
                 Set(item, "values", values);
                 Set(item, "linked", Words(cells, 4).Select(pair => new VelsaVel.EasyInventory.ItemDetails.LinkedItem(int.Parse(pair.Split('=')[0]), int.Parse(pair.Split('=')[1]))).ToList());
+                // an item whose dropped copy a boss watches for (its id read as it wakes) drops as its own prefab
+                if (BossItems.Contains(int.Parse(cells[0]))) Set(item, "prefabReference", Resources.Load<GameObject>("Prefabs/Items/" + cells[1]));
                 items.Add(item);
             }
             Set(database, "items", items);

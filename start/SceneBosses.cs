@@ -293,6 +293,10 @@ namespace Start
 
     public static partial class Assets
     {
+        /// <summary>The items whose dropped copies a boss's code registers as they wake: the infested monster's mythical
+        /// shroom and Big Blue's black feather.</summary>
+        static readonly int[] BossItems = { (int)ItemNameID.MythicalShroom, (int)ItemNameID.BlackFeather };
+
         /// <summary>What the bosses throw and spawn, loaded by path: Rokzer's rock and the infested minion (a fly that
         /// chases the player).</summary>
         static partial void BossAssets()
