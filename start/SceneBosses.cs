@@ -230,13 +230,13 @@ namespace Start
             Fill(helper.gameObject);
         }
 
-        /// <summary>Big Blue's nest at x: eight black feathers dropped in its feather zone (the nest, 6 wide) for three
+        /// <summary>Big Blue's nest at x: eight black feathers dropped in its feather zone (the nest, 10 wide) for three
         /// seconds bring it down; it flies about over the player, lays eggs that hurt, and flies off if the player leaves.</summary>
         static void BigBluePlace(float x)
         {
             var place = Place("Big Blue Nest", x);
             var scene = Area("Big Blue Area", place, new Vector2(x, Floor + 8), new Vector2(24, 20));
-            var feathers = Area("Big Blue Feather Zone", place, new Vector2(x, Floor), new Vector2(6, 4));
+            var feathers = Area("Big Blue Feather Zone", place, new Vector2(x, Floor), new Vector2(10, 4));
             var fly = Area("Big Blue Flight", place, new Vector2(x, Floor + 6), new Vector2(20, 6));
             Func<GameObject, object> Of(SpriteRenderer area) => g => area;
             Boss("Big Blue", place, new Vector2(0, 8), true, "Attacking: GiveDamage@.25 ResetAttack@.5", typeof(global::BigBlue),

@@ -44,5 +44,20 @@ namespace Tests
             Assert.Equal("1-ending", Object.FindObjectOfType<UnityEngine.Video.VideoPlayer>().clip.name);
             Assert.True(FlorpGeneral.IsDefeated);
         }
+
+        [Fact]
+        public void TheGeneralsDeathSavesTheGameAndALoadKeepsItDefeated()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+            var general = FlorpGeneralHealth.instance;
+            general.TakeDamage(general.startingHealth);
+            // a second later its ending plays, the game saved first
+            play.Run(1.5f);
+            general.currentHealth = general.startingHealth;
+            GameData.instance.Load();
+            Assert.True(general.currentHealth <= 0);
+            Assert.True(FlorpGeneral.IsDefeated);
+        }
     }
 }

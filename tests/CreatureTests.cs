@@ -14,7 +14,7 @@ namespace Tests
             play.Run(1.5f);
             var spider = GameObject.Find("Spider").GetComponent<Spider>();
 
-            // the sword, then left over the Florp general to the creature area: the spider comes and bites
+            // the sword, then left to the creature area: the spider comes and bites
             play.Type("a:0.3 e:0.3 a:3 space+a:0.05 a:3");
             play.Run(1);
             Assert.True(Player.Health < 100);
