@@ -22,6 +22,9 @@ namespace UnityEngine.InputSystem
         static InputSystem()
         {
             Keys.FrameStarted += () => { foreach (var a in enabledActions.ToList()) a.Update(); };
+            // a reset is a new start: the frame count starts again, so what an action did in the last run's frames
+            // is forgotten, and so are its rebound keys (the new run's settings file gives them again)
+            Engine.ResetHooks += () => { foreach (var a in enabledActions) a.Forget(); };
         }
 
         internal static void Changed(InputAction action, InputActionChange change) => onActionChange?.Invoke(action, change);
@@ -85,6 +88,15 @@ namespace UnityEngine.InputSystem
             pressed = false;
             value = Vector2.zero;
             activeControl = null;
+        }
+
+        internal void Forget()
+        {
+            pressed = false;
+            value = Vector2.zero;
+            activeControl = null;
+            triggeredFrame = -1;
+            for (int i = 0; i < bindingList.Count; i++) { var b = bindingList[i]; b.overridePath = null; bindingList[i] = b; }
         }
 
         /// <summary>The value as float (a 2D value gives its length) or Vector2.</summary>
