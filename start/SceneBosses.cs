@@ -9,21 +9,21 @@ namespace Start
 {
     public static partial class Scenes
     {
-        /// <summary>The bosses' lands, 100 below the way from x -880 to -550 (where the code of the ancient jelly and the
-        /// infested monster keeps them), through a door (F) at the way's east end (x 267) that comes out at -560: from
-        /// there west the Florp general's camp (-585), the queen bee's hive (-615), Rokzer (-645), Veezofooz's crystal
+        /// <summary>The bosses' lands, 100 below the way from x -880 to -520 (where the code of the ancient jelly and the
+        /// infested monster keeps them), through a door (F) at the way's east end (x 267) that comes out at -560: east of
+        /// it the Florp general's camp (-535), west of it the queen bee's hive (-615), Rokzer (-645), Veezofooz's crystal
         /// cave (-675), Big Blue's nest (-705), the ancient jelly's pool (-730) and the infested monster's grove (-860 to
         /// -785). Each waits in its place until the player wakes it as its code says.</summary>
         static partial void Bosses()
         {
-            Room("Boss Lands", new Vector2(-715, Floor), 330);
+            Room("Boss Lands", new Vector2(-700, Floor), 360);
             var door = Make("Boss Lands Door", null, typeof(Animator), typeof(AudioSource), typeof(SwitchScene));
             door.transform.position = new Vector3(267, -0.1f, 0);
             Door(door, "", new Vector2(-560, Floor - 0.1f));
             var exit = Make("Boss Lands Exit", null, typeof(Animator), typeof(AudioSource), typeof(SwitchScene));
             exit.transform.position = new Vector3(-558, Floor - 0.1f, 0);
             Door(exit, "", new Vector2(267, -0.1f));
-            FlorpGeneralPlace(-585);
+            FlorpGeneralPlace(-535);
             QueenBeePlace(-615);
             RokzerPlace(-645);
             VeezofoozPlace(-675);
@@ -144,7 +144,7 @@ namespace Start
             Fill(general);
             // on reaching the camp its dialogue is enabled (the save keeps whether it is)
             var camp = Make("Florp Camp Entrance", general.transform.parent, typeof(BoxCollider2D), typeof(EnableOnPlayer));
-            camp.transform.position = new Vector3(x + 8, Floor, 0);
+            camp.transform.position = new Vector3(x - 8, Floor, 0);
             camp.GetComponent<BoxCollider2D>().isTrigger = true;
             camp.GetComponent<BoxCollider2D>().size = new Vector2(1, 4);
             camp.GetComponent<EnableOnPlayer>().target = dialogue;

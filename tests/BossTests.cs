@@ -13,10 +13,10 @@ namespace Tests
             using var play = new Play("Game");
             play.Run(1.5f);
             // the Slimers Blade and five health potions, then east over the mine shaft and McLean's gate to the way's
-            // end, through the door to the bosses' lands and west to the general's camp: it greets the player
+            // end, through the door to the bosses' lands and east to the general's camp: it greets the player
             play.Type("` wait:0.2 text:add_slimers_blade_1 enter ` wait:0.2 text:add_health_potion_5 enter");
-            play.Type("d:21 d+space:0.3 d:1.2 wait:1 d:4 d+space:0.3 d:1.5 wait:1 d:20.9 f wait:1.5 a:3 wait:1");
-            Assert.InRange(Player.Position.x, -578, -574);
+            play.Type("d:21 d+space:0.3 d:1.2 wait:1 d:4 d+space:0.3 d:1.5 wait:1 d:20.9 f wait:1.5 d:3 wait:1");
+            Assert.InRange(Player.Position.x, -546, -542);
             var general = FlorpGeneralHealth.instance;
 
             // four lines, Fight!, three lines: the fight begins
