@@ -17,11 +17,11 @@ namespace Tests
     {
         public readonly List<string> Log = new List<string>();
         public readonly string Data = Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
-        readonly Action bars, keepLook;
+        readonly Action bars, keepLook, declineTutorial;
 
         /// <summary>A new account sees the character customization first: unless the test picks a look, the player keeps
-        /// the one shown and presses Done as soon as it opens.</summary>
-        public Play(string firstScene = Start.Game.FirstScene, bool pickLook = false)
+        /// the one shown and presses Done as soon as it opens; then, unless the test plays it, declines the tutorial.</summary>
+        public Play(string firstScene = Start.Game.FirstScene, bool pickLook = false, bool tutorial = false)
         {
             Engine.Logged += Record;
             UIText.Changed += RecordText;
@@ -30,6 +30,9 @@ namespace Tests
             var customization = typeof(CharacterCustomization).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic);
             keepLook = () => { if (customization.GetValue(null) is CharacterCustomization c && c != null && c.IsVisible) c.DoneButton(); };
             if (!pickLook) Engine.EndOfFrame += keepLook;
+            var popup = typeof(BasicPopupWindow).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic);
+            declineTutorial = () => { if (popup.GetValue(null) is BasicPopupWindow p && p != null && p.IsVisible) p.OnDenyButton(); };
+            if (!tutorial) Engine.EndOfFrame += declineTutorial;
             Start.Game.Boot(Data, firstScene);
         }
 
@@ -77,6 +80,7 @@ namespace Tests
             UIText.Changed -= RecordText;
             Engine.EndOfFrame -= bars;
             Engine.EndOfFrame -= keepLook;
+            Engine.EndOfFrame -= declineTutorial;
             Engine.Reset();
             try { Directory.Delete(Data, true); } catch (IOException) { }
         }
