@@ -20,7 +20,7 @@ namespace Tests
         readonly Action bars, keepLook, declineTutorial;
 
         /// <summary>A new account sees the character customization first: unless the test picks a look, the player keeps
-        /// the one shown and presses Done as soon as it opens; then, unless the test plays it, declines the tutorial.</summary>
+        /// the one shown and presses Done as soon as it opens; then, unless the test plays it, it declines the tutorial.</summary>
         public Play(string firstScene = Start.Game.FirstScene, bool pickLook = false, bool tutorial = false)
         {
             Engine.Logged += Record;
@@ -31,7 +31,8 @@ namespace Tests
             keepLook = () => { if (customization.GetValue(null) is CharacterCustomization c && c != null && c.IsVisible) c.DoneButton(); };
             if (!pickLook) Engine.EndOfFrame += keepLook;
             var popup = typeof(BasicPopupWindow).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic);
-            declineTutorial = () => { if (popup.GetValue(null) is BasicPopupWindow p && p != null && p.IsVisible) p.OnDenyButton(); };
+            // once the tutorial has held the player (a tenth of a second in), as no player answers sooner
+            declineTutorial = () => { if (popup.GetValue(null) is BasicPopupWindow p && p != null && p.IsVisible && (!global::Tutorial.IsWorldMapAllowed || GameObject.Find("Tutorial") == null)) p.OnDenyButton(); };
             if (!tutorial) Engine.EndOfFrame += declineTutorial;
             Start.Game.Boot(Data, firstScene);
         }
