@@ -77,8 +77,8 @@ namespace Start
             TutorialDoor("Yard Gate", new Vector2(33.5f, -20.1f), new Vector2(110, -0.1f));
             var wall = Add<BoxCollider2D>("Yard East Wall");
             wall.gameObject.layer = LayerMask.NameToLayer("Locations");
-            wall.transform.position = new Vector3(35, -10, 0);
-            wall.size = new Vector2(1, 20);
+            wall.transform.position = new Vector3(35, -16, 0);
+            wall.size = new Vector2(1, 12);
 
             // on the way: above the mine shaft, the mines below, the village past the shaft with Grandpa, and the
             // bounds that the tutorial keeps the player in (west of the mines door, east of the village)
