@@ -1,0 +1,63 @@
+using System.Linq;
+using UnityEngine;
+using VelsaVel.EasyInventory;
+using Xunit;
+
+namespace Tests
+{
+    public class BossTests
+    {
+        [Fact]
+        public void TheFlorpGeneralFoughtInItsCampBitesAndDiesWithItsHelmetTheEndingAndItsAchievement()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+            // the Slimers Blade and five health potions, then east over the mine shaft and McLean's gate to the way's
+            // end, through the door to the bosses' lands and east to the general's camp: it greets the player
+            play.Type("` wait:0.2 text:add_slimers_blade_1 enter ` wait:0.2 text:add_health_potion_5 enter");
+            play.Type("d:21 d+space:0.3 d:1.2 wait:1 d:4 d+space:0.3 d:1.5 wait:1 d:20.9 f wait:1.5 d:3 wait:1");
+            Assert.InRange(Player.Position.x, -546, -542);
+            var general = FlorpGeneralHealth.instance;
+
+            // four lines, Fight!, three lines: the fight begins
+            play.Type("e wait:1 e wait:1 e wait:1 e wait:1 enter wait:1 e wait:1 e wait:1 e wait:1");
+            Assert.True(general.active);
+            Assert.Contains("[bar] Boss Bar: 500/500", play.Log);
+
+            // it comes and bites; swing at it, drinking a potion when hurt
+            bool bitten = false;
+            for (int i = 0; i < 40 && general.currentHealth > 0; i++)
+            {
+                bitten |= Player.Health < 100;
+                play.Type((general.transform.position.x < Player.Position.x ? "a" : "d") + ":0.05 j wait:0.5" + (Player.Health <= 75 ? " tab point:Slot_0 u tab" : ""));
+            }
+            Assert.True(bitten);
+            Assert.True(general.currentHealth <= 0);
+            play.Type("wait:3");
+
+            // its helmet, the achievement, and the first ending plays
+            Assert.Contains(Object.FindObjectsOfType<GiveItemNew>(), item => item.itemId == (int)ItemNameID.FlorpGeneralHelmet);
+            Assert.True(StatsAndAchievements.getInstance.killedGeneral);
+            Assert.Contains("[ui] Achievement Title: Achievement unlocked!", play.Log);
+            Assert.Contains("[bar] Boss Bar: 0/500", play.Log);
+            Assert.True(VideoManager.isPlaying);
+            Assert.Equal("1-ending", Object.FindObjectOfType<UnityEngine.Video.VideoPlayer>().clip.name);
+            Assert.True(FlorpGeneral.IsDefeated);
+        }
+
+        [Fact]
+        public void TheGeneralsDeathSavesTheGameAndALoadKeepsItDefeated()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+            var general = FlorpGeneralHealth.instance;
+            general.TakeDamage(general.startingHealth);
+            // a second later its ending plays, the game saved first
+            play.Run(1.5f);
+            general.currentHealth = general.startingHealth;
+            GameData.instance.Load();
+            Assert.True(general.currentHealth <= 0);
+            Assert.True(FlorpGeneral.IsDefeated);
+        }
+    }
+}
