@@ -19,10 +19,7 @@ namespace Start
         static void Prefab(string path, Func<GameObject> build) => Resources.Register(path, build);
 
         // the assets that each part of the world loads by path, registered in the file of that part
-        static partial void ChestAssets();
-        static partial void ShopAssets();
         static partial void QuestAssets();
-        static partial void ConsoleAssets();
         static partial void CreatureAssets();
         static partial void WeaponAssets();
         static partial void BossAssets();
@@ -30,7 +27,6 @@ namespace Start
         static partial void SettingsAssets();
         static partial void PlaceAssets();
         static partial void MusicAssets();
-        static partial void MarketAssets();
 
         public static void Register()
         {
@@ -51,10 +47,7 @@ namespace Start
             Prefab("overlay-inventory-canvas", OverlayInventoryCanvas);
             Resources.Register("item-settings-manager", ItemSettings);
             Resources.Register("dialogue-database", () => ScriptableObject.CreateInstance<VelsaVel.EasyDialogue.DialogueDatabase>());
-            ChestAssets();
-            ShopAssets();
             QuestAssets();
-            ConsoleAssets();
             CreatureAssets();
             WeaponAssets();
             BossAssets();
@@ -62,7 +55,6 @@ namespace Start
             SettingsAssets();
             PlaceAssets();
             MusicAssets();
-            MarketAssets();
         }
 
         /// <summary>The clips of the database below, which the start prints as EasyAudio plays them.</summary>

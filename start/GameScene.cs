@@ -56,7 +56,6 @@ namespace Start
             Hazards();
             Bosses();
             Hud();
-            Settings();
             Book();
             Spawners();
             Market();
@@ -88,7 +87,6 @@ namespace Start
         static partial void Hazards();
         static partial void Bosses();
         static partial void Hud();
-        static partial void Settings();
         static partial void Book();
         static partial void Spawners();
         static partial void Market();
