@@ -255,8 +255,8 @@ namespace Start
             K("Moonkee", 0, Bite2021, T(typeof(Moonkee)), Drops(ItemNameID.Bananas), "type", 1, "dartPrefab", Load("Prefabs/Dart"), "walkRandomly", true),
             K("Bat", Air, Bite, T(typeof(Bat)), "home", P(0, Air)),
             K("Bat Controller", Air, "", T(typeof(BatController), typeof(BatHealth)), Drops(ItemNameID.BatWing), Mark("Bat Home", null, "home")),
-            K("Bee", Air, Bite2021, T(typeof(Bee)), "entityNameID", EntityNameID.Bee, Drops(ItemNameID.Honey)),
-            K("Angry Bee", Air, Bite2021, T(typeof(Bee)), "entityNameID", EntityNameID.AngryBee, "type", Bee.Type.Angry, Drops(ItemNameID.Honey)),
+            K("Bee", Air, Bite2021, T(typeof(Bee)), "entityNameID", EntityNameID.Bee, Drops(ItemNameID.Honey), "health", 20f, "attackDamage", 2, "attackCooldown", 1.5f),
+            K("Angry Bee", Air, Bite2021, T(typeof(Bee)), "entityNameID", EntityNameID.AngryBee, "type", Bee.Type.Angry, Drops(ItemNameID.Honey), "health", 30f, "attackDamage", 4, "attackCooldown", 1.5f),
             K("Crow", Air, Bite2021 + "; peck!:", T(typeof(Crow)), "entityNameID", EntityNameID.Crow, Drops(ItemNameID.RawBird)),
             K("Toucan", Air, Bite2021, T(typeof(Toucan)), Drops(ItemNameID.ToucanFeather)),
             K("Toucan Controller", Air, "", T(typeof(ToucanControllernew), typeof(ToucanHealth), typeof(ToucanAttack)), "Toucan", Self, "CrowAudio", Child(0), Mark("Toucan Nest", null, "hive", "RespawnPoint", "CrowPlaceholder"), (Action<GameObject>)(g =>
