@@ -116,8 +116,13 @@ namespace Start
         {
             var settings = ScriptableObject.CreateInstance<VelsaVel.EasyInventory.ItemSettingsManager>();
             Set(Get(settings, "generalSettings"), "baseInstantiatedItemPrefab", ItemPrefab("item", 0));
+            // the item types and value types that the asset defines (its generated enums in src hold them)
+            Set(Get(settings, "itemTypeCustomEnum"), "definedValues", Defined(typeof(VelsaVel.EasyInventory.ItemType)));
+            Set(Get(settings, "itemValueTypeCustomEnum"), "definedValues", Defined(typeof(VelsaVel.EasyInventory.ItemValueType)));
             return settings;
         }
+
+        static VelsaVel.Utilities.EnumCodeValue[] Defined(System.Type type) => Enum.GetValues(type).Cast<object>().Select(v => new VelsaVel.Utilities.EnumCodeValue(v.ToString(), (int)v)).ToArray();
 
         static GameObject OverlayInventoryCanvas()
         {
