@@ -59,23 +59,29 @@ namespace Start
             furnace.transform.position = new Vector3(15, -0.6f, 0);
             furnace.GetComponent<BoxCollider2D>().isTrigger = true;
             Set(furnace.GetComponent<UniqueIdentifier>(), "value", "furnace-beside-player");
+            Furnace(furnace, "furnace-beside-player", "Furnace");
+            Fill(furnace);
+        }
+
+        /// <summary>A furnace's inventories, slots (the input takes what can be baked; the output only gives, the furnace
+        /// adds to it), name and sounds, its inventories saved under the id.</summary>
+        static void Furnace(GameObject furnace, string id, string displayName)
+        {
             var processorObject = furnace.GetComponent<InteractableFurnace>();
             foreach (var side in new[] { "input", "output" })
             {
                 var inventory = Add<Inventory>(side, furnace.transform);
-                inventory.UniqueNameIdentifier = "furnace-beside-player-" + side;
+                inventory.UniqueNameIdentifier = id + "-" + side;
                 Set(processorObject, side + "Inventory", inventory);
                 var slot = Engine.BuildAsset(() => SlotPrefab(side + " Slot", typeof(FurnaceSlot)));
-                // the input takes what can be baked; the output only gives (the furnace adds to it)
                 Set(slot.GetComponent<FurnaceSlot>(), "isInputSlot", side == "input");
                 Set(slot.GetComponent<FurnaceSlot>(), "allTypesSupported", false);
                 Set(slot.GetComponent<FurnaceSlot>(), "supportedTypes", side == "input" ? new[] { ItemType.Bakeable } : new ItemType[0]);
                 Set(processorObject, side + "SlotPrefab", slot);
             }
-            Set(processorObject, "displayName", "Furnace");
+            Set(processorObject, "displayName", displayName);
             Set(processorObject, "openAudioDefinition", new AudioDefinition());
             Set(processorObject, "closeAudioDefinition", new AudioDefinition());
-            Fill(furnace);
         }
 
         /// <summary>The player's slots shown beside a chest or furnace; Use moves the selected item across. A click with an

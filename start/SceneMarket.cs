@@ -27,22 +27,7 @@ namespace Start
             campfire.GetComponent<BaseGameObejct>().guid = "campfire-at-the-market";
             campfire.GetComponent<BaseGameObejct>().registerDestroy = true;
             campfire.GetComponent<GiveItemNew>().itemId = (int)ItemNameID.Campfire;
-            var fire = campfire.GetComponent<InteractableFurnace>();
-            foreach (var side in new[] { "input", "output" })
-            {
-                var inventory = Add<Inventory>(side, campfire.transform);
-                inventory.UniqueNameIdentifier = "campfire-at-the-market-" + side;
-                Set(fire, side + "Inventory", inventory);
-                var slot = Engine.BuildAsset(() => SlotPrefab(side + " Slot", typeof(FurnaceSlot)));
-                // as the furnace's: the input takes what can be baked, the output only gives
-                Set(slot.GetComponent<FurnaceSlot>(), "isInputSlot", side == "input");
-                Set(slot.GetComponent<FurnaceSlot>(), "allTypesSupported", false);
-                Set(slot.GetComponent<FurnaceSlot>(), "supportedTypes", side == "input" ? new[] { ItemType.Bakeable } : new ItemType[0]);
-                Set(fire, side + "SlotPrefab", slot);
-            }
-            Set(fire, "displayName", "Campfire");
-            Set(fire, "openAudioDefinition", new AudioDefinition());
-            Set(fire, "closeAudioDefinition", new AudioDefinition());
+            Furnace(campfire, "campfire-at-the-market", "Campfire");
             Fill(campfire);
 
             FleaMarketMenu(canvas);
