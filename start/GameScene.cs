@@ -43,10 +43,7 @@ namespace Start
             AchievementPopup(Make("Stats And Achievements", null, typeof(StatsAndAchievements)).transform);
             Interface();
             World();
-            var ground = Make("Ground", null, typeof(BoxCollider2D));
-            ground.layer = LayerMask.NameToLayer("Locations");
-            ground.transform.position = new Vector3(0, -1.6f, 0);
-            ground.transform.localScale = new Vector3(400, 1, 1);
+            Solid("Ground", new Vector2(0, -1.6f), new Vector2(400, 1));
             Chests();
             Shops();
             Quests();
@@ -104,6 +101,16 @@ namespace Start
         static partial void Music();
         static partial void Customization();
         static partial void Tutorial();
+
+        /// <summary>A piece of ground or wall at a place, of a size: a solid box on the ground's layer.</summary>
+        static GameObject Solid(string name, Vector2 at, Vector2 size)
+        {
+            var solid = Make(name, null, typeof(BoxCollider2D));
+            solid.layer = LayerMask.NameToLayer("Locations");
+            solid.transform.position = at;
+            solid.GetComponent<BoxCollider2D>().size = size;
+            return solid;
+        }
 
         /// <summary>The world's people and places that the game's save reads by tag or singleton.</summary>
         static void World()

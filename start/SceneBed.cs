@@ -51,10 +51,7 @@ namespace Start
             // the crumpet dream: a stretch of ground in the sky with its own music and light, and its way out
             var sun = Object.FindObjectOfType<global::Sun>();
             var player = GameObject.FindGameObjectWithTag("Player").transform;
-            var dream = Make("Crumpet Dream", null, typeof(BoxCollider2D));
-            dream.layer = LayerMask.NameToLayer("Locations");
-            dream.transform.position = new Vector3(DreamX + 8, DreamY - 1.5f, 0);
-            dream.GetComponent<BoxCollider2D>().size = new Vector2(20, 1);
+            var dream = Solid("Crumpet Dream", new Vector2(DreamX + 8, DreamY - 1.5f), new Vector2(20, 1));
             Zone("Leave Dream", dream.transform, 8, 1.5f, 1, 3, typeof(LeaveDream));
             sun.dreamLight = Make("Dream Light", dream.transform, typeof(Light));
             sun.dreamLight.SetActive(false);

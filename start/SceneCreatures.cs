@@ -65,10 +65,7 @@ namespace Start
             // the creature area: ground of its own under a row of every kind, flyers above it, swimmers in a pool at its end
             var kinds = Start.Creatures.Placed;
             float end = Start.Creatures.First - kinds.Length * Start.Creatures.Spacing;
-            var ground = Make("Creature Ground", null, typeof(BoxCollider2D));
-            ground.layer = LayerMask.NameToLayer("Locations");
-            ground.transform.position = new Vector3((Start.Creatures.First + end) / 2, -1.6f, 0);
-            ground.transform.localScale = new Vector3(Start.Creatures.First - end + 40, 1, 1);
+            Solid("Creature Ground", new Vector2((Start.Creatures.First + end) / 2, -1.6f), new Vector2(Start.Creatures.First - end + 40, 1));
             int swimmers = kinds.Count(k => k.Height == Start.Creatures.Swim);
             var pool = Zone("Creature Pool", null, end + (swimmers + 1) * Start.Creatures.Spacing / 2, 0.4f, 1, 1, typeof(SpriteRenderer), typeof(Water));
             pool.layer = 4;

@@ -13,14 +13,8 @@ namespace Start
         static partial void Santa()
         {
             // the way goes on past x 240, to 270
-            var ground = Make("East Ground", null, typeof(BoxCollider2D));
-            ground.layer = LayerMask.NameToLayer("Locations");
-            ground.transform.position = new Vector3(255, -1.6f, 0);
-            ground.transform.localScale = new Vector3(30, 1, 1);
-            var end = Make("East End", null, typeof(BoxCollider2D)); // where the way ends, a wall
-            end.layer = ground.layer;
-            end.transform.position = new Vector3(270.5f, 4, 0);
-            end.transform.localScale = new Vector3(1, 12, 1);
+            Solid("East Ground", new Vector2(255, -1.6f), new Vector2(30, 1));
+            Solid("East End", new Vector2(270.5f, 4), new Vector2(1, 12)); // where the way ends, a wall
 
             Room("Cabin", new Vector2(250, -20), 10);
             var outside = Make("Cabin Door", null, typeof(Animator), typeof(AudioSource), typeof(SwitchScene));

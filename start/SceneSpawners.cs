@@ -12,10 +12,7 @@ namespace Start
         static partial void Spawners()
         {
             // the way goes on past the ground's end at x 200, to 240
-            var ground = Make("Market Ground", null, typeof(BoxCollider2D));
-            ground.layer = LayerMask.NameToLayer("Locations");
-            ground.transform.position = new Vector3(220, -1.6f, 0);
-            ground.transform.localScale = new Vector3(40, 1, 1);
+            Solid("Market Ground", new Vector2(220, -1.6f), new Vector2(40, 1));
             // the spawner shows a few of its items at random and goes after 5 seconds; the items stay, each its own object
             var spawner = Make("Item Spawner", null, typeof(ItemSpawner)).GetComponent<ItemSpawner>();
             spawner.transform.position = new Vector3(208, 0, 0);

@@ -35,10 +35,7 @@ namespace Start
             ship.toPiratePoints = new List<Vector2> { site + new Vector2(0, 4), new Vector2(40, 5), new Vector2(55, 11), new Vector2(56, 11), new Vector2(80, 13) };
             ship.toHillsPoints = new List<Vector2> { new Vector2(110, 15), new Vector2(140, 15), new Vector2(160, 13), new Vector2(161, 13), new Vector2(200, 8), new Vector2(249, -1), new Vector2(249, site.y) };
             ship.toBuildingSitePoints = new List<Vector2> { new Vector2(50, 8), new Vector2(38, 2), site };
-            var hills = Make("Hills", null, typeof(BoxCollider2D));
-            hills.layer = LayerMask.NameToLayer("Locations");
-            hills.transform.position = new Vector3(248, -1.6f, 0);
-            hills.GetComponent<BoxCollider2D>().size = new Vector2(16, 1);
+            Solid("Hills", new Vector2(248, -1.6f), new Vector2(16, 1));
 
             // McLean: his four quests, the airship's building stages, the engine in his house behind its door at x 24
             var mclean = Object.FindObjectOfType<Mclean>();
@@ -60,11 +57,7 @@ namespace Start
             walker.insideDoor = walker.outsideDoor = door;
             // the floor of his house, which he passes through on his way out (not a blank collider of his own)
             Object.DestroyImmediate(walker.houseFloor.gameObject);
-            var floor = Make("McLean's House Floor", null, typeof(BoxCollider2D));
-            floor.layer = LayerMask.NameToLayer("Locations");
-            floor.transform.position = new Vector3(22.5f, -1.6f, 0);
-            floor.GetComponent<BoxCollider2D>().size = new Vector2(3, 1);
-            walker.houseFloor = floor.GetComponent<BoxCollider2D>();
+            walker.houseFloor = Solid("McLean's House Floor", new Vector2(22.5f, -1.6f), new Vector2(3, 1)).GetComponent<BoxCollider2D>();
             walker.ground = LayerMask.GetMask("Locations");
             // out of his door and into the airship; back through the door to his house
             float y = -0.6f;
@@ -92,10 +85,7 @@ namespace Start
             Set(fisher.GetComponent<Fisher1>(), "quests", new[] { Quest(Speaker.Fisher1, ItemNameID.AntiqueHat, 1), Quest(Speaker.Fisher1, ItemNameID.Slime, 6) });
             fisher.GetComponent<Fisher1>().fisher2 = Add<Animator>("Fisher's Friend", sailing.Flip.transform);
             Fill(boat);
-            var island = Make("Island", null, typeof(BoxCollider2D));
-            island.layer = LayerMask.NameToLayer("Locations");
-            island.transform.position = new Vector3(179, -1.6f, 0);
-            island.GetComponent<BoxCollider2D>().size = new Vector2(6, 1);
+            Solid("Island", new Vector2(179, -1.6f), new Vector2(6, 1));
 
             // the mine's elevator, level with the ground, with its button aboard; the ledge at its top; the miner
             var elevator = Make("Elevator", null, typeof(BoxCollider2D), typeof(BaseGameObejct), typeof(Elevator)).GetComponent<Elevator>();
@@ -108,10 +98,7 @@ namespace Start
             var button = Zone("Elevator Button", elevator.transform, 0, 1.1f, 3, 1.8f, typeof(SpriteRenderer), typeof(AudioSource), typeof(ElevatorButton)).GetComponent<ElevatorButton>();
             button.elevator = elevator;
             Fill(elevator.gameObject);
-            var ledge = Make("Mine Ledge", null, typeof(BoxCollider2D));
-            ledge.layer = LayerMask.NameToLayer("Locations");
-            ledge.transform.position = new Vector3(172.5f, 5.4f, 0);
-            ledge.GetComponent<BoxCollider2D>().size = new Vector2(6, 1);
+            Solid("Mine Ledge", new Vector2(172.5f, 5.4f), new Vector2(6, 1));
             var miner = Make("Miner", null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(Miner));
             miner.transform.position = new Vector3(164, 0, 0);
             Set(miner.GetComponent<Miner>(), "quests", new[] { Quest(Speaker.Miner, ItemNameID.Lever, 1) });
