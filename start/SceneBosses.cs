@@ -252,8 +252,10 @@ namespace Start
             var place = Place("Ancient Jelly Pool", -729.67f, -100.89f);
             var zone = Area("Ancient Jelly Area", place, new Vector2(-730, Floor + 3), new Vector2(20, 10));
             var jelly = Boss("Ancient Jelly", place, new Vector2(-0.97f, 4.55f), true, "Attacking: AttackWork@.25 ResetAttack@.5", typeof(AncientJelly),
-                "health", 300, "activeZone", (Func<GameObject, object>)(g => zone), "inkPrefab", Prefab("Prefabs/Slime Ball"),
+                "health", 300, "activeZone", (Func<GameObject, object>)(g => zone), "inkPrefab", Prefab("Prefabs/Jelly Ink"),
                 "minionPrefab", Prefab("Prefabs/Infested Minion"), "jellyPrefab", Prefab("Prefabs/Items/Blue Jelly"));
+            // it swims through the player, as its minions fly through
+            jelly.AddComponent<IgnoreCollisionPlayer>();
             Fill(jelly);
         }
 
@@ -266,7 +268,7 @@ namespace Start
             var helper = Make("Infested Monster Helper", place, typeof(InfestedMonsterHelper)).GetComponent<InfestedMonsterHelper>();
             helper.scene = Area("Infested Grove Area", place, new Vector2(-822, Floor + 3), new Vector2(72, 10));
             var monster = Boss("Infested Monster", place, new Vector2(0, 0), false, "Attacking: GiveDamage@.25 ResetAttack@.5; Spitting: SpitAudio@.1 SpitStuff@.3 ResetSpit@.6", typeof(global::InfestedMonster),
-                "health", 400, "spikeBall", Prefab("Prefabs/Slime Ball"), "infestedMinion", Prefab("Prefabs/Infested Minion"), BossDrops(ItemNameID.ShroomyMembrane));
+                "health", 400, "spikeBall", Prefab("Prefabs/Spike Ball"), "infestedMinion", Prefab("Prefabs/Infested Minion"), BossDrops(ItemNameID.ShroomyMembrane));
             helper.boss = monster.GetComponent<global::InfestedMonster>();
             Fill(helper.gameObject);
             var nest = Start.Creatures.Build(new Start.Creatures.Kind { Name = "Infested Nest", Clips = "", Scripts = new[] { typeof(InfestedNest), typeof(InstantiatePrefabs) }, Values = new object[0] }, -866);
@@ -297,8 +299,9 @@ namespace Start
         /// shroom and Big Blue's black feather.</summary>
         static readonly int[] BossItems = { (int)ItemNameID.MythicalShroom, (int)ItemNameID.BlackFeather };
 
-        /// <summary>What the bosses throw and spawn, loaded by path: Rokzer's rock and the infested minion (a fly that
-        /// chases the player).</summary>
+        /// <summary>What the bosses throw and spawn, loaded by path: Rokzer's rock, the ancient jelly's ink (which bursts
+        /// into bits that fade), the infested monster's spike ball and the infested minion (a fly that chases the player
+        /// and flies through it; its bite 1 chosen here, as the jelly and the monster let out swarms of them).</summary>
         static partial void BossAssets()
         {
             Prefab("Prefabs/Rock/Rock", () =>
@@ -307,8 +310,30 @@ namespace Start
                 rock.GetComponent<Rigidbody2D>().gravityScale = 1;
                 return rock;
             });
+            Prefab("Prefabs/Jelly Ink Bit", () =>
+            {
+                var bit = Make("Jelly Ink Bit", null, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(FadeAndDestroy));
+                bit.GetComponent<FadeAndDestroy>().destroy = true;
+                bit.GetComponent<FadeAndDestroy>().destroyIn = 1;
+                return bit;
+            });
+            Prefab("Prefabs/Jelly Ink", () =>
+            {
+                var ink = Thrown("Jelly Ink", typeof(JellyInk));
+                // its hit (chosen here): a mass of ink is up to 48 of them
+                ink.GetComponent<JellyInk>().attackDamage = 5;
+                ink.GetComponent<JellyInk>().inkBitPrefabs.Add(Resources.Load<GameObject>("Prefabs/Jelly Ink Bit"));
+                return ink;
+            });
+            Prefab("Prefabs/Spike Ball", () =>
+            {
+                var ball = Thrown("Spike Ball", typeof(SpikeBall));
+                // its hit (chosen here): the infested monster spits up to eight at once
+                ball.GetComponent<SpikeBall>().attackDamage = 5;
+                return ball;
+            });
             Prefab("Prefabs/Infested Minion", () => Creatures.Build(new Creatures.Kind { Name = "Infested Minion", Height = Creatures.Air, Clips = "Attacking: GiveDamage@.25 ResetAttack@.5",
-                Scripts = new[] { typeof(InfestedMinion) }, Values = new object[] { "respawn", false } }, 0));
+                Scripts = new[] { typeof(InfestedMinion), typeof(IgnoreCollisionPlayer) }, Values = new object[] { "respawn", false, "attackDamage", 1 } }, 0));
         }
     }
 }

@@ -59,5 +59,92 @@ namespace Tests
             Assert.True(general.currentHealth <= 0);
             Assert.True(FlorpGeneral.IsDefeated);
         }
+
+        /// <summary>The typed keys of one step of a fight: towards the boss if it is more than a step away, then a swing
+        /// (jumping at it if allowed and it is high above); a potion first when hurt.</summary>
+        static string Swing(Vector2 boss, bool jump)
+        {
+            float dx = boss.x - Player.Position.x;
+            string key = (dx < 0 ? "a" : "d") + ":" + (Mathf.Abs(dx) > 1.2f ? Mathf.Min(0.5f, Mathf.Abs(dx) / 6) : 0.03f).ToString(System.Globalization.CultureInfo.InvariantCulture);
+            return (Player.Health <= 60 ? "tab point:Slot_0 u tab " : "") + key + (jump && boss.y - Player.Position.y > 1.8f ? " space:0.05 j wait:1" : " j wait:0.5");
+        }
+
+        static System.DateTime Saved(Play play) => System.IO.Directory.GetFiles(play.Data, "Data.secure", System.IO.SearchOption.AllDirectories).Max(System.IO.File.GetLastWriteTimeUtc);
+
+        [Fact]
+        public void TheAncientJellyWokenInItsPoolShootsAndDiesBurstingIntoJelliesWithItsAchievementAndTheSave()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+            // to the bosses' lands, then west past Rokzer asleep into the jelly's pool: it wakes
+            play.Type("` wait:0.2 text:add_slimers_blade_1 enter ` wait:0.2 text:add_health_potion_10 enter");
+            play.Type("d:21 d+space:0.3 d:1.2 wait:1 d:4 d+space:0.3 d:1.5 wait:1 d:20.9 f wait:1.5 shift+a:9.8 space+a:0.3 a:0.5 a:14.5 wait:2.5");
+            var jelly = AncientJelly.instance;
+            Assert.True(jelly.gameObject.activeSelf);
+            Assert.Contains("[bar] Boss Bar: 300/300", play.Log);
+
+            // it swims about shooting ink and minions; swing at it, jumping when it swims high
+            bool hurt = false;
+            for (int i = 0; i < 80 && jelly.health > 0; i++)
+            {
+                float health = Player.Health;
+                play.Type(Swing(jelly.transform.position, true));
+                hurt |= Player.Health < health;
+            }
+            Assert.True(hurt);
+            Assert.True(jelly.health <= 0);
+            var killed = Saved(play);
+            play.Type("wait:2");
+
+            // it bursts into blue jellies and is gone, the achievement, and the game saves
+            Assert.True(jelly == null);
+            Assert.True(Object.FindObjectsOfType<GiveItemNew>().Count(item => item.itemId == (int)ItemNameID.BlueJelly) >= 8);
+            Assert.True(StatsAndAchievements.getInstance.defeatedJellyBoss);
+            Assert.Contains("[ui] Achievement Title: Achievement unlocked!", play.Log);
+            Assert.True(Saved(play) > killed);
+        }
+
+        [Fact]
+        public void TheInfestedMonsterGrownFromAShroomInItsGroveBitesAndDiesWithItsDropItsAchievementAndTheSave()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+            // to the bosses' lands, then west past Rokzer and through the jelly's pool (which wakes) into the grove
+            play.Type("` wait:0.2 text:add_slimers_blade_1 enter ` wait:0.2 text:add_health_potion_10 enter ` wait:0.2 text:add_mythical_shroom_1 enter");
+            play.Type("d:21 d+space:0.3 d:1.2 wait:1 d:4 d+space:0.3 d:1.5 wait:1 d:20.9 f wait:1.5 shift+a:9.8 space+a:0.3 a:0.5 a:14.5 shift+a:12");
+            var monster = InfestedMonster.Instance;
+            Assert.False(monster.gameObject.activeSelf);
+
+            // the shroom dropped in the grove: two seconds on, the monster grows from it
+            play.Type("tab point:Slot_1 g tab wait:7");
+            Assert.True(monster.gameObject.activeSelf);
+            Assert.Contains("[bar] Boss Bar: 400/400", play.Log);
+
+            // it runs at the player, bites, spits; swing at it
+            bool bitten = false;
+            for (int i = 0; i < 80 && monster.health > 0; i++)
+            {
+                float health = Player.Health;
+                play.Type(Swing(monster.transform.position, false));
+                bitten |= Player.Health < health;
+            }
+            Assert.True(bitten);
+            Assert.True(monster.health <= 0);
+            var killed = Saved(play);
+            play.Type("wait:2");
+
+            // its shroomy membrane, the achievement, and the game saves
+            Assert.Contains(Object.FindObjectsOfType<GiveItemNew>(), item => item.itemId == (int)ItemNameID.ShroomyMembrane);
+            Assert.True(StatsAndAchievements.getInstance.killedShroomBoss);
+            Assert.Contains("[ui] Achievement Title: Achievement unlocked!", play.Log);
+            Assert.True(Saved(play) > killed);
+
+            // west to its nest, which the Slimers Blade breaks: flies come out
+            var nest = Object.FindObjectOfType<InfestedNest>();
+            while (Player.Position.x > nest.transform.position.x + 2) play.Type("shift+a:0.2");
+            play.Type("j wait:0.3");
+            Assert.True(nest.GetCurrentHealth() <= 0);
+            Assert.True(Object.FindObjectsOfType<InfestedMinion>().Count(fly => Vector2.Distance(fly.transform.position, nest.transform.position) < 6) >= 2);
+        }
     }
 }
