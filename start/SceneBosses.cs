@@ -301,7 +301,8 @@ namespace Start
 
         /// <summary>What the bosses throw and spawn, loaded by path: Rokzer's rock, the ancient jelly's ink (which bursts
         /// into bits that fade), the infested monster's spike ball and the infested minion (a fly that chases the player
-        /// and flies through it; its bite 1 chosen here, as the jelly and the monster let out swarms of them).</summary>
+        /// and flies through it; its bite 1 chosen here, as the jelly and the monster let out swarms of them). The flies are
+        /// on layer 20, which meets only the ground and the player: let out inside a boss, they do not push it through the ground.</summary>
         static partial void BossAssets()
         {
             Prefab("Prefabs/Rock/Rock", () =>
@@ -333,7 +334,7 @@ namespace Start
                 return ball;
             });
             Prefab("Prefabs/Infested Minion", () => Creatures.Build(new Creatures.Kind { Name = "Infested Minion", Height = Creatures.Air, Clips = "Attacking: GiveDamage@.25 ResetAttack@.5",
-                Scripts = new[] { typeof(InfestedMinion), typeof(IgnoreCollisionPlayer) }, Values = new object[] { "respawn", false, "attackDamage", 1 } }, 0));
+                Scripts = new[] { typeof(InfestedMinion), typeof(IgnoreCollisionPlayer) }, Values = new object[] { "respawn", false, "attackDamage", 1, (Action<GameObject>)(g => g.layer = 20) } }, 0));
         }
     }
 }

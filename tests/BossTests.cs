@@ -141,7 +141,7 @@ namespace Tests
 
             // west to its nest, which the Slimers Blade breaks: flies come out
             var nest = Object.FindObjectOfType<InfestedNest>();
-            while (Player.Position.x > nest.transform.position.x + 2) play.Type("shift+a:0.2");
+            while (Player.Position.x > nest.transform.position.x + 2) play.Type((Player.Health <= 60 ? "tab point:Slot_0 u tab " : "") + "shift+a:0.2");
             play.Type("j wait:0.3");
             Assert.True(nest.GetCurrentHealth() <= 0);
             Assert.True(Object.FindObjectsOfType<InfestedMinion>().Count(fly => Vector2.Distance(fly.transform.position, nest.transform.position) < 6) >= 2);
