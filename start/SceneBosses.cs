@@ -183,14 +183,23 @@ namespace Start
         /// of its health turns small and bites. Each hit loses 10 on its stone skin.</summary>
         static void RokzerPlace(float x)
         {
-            var place = Place("Rokzer Place", x);
-            var rokzer = Boss("Rokzer", place, new Vector2(-2.237f, -0.5f), false, "Attacking: SpitAudio@.1 SpitRock@.3 GiveDamage@.3 StopSpitting@.6 ResetAttack@.6", typeof(global::Rokzer),
+            // its place, whose local (-2.237, -2.017) a new fight puts it back at, on the ground
+            var place = Place("Rokzer Place", x, Floor + 1.517f);
+            var rokzer = Boss("Rokzer", place, new Vector2(-2.237f, -2.017f), false, "Attacking: SpitAudio@.1 SpitRock@.3 GiveDamage@.3 StopSpitting@.6 ResetAttack@.6", typeof(global::Rokzer),
                 "health", 400, BossDrops(ItemNameID.BlueCrystal));
             Make("Mouth", rokzer.transform).transform.localPosition = new Vector3(-0.6f, 0.3f, 0);
             var script = rokzer.GetComponent<global::Rokzer>();
             script.mouth = rokzer.transform.Find("Mouth").gameObject;
             // the x its code keeps it within, from its place
             script.bounds = new Vector2(-8, 8);
+            // its fight's checkpoint, on while the fight goes on, within 20 of it: a respawn puts the player east of its bounds
+            var checkpoint = Make("Rokzer Checkpoint", place, typeof(BoxCollider2D), typeof(Checkpoint));
+            checkpoint.transform.position = new Vector3(x, Floor, 0);
+            checkpoint.GetComponent<BoxCollider2D>().isTrigger = true;
+            checkpoint.GetComponent<BoxCollider2D>().size = new Vector2(40, 6);
+            checkpoint.GetComponent<Checkpoint>().checkpointData = new SceneData { playerPosition = new Vector2(x + 10, Floor - 0.1f) };
+            checkpoint.SetActive(false);
+            script.bossCheckpoint = checkpoint;
             Fill(rokzer);
         }
 
@@ -219,7 +228,7 @@ namespace Start
             helper.rockBarrier = Wall("Veezofooz Rock Barrier", -10.24f);
             var breaks = Make("Barrier Trigger", helper.rockBarrier.transform, typeof(BoxCollider2D), typeof(VeezofoozBarrier)).GetComponent<BoxCollider2D>();
             breaks.isTrigger = true;
-            breaks.size = new Vector2(3, 10.5f);
+            breaks.size = new Vector2(1, 10.5f);
             helper.crystals = Enumerable.Range(0, 3).Select(i => PlacedItem("Blue Crystal", new Vector3(x + 2 + 2 * i, Floor - 0.5f, 0))).ToArray();
             foreach (var c in helper.crystals) c.transform.SetParent(helper.transform, true);
             helper.rocks = new DestroyableObject[0];

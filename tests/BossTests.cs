@@ -59,5 +59,72 @@ namespace Tests
             Assert.True(general.currentHealth <= 0);
             Assert.True(FlorpGeneral.IsDefeated);
         }
+
+        [Fact]
+        public void RokzerWokenByTheAngryRockzinsSpitsAndDiesWithItsCrystalAndItsAchievement()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+            play.Type("` wait:0.2 text:add_slimers_blade_1 enter ` wait:0.2 text:add_health_potion_10 enter");
+            // the Rockzin guard at 45 asks a toll; mocking it (Fight!) angers the Rockzins
+            play.Type("d:4.5 d:3.6 " + string.Concat(Enumerable.Repeat("e wait:1 ", 13)) + "right enter e wait:1 e wait:1 e wait:1");
+            Assert.Equal(State.Angry, Rockzin.playerState);
+
+            // east to the way's end, down into the bosses' lands and west: within 20 of Rokzer it wakes
+            play.Type("d:12.9 d+space:0.3 d:1.2 wait:1 d:4 d+space:0.3 d:1.5 wait:1 d:20.9 f wait:1.5 shift+a:7 wait:1.5");
+            var rokzer = Rokzer.instance;
+            Assert.True(rokzer.fightAllowed);
+            Assert.Contains("[bar] Boss Bar: 400/400", play.Log);
+
+            // it walks and spits; go at it and swing, drinking a potion when hurt
+            bool hurt = false;
+            for (int i = 0; i < 150 && rokzer.health > 0; i++)
+            {
+                hurt |= Player.Health < 100;
+                float dx = rokzer.transform.position.x - Player.Position.x;
+                play.Type((dx < 0 ? "a" : "d") + (System.Math.Abs(dx) > 2.5f ? ":0.15" : ":0.05 j wait:0.4") + (Player.Health <= 60 ? " tab point:Slot_0 u tab" : ""));
+            }
+            Assert.True(hurt);
+            Assert.True(rokzer.health <= 0);
+            play.Type("wait:2");
+
+            // its blue crystal drops, and its achievement
+            Assert.Contains(Object.FindObjectsOfType<GiveItemNew>(), item => item.itemId == (int)ItemNameID.BlueCrystal && item.transform.position.x > -665);
+            Assert.True(StatsAndAchievements.getInstance.killedRockzinBoss);
+            Assert.Contains("[ui] Achievement Title: Achievement unlocked!", play.Log);
+        }
+
+        [Fact]
+        public void VeezofoozWokenByTakingItsCrystalsIsBroughtDownAndDiesChargingIntoTheRockBarrier()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+            play.Type("` wait:0.2 text:add_slimers_blade_1 enter ` wait:0.2 text:add_health_potion_10 enter");
+            // down into the bosses' lands, west over Rokzer asleep to the crystal cave, and take its three blue crystals:
+            // the cave shuts and the boss drops from its roof
+            play.Type("d:21 d+space:0.3 d:1.2 wait:1 d:4 d+space:0.3 d:1.5 wait:1 d:20.9 f wait:1.5 shift+a:9.8 space+a:0.3 a:0.5 a:3.45");
+            play.Type("e wait:0.3 a:0.35 e wait:0.3 a:0.35 e wait:7");
+            var helper = VeezofoozHelper.instance;
+            var boss = Veezofooz.instance;
+            Assert.True(helper.blocker.activeSelf && helper.rockBarrier.activeSelf && boss.active);
+            Assert.Contains("[bar] Boss Bar: 400/400", play.Log);
+
+            // it bites; swing at it, drinking a potion when hurt, until it is brought down
+            bool hurt = false;
+            for (int i = 0; i < 100 && !boss.destroyWall; i++)
+            {
+                hurt |= Player.Health < 100;
+                float dx = boss.transform.position.x - Player.Position.x;
+                play.Type((dx < 0 ? "a" : "d") + (System.Math.Abs(dx) > 2.5f ? ":0.15" : ":0.05 j wait:0.4") + (Player.Health <= 60 ? " tab point:Slot_0 u tab" : ""));
+            }
+            Assert.True(hurt);
+            Assert.Equal(1, boss.health);
+
+            // it charges west into the rock barrier, which breaks and kills it: its achievement, the cave opens
+            play.Type("wait:4");
+            Assert.True(StatsAndAchievements.getInstance.killedVeeZofooz);
+            Assert.Contains("[ui] Achievement Title: Achievement unlocked!", play.Log);
+            Assert.True(helper == null && boss.health < 0);
+        }
     }
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class VeezofoozBarrier : MonoBehaviour
 {
-    private void OnTriggerEnter2D(Collider2D other)
+    private void OnTriggerStay2D(Collider2D other)
     {
         if (Veezofooz.instance != null && other.gameObject == Veezofooz.instance.gameObject && Veezofooz.instance.destroyWall)
         {
