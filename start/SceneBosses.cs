@@ -253,6 +253,18 @@ namespace Start
                 BossDrops(ItemNameID.BluesFeather));
         }
 
+        /// <summary>A boss fight's checkpoint, on while the fight goes on, spanning its area: a respawn puts the player at x.</summary>
+        static GameObject FightCheckpoint(string name, SpriteRenderer area, float x)
+        {
+            var checkpoint = Make(name, area.transform.parent, typeof(BoxCollider2D), typeof(Checkpoint));
+            checkpoint.transform.position = area.transform.position;
+            checkpoint.GetComponent<BoxCollider2D>().isTrigger = true;
+            checkpoint.GetComponent<BoxCollider2D>().size = area.transform.localScale;
+            checkpoint.GetComponent<Checkpoint>().checkpointData = new SceneData { playerPosition = new Vector2(x, Floor - 0.1f) };
+            checkpoint.SetActive(false);
+            return checkpoint;
+        }
+
         /// <summary>The ancient jelly's pool, where its code keeps it (x -730.6, 4 above the lands): walking into it shuts
         /// the gate and wakes the jelly, which swims about and shoots ink, minions or a mass of ink; dead, it bursts into
         /// jellies and the game saves.</summary>
@@ -262,7 +274,8 @@ namespace Start
             var zone = Area("Ancient Jelly Area", place, new Vector2(-730, Floor + 3), new Vector2(20, 10));
             var jelly = Boss("Ancient Jelly", place, new Vector2(-0.97f, 4.55f), true, "Attacking: AttackWork@.25 ResetAttack@.5", typeof(AncientJelly),
                 "health", 300, "activeZone", (Func<GameObject, object>)(g => zone), "inkPrefab", Prefab("Prefabs/Jelly Ink"),
-                "minionPrefab", Prefab("Prefabs/Infested Minion"), "jellyPrefab", Prefab("Prefabs/Items/Blue Jelly"));
+                "minionPrefab", Prefab("Prefabs/Infested Minion"), "jellyPrefab", Prefab("Prefabs/Items/Blue Jelly"),
+                "bossCheckpoint", (Func<GameObject, object>)(g => FightCheckpoint("Ancient Jelly Checkpoint", zone, -718)));
             // it swims through the player, as its minions fly through
             jelly.AddComponent<IgnoreCollisionPlayer>();
             Fill(jelly);
@@ -277,7 +290,8 @@ namespace Start
             var helper = Make("Infested Monster Helper", place, typeof(InfestedMonsterHelper)).GetComponent<InfestedMonsterHelper>();
             helper.scene = Area("Infested Grove Area", place, new Vector2(-822, Floor + 3), new Vector2(72, 10));
             var monster = Boss("Infested Monster", place, new Vector2(0, 0), false, "Attacking: GiveDamage@.25 ResetAttack@.5; Spitting: SpitAudio@.1 SpitStuff@.3 ResetSpit@.6", typeof(global::InfestedMonster),
-                "health", 400, "spikeBall", Prefab("Prefabs/Spike Ball"), "infestedMinion", Prefab("Prefabs/Infested Minion"), BossDrops(ItemNameID.ShroomyMembrane));
+                "health", 400, "spikeBall", Prefab("Prefabs/Spike Ball"), "infestedMinion", Prefab("Prefabs/Infested Minion"), BossDrops(ItemNameID.ShroomyMembrane),
+                "bossCheckpoint", (Func<GameObject, object>)(g => FightCheckpoint("Infested Monster Checkpoint", helper.scene, -780)));
             helper.boss = monster.GetComponent<global::InfestedMonster>();
             Fill(helper.gameObject);
             var nest = Start.Creatures.Build(new Start.Creatures.Kind { Name = "Infested Nest", Clips = "", Scripts = new[] { typeof(InfestedNest), typeof(InstantiatePrefabs) }, Values = new object[0] }, -866);
