@@ -179,6 +179,10 @@ namespace Start
         /// <summary>A body of the given mass, for a kind whose code jumps, walks or is knocked back with forces meant for one.</summary>
         static Action<GameObject> Heavy(float mass) => g => g.GetComponent<Rigidbody2D>().mass = mass;
 
+        /// <summary>A swarm's body, which flies through the player and its fellows (a hive lets out many at once, where the
+        /// player stands).</summary>
+        static readonly Action<GameObject> Swarm = g => g.GetComponent<CircleCollider2D>().isTrigger = true;
+
         /// <summary>A place of the creature's own beside it (a home, a nest), given to the fields named.</summary>
         static Action<GameObject> Mark(string name, string tag, params string[] fields) => g =>
         {
@@ -252,8 +256,8 @@ namespace Start
             K("Moonkee", 0, Bite2021, T(typeof(Moonkee)), Drops(ItemNameID.Bananas), "type", 1, "dartPrefab", Load("Prefabs/Dart"), "walkRandomly", true),
             K("Bat", Air, Bite, T(typeof(Bat)), "home", P(0, Air)),
             K("Bat Controller", Air, "", T(typeof(BatController), typeof(BatHealth)), Drops(ItemNameID.BatWing), Mark("Bat Home", null, "home")),
-            K("Bee", Air, Bite2021, T(typeof(Bee)), "entityNameID", EntityNameID.Bee, Drops(ItemNameID.Honey), "health", 20f, "attackDamage", 2, "attackCooldown", 1.5f),
-            K("Angry Bee", Air, Bite2021, T(typeof(Bee)), "entityNameID", EntityNameID.AngryBee, "type", Bee.Type.Angry, Drops(ItemNameID.Honey), "health", 30f, "attackDamage", 4, "attackCooldown", 1.5f),
+            K("Bee", Air, Bite2021, T(typeof(Bee)), "entityNameID", EntityNameID.Bee, Drops(ItemNameID.Honey), "health", 20f, "attackDamage", 2, "attackCooldown", 1.5f, Swarm),
+            K("Angry Bee", Air, Bite2021, T(typeof(Bee)), "entityNameID", EntityNameID.AngryBee, "type", Bee.Type.Angry, Drops(ItemNameID.Honey), "health", 30f, "attackDamage", 4, "attackCooldown", 1.5f, Swarm),
             K("Crow", Air, Bite2021 + "; peck!:", T(typeof(Crow)), "entityNameID", EntityNameID.Crow, Drops(ItemNameID.RawBird)),
             K("Toucan", Air, Bite2021, T(typeof(Toucan)), Drops(ItemNameID.ToucanFeather)),
             K("Toucan Controller", Air, "", T(typeof(ToucanControllernew), typeof(ToucanHealth), typeof(ToucanAttack)), "Toucan", Self, "CrowAudio", Child(0), Mark("Toucan Nest", null, "hive", "RespawnPoint", "CrowPlaceholder"), (Action<GameObject>)(g =>
