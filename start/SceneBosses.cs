@@ -162,16 +162,16 @@ namespace Start
             var honey = hive.GetComponent<GiveItemNew>();
             honey.guid = "queen-bee-hive";
             honey.itemId = (int)ItemNameID.Honey;
-            // taken, it fills again in 10 to 15 seconds (chosen here)
+            // taken, it fills again in 3 to 4 seconds (chosen here)
             honey.destroy = false;
             honey.respawn = true;
-            honey.respawnTime = new Vector2(10, 15);
+            honey.respawnTime = new Vector2(3, 4);
             hive.GetComponent<Beehive>().honey = honey;
             Fill(hive);
-            var area = Area("Queen Bee Area", place, new Vector2(x, Floor + 8), new Vector2(30, 20));
+            var area = Area("Queen Bee Area", place, new Vector2(x, Floor + 8), new Vector2(40, 20));
             var mouth = Make("Mouth", place, typeof(AudioSource));
             var queen = Boss("Queen Bee", place, new Vector2(0, 12), true, "Attacking: GiveDamage@.25 ResetAttack@.5; Spitting: Spit@.3 SpitAnim(0)@.6", typeof(QueenBee),
-                "health", 300, "scene", (Func<GameObject, object>)(g => area), "beeHive", honey, "beehiveTransform", hive.transform,
+                "health", 80, "scene", (Func<GameObject, object>)(g => area), "beeHive", honey, "beehiveTransform", hive.transform,
                 "miniBeehivePrefab", Prefab("Prefabs/Mini Beehive"), "mouth", mouth);
             mouth.transform.SetParent(queen.transform, false);
             // her drops (chosen here): honey
@@ -239,9 +239,12 @@ namespace Start
             var feathers = Area("Big Blue Feather Zone", place, new Vector2(x, Floor), new Vector2(10, 4));
             var fly = Area("Big Blue Flight", place, new Vector2(x, Floor + 6), new Vector2(20, 6));
             Func<GameObject, object> Of(SpriteRenderer area) => g => area;
-            Boss("Big Blue", place, new Vector2(0, 8), true, "Attacking: GiveDamage@.25 ResetAttack@.5", typeof(global::BigBlue),
-                "health", 300, "sceneBounds", Of(scene), "featherBounds", Of(feathers), "flyBounds", Of(fly), "eggPrefab", Prefab("Prefabs/Slime Ball"),
+            var blue = Boss("Big Blue", place, new Vector2(0, 8), true, "Attacking: GiveDamage@.25 ResetAttack@.5", typeof(global::BigBlue),
+                "health", 300, "sceneBounds", Of(scene), "featherBounds", Of(feathers), "flyBounds", Of(fly), "eggPrefab", Prefab("Prefabs/Big Blue Egg"),
                 BossDrops(ItemNameID.BluesFeather));
+            // the player passes under and through it (its bite and the player's blade still meet it), not standing on it
+            foreach (var part in GameObject.FindGameObjectWithTag("Player").GetComponentsInChildren<Collider2D>())
+                if (!part.isTrigger) Physics2D.IgnoreCollision(blue.GetComponent<CircleCollider2D>(), part);
         }
 
         /// <summary>The ancient jelly's pool, where its code keeps it (x -730.6, 4 above the lands): walking into it shuts
@@ -297,8 +300,8 @@ namespace Start
         /// shroom and Big Blue's black feather.</summary>
         static readonly int[] BossItems = { (int)ItemNameID.MythicalShroom, (int)ItemNameID.BlackFeather };
 
-        /// <summary>What the bosses throw and spawn, loaded by path: Rokzer's rock and the infested minion (a fly that
-        /// chases the player).</summary>
+        /// <summary>What the bosses throw and spawn, loaded by path: Rokzer's rock, the infested minion (a fly that
+        /// chases the player) and Big Blue's egg (it hurts 5, chosen here, as it lays six to twelve at a time).</summary>
         static partial void BossAssets()
         {
             Prefab("Prefabs/Rock/Rock", () =>
@@ -309,6 +312,12 @@ namespace Start
             });
             Prefab("Prefabs/Infested Minion", () => Creatures.Build(new Creatures.Kind { Name = "Infested Minion", Height = Creatures.Air, Clips = "Attacking: GiveDamage@.25 ResetAttack@.5",
                 Scripts = new[] { typeof(InfestedMinion) }, Values = new object[] { "respawn", false } }, 0));
+            Prefab("Prefabs/Big Blue Egg", () =>
+            {
+                var egg = Thrown("Big Blue Egg", typeof(SpikeBall));
+                egg.GetComponent<SpikeBall>().attackDamage = 5;
+                return egg;
+            });
         }
     }
 }
