@@ -59,5 +59,76 @@ namespace Tests
             Assert.True(general.currentHealth <= 0);
             Assert.True(FlorpGeneral.IsDefeated);
         }
+
+        [Fact]
+        public void TheQueenBeeWokenByHerHoneyTakenThriceDivesStingsAndDiesWithHerHoneyAndAchievement()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+            // the Slimers Blade and ten health potions, then to the bosses' lands and west to the queen bee's hive
+            play.Type("` wait:0.2 text:add_slimers_blade_1 enter ` wait:0.2 text:add_health_potion_10 enter");
+            play.Type("d:21 d+space:0.3 d:1.2 wait:1 d:4 d+space:0.3 d:1.5 wait:1 d:20.9 f wait:1.5 shift+a:5 a:1");
+            Assert.InRange(Player.Position.x, -616.2f, -614.6f);
+            var queen = Object.FindObjectsOfType<QueenBee>(true).Single();
+
+            // the honey taken three times, the hive filling again between: each take lets out bees, cut down meanwhile;
+            // the third brings the queen
+            play.Type("e j wait:0.5 j wait:0.5 j wait:0.5 j wait:0.5 j wait:0.5 j wait:0.5 j wait:0.5 j wait:0.5");
+            play.Type("e j wait:0.5 j wait:0.5 j wait:0.5 j wait:0.5 j wait:0.5 j wait:0.5 j wait:0.5 j wait:0.5 e wait:0.5");
+            Assert.True(queen.gameObject.activeSelf);
+            Assert.Contains("[bar] Boss Bar: 80/80", play.Log);
+
+            // she hovers over the player and dives now and then: stay under her and swing, drinking a potion when hurt
+            bool hurt = false;
+            for (int i = 0; i < 150 && queen.health > 0; i++)
+            {
+                hurt |= Player.Health < 100;
+                play.Type((queen.transform.position.x < Player.Position.x ? "a" : "d") + ":0.05 j wait:0.5" + (Player.Health <= 75 ? " tab point:Slot_0 u tab" : ""));
+            }
+            Assert.True(hurt);
+            Assert.True(queen.health <= 0);
+            play.Type("wait:1");
+
+            // her three hunks of honey, and the achievement
+            Assert.Equal(3, Object.FindObjectsOfType<GiveItemNew>().Count(item => item.name == "Honey(Clone)"));
+            Assert.True(StatsAndAchievements.getInstance.defeatedQueenBee);
+            Assert.Contains("[ui] Achievement Title: Achievement unlocked!", play.Log);
+            Assert.False(queen.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void BigBlueBroughtDownByEightBlackFeathersInItsNestLaysEggsAndDiesWithItsFeatherAndAchievement()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+            // the Slimers Blade and ten health potions, then to the bosses' lands and west over Rokzer asleep to Big Blue's nest
+            play.Type("` wait:0.2 text:add_slimers_blade_1 enter ` wait:0.2 text:add_health_potion_10 enter");
+            play.Type("d:21 d+space:0.3 d:1.2 wait:1 d:4 d+space:0.3 d:1.5 wait:1 d:20.9 f wait:1.5 shift+a:9.8 space+a:0.3 a:0.5 a:10.1");
+            Assert.InRange(Player.Position.x, -707, -703);
+            var blue = Object.FindObjectsOfType<BigBlue>(true).Single();
+            Assert.False(blue.gameObject.activeSelf);
+
+            // eight black feathers dropped in the nest, and three seconds there: they go up in smoke and it comes down
+            play.Type("` wait:0.2 text:add_black_feather_8 enter wait:2 tab point:Slot_1 g g g g g g g g tab wait:4");
+            Assert.True(blue.gameObject.activeSelf);
+            Assert.DoesNotContain(Object.FindObjectsOfType<GiveItemNew>(), item => item.itemId == (int)ItemNameID.BlackFeather);
+            Assert.Contains("[bar] Boss Bar: 300/300", play.Log);
+
+            // it flies about low over the nest laying eggs: jump at it and swing, drinking a potion when hurt
+            bool hurt = false;
+            for (int i = 0; i < 120 && blue.health > 0; i++)
+            {
+                hurt |= Player.Health < 100;
+                play.Type((blue.transform.position.x < Player.Position.x ? "a" : "d") + ":0.05 space j wait:0.5" + (Player.Health <= 60 ? " tab point:Slot_0 u tab" : ""));
+            }
+            Assert.True(hurt);
+            Assert.True(blue.health <= 0);
+            play.Type("wait:1");
+
+            // its feather, and the achievement
+            Assert.Contains(Object.FindObjectsOfType<GiveItemNew>(), item => item.itemId == (int)ItemNameID.BluesFeather);
+            Assert.True(StatsAndAchievements.getInstance.defeatedBigBadBlue);
+            Assert.Contains("[ui] Achievement Title: Achievement unlocked!", play.Log);
+        }
     }
 }
