@@ -624,6 +624,7 @@ namespace UnityStandIn
             EachBehaviour("Update");
             RunInvokes();
             RunCoroutines(false);
+            frameContext.Run();
             AfterUpdate?.Invoke();
             EachBehaviour("LateUpdate");
             AfterLateUpdate?.Invoke();
@@ -640,7 +641,11 @@ namespace UnityStandIn
         /// <summary>Runs frames of the given length for a span of game time.</summary>
         public static void Run(float seconds, float frame = 1 / 60f)
         {
-            for (float t = 0; t < seconds && !QuitRequested; t += frame) Frame(frame);
+            // the frames run with the main thread's context, as Unity's do: what game code awaits goes on in a frame
+            var outer = System.Threading.SynchronizationContext.Current;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(frameContext);
+            try { for (float t = 0; t < seconds && !QuitRequested; t += frame) Frame(frame); }
+            finally { System.Threading.SynchronizationContext.SetSynchronizationContext(outer); }
         }
 
         /// <summary>Forgets every scene, object and timer: a fresh player, as at start-up.</summary>
@@ -652,7 +657,7 @@ namespace UnityStandIn
                 roots.ForEach(go => DestroyNow(go));
             objects.Clear(); behaviours.Clear(); states.Clear(); scenes.Clear(); coroutines.Clear();
             invokes.Clear(); pendingDestroy.Clear(); pendingLoads.Clear(); ScriptableObjects.Clear();
-            active = null; dontDestroy = null; fixedAccumulator = 0; QuitRequested = false;
+            active = null; dontDestroy = null; fixedAccumulator = 0; QuitRequested = false; frameContext = new FrameContext();
             Time.Reset();
             ResetHooks?.Invoke();
         }
