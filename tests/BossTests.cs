@@ -91,7 +91,7 @@ namespace Tests
 
             // her three hunks of honey, and the achievement
             Assert.Equal(3, Object.FindObjectsOfType<GiveItemNew>().Count(item => item.name == "Honey(Clone)"));
-            Assert.True(StatsAndAchievements.getInstance.defeatedQueenBee);
+            Assert.True(StatsAndAchievements.AchievementUnlocked(InGameAchievementID.HiveQueen));
             Assert.Contains("[ui] Achievement Title: Achievement unlocked!", play.Log);
             Assert.False(queen.gameObject.activeSelf);
         }
@@ -127,8 +127,27 @@ namespace Tests
 
             // its feather, and the achievement
             Assert.Contains(Object.FindObjectsOfType<GiveItemNew>(), item => item.itemId == (int)ItemNameID.BluesFeather);
-            Assert.True(StatsAndAchievements.getInstance.defeatedBigBadBlue);
+            Assert.True(StatsAndAchievements.AchievementUnlocked(InGameAchievementID.BigBadBird));
             Assert.Contains("[ui] Achievement Title: Achievement unlocked!", play.Log);
+        }
+
+        [Fact]
+        public void AMiniBeehiveLetsOutItsBeesInTheGamesFramesNotBetweenThem()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+            var hive = (GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefabs/Mini Beehive"), Player.Position + new Vector2(2, 2), Quaternion.identity);
+            hive.GetComponent<MiniBeehive>().Initialize(hive.transform);
+            int before = Object.FindObjectsOfType<Bee>().Length;
+            // it falls to the ground and lets out its first bee, the rest 50 ms apart (awaited as the game's main thread does)
+            for (int i = 0; i < 120 && Object.FindObjectsOfType<Bee>().Length == before; i++) play.Run(1 / 60f);
+            int out1 = Object.FindObjectsOfType<Bee>().Length;
+            Assert.True(out1 > before);
+            System.Threading.Thread.Sleep(400);
+            Assert.Equal(out1, Object.FindObjectsOfType<Bee>().Length);
+            for (int i = 0; i < 20 && hive != null; i++) { System.Threading.Thread.Sleep(60); play.Run(0.1f); }
+            Assert.True(hive == null);
+            Assert.InRange(Object.FindObjectsOfType<Bee>().Length - before, 3, 5);
         }
     }
 }
