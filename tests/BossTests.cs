@@ -242,15 +242,16 @@ namespace Tests
 
             // it swims about shooting ink and minions; swing at it, jumping when it swims high
             bool hurt = false;
+            var saved = default(System.DateTime);
             for (int i = 0; i < 80 && jelly.health > 0; i++)
             {
                 float health = Player.Health;
+                saved = Saved(play);   // the last save before the step it dies in
                 play.Type(Swing(jelly.transform.position, true));
                 hurt |= Player.Health < health;
             }
             Assert.True(hurt);
             Assert.True(jelly.health <= 0);
-            var killed = Saved(play);
             play.Type("wait:2");
 
             // it bursts into blue jellies and is gone, the achievement, and the game saves
@@ -258,7 +259,7 @@ namespace Tests
             Assert.True(Object.FindObjectsOfType<GiveItemNew>().Count(item => item.itemId == (int)ItemNameID.BlueJelly) >= 8);
             Assert.True(StatsAndAchievements.getInstance.defeatedJellyBoss);
             Assert.Contains("[ui] Achievement Title: Achievement unlocked!", play.Log);
-            Assert.True(Saved(play) > killed);
+            Assert.True(Saved(play) > saved);
         }
 
         [Fact]
@@ -279,22 +280,23 @@ namespace Tests
 
             // it runs at the player, bites, spits; swing at it
             bool bitten = false;
+            var saved = default(System.DateTime);
             for (int i = 0; i < 80 && monster.health > 0; i++)
             {
                 float health = Player.Health;
+                saved = Saved(play);   // the last save before the step it dies in
                 play.Type(Swing(monster.transform.position, false));
                 bitten |= Player.Health < health;
             }
             Assert.True(bitten);
             Assert.True(monster.health <= 0);
-            var killed = Saved(play);
             play.Type("wait:2");
 
             // its shroomy membrane, the achievement, and the game saves
             Assert.Contains(Object.FindObjectsOfType<GiveItemNew>(), item => item.itemId == (int)ItemNameID.ShroomyMembrane);
             Assert.True(StatsAndAchievements.getInstance.killedShroomBoss);
             Assert.Contains("[ui] Achievement Title: Achievement unlocked!", play.Log);
-            Assert.True(Saved(play) > killed);
+            Assert.True(Saved(play) > saved);
 
             // west to its nest, which the Slimers Blade breaks: flies come out
             var nest = Object.FindObjectOfType<InfestedNest>();
