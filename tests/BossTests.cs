@@ -145,12 +145,14 @@ namespace Tests
             Assert.True(queen.gameObject.activeSelf);
             Assert.Contains("[bar] Boss Bar: 80/80", play.Log);
 
-            // she hovers over the player and dives now and then: stay under her and swing, drinking a potion when hurt
+            // she hovers over the player and dives now and then: wait by the hive, and when she is down go to her and
+            // swing, drinking a potion when hurt
             bool hurt = false;
-            for (int i = 0; i < 150 && queen.health > 0; i++)
+            for (int i = 0; i < 250 && queen.health > 0; i++)
             {
                 hurt |= Player.Health < 100;
-                play.Type((queen.transform.position.x < Player.Position.x ? "a" : "d") + ":0.05 j wait:0.5" + (Player.Health <= 75 ? " tab point:Slot_0 u tab" : ""));
+                float dx = (queen.transform.position.y - Player.Position.y < 3 ? queen.transform.position.x : -615.4f) - Player.Position.x;
+                play.Type((dx < 0 ? "a" : "d") + (System.Math.Abs(dx) > 2.5f ? ":0.15" : ":0.05 j wait:0.4") + (Player.Health <= 75 ? " tab point:Slot_0 u tab" : ""));
             }
             Assert.True(hurt);
             Assert.True(queen.health <= 0);
