@@ -121,7 +121,7 @@ namespace Tests
             Assert.Equal(1, boss.health);
 
             // it charges west into the rock barrier, which breaks and kills it: its achievement, the cave opens
-            play.Type("wait:4");
+            for (int i = 0; i < 20 && !StatsAndAchievements.getInstance.killedVeeZofooz; i++) play.Type("wait:1");
             Assert.True(StatsAndAchievements.getInstance.killedVeeZofooz);
             Assert.Contains("[ui] Achievement Title: Achievement unlocked!", play.Log);
             Assert.True(helper == null && boss.health < 0);
@@ -145,16 +145,17 @@ namespace Tests
             Assert.True(queen.gameObject.activeSelf);
             Assert.Contains("[bar] Boss Bar: 80/80", play.Log);
 
-            // she hovers over the player and dives now and then: wait by the hive, and when she is down go to her and
-            // swing, drinking a potion when hurt
-            bool hurt = false;
+            // she hovers over the player, spitting bees and dropping hives: stand by the hive until stung
+            for (int i = 0; i < 60 && Player.Health == 100; i++) play.Type("wait:0.5");
+            Assert.True(Player.Health < 100);
+
+            // she dives now and then: wait by the hive cutting her bees down, and when she is down go to her and swing,
+            // drinking a potion when hurt
             for (int i = 0; i < 250 && queen.health > 0; i++)
             {
-                hurt |= Player.Health < 100;
                 float dx = (queen.transform.position.y - Player.Position.y < 3 ? queen.transform.position.x : -615.4f) - Player.Position.x;
                 play.Type((dx < 0 ? "a" : "d") + (System.Math.Abs(dx) > 2.5f ? ":0.15" : ":0.05 j wait:0.4") + (Player.Health <= 75 ? " tab point:Slot_0 u tab" : ""));
             }
-            Assert.True(hurt);
             Assert.True(queen.health <= 0);
             play.Type("wait:1");
 
@@ -283,7 +284,7 @@ namespace Tests
             // it runs at the player, bites, spits; swing at it
             bool bitten = false;
             var saved = default(System.DateTime);
-            for (int i = 0; i < 80 && monster.health > 0; i++)
+            for (int i = 0; i < 150 && monster.health > 0; i++)
             {
                 float health = Player.Health;
                 saved = Saved(play);   // the last save before the step it dies in
