@@ -122,6 +122,7 @@ namespace Tests
 
             // it charges west into the rock barrier, which breaks and kills it: its achievement, the cave opens
             for (int i = 0; i < 20 && !StatsAndAchievements.getInstance.killedVeeZofooz; i++) play.Type("wait:1");
+            play.Type("wait:2.5");
             Assert.True(StatsAndAchievements.getInstance.killedVeeZofooz);
             Assert.Contains("[ui] Achievement Title: Achievement unlocked!", play.Log);
             Assert.True(helper == null && boss.health < 0);
