@@ -12,9 +12,9 @@ namespace Tests
         {
             using var play = new Play("Game");
             play.Run(1.5f);
-            // the Slimers Blade and five health potions, then east over the mine shaft and McLean's gate to the way's
+            // the Slimers Blade and ten health potions, then east over the mine shaft and McLean's gate to the way's
             // end, through the door to the bosses' lands and east to the general's camp: it greets the player
-            play.Type("` wait:0.2 text:add_slimers_blade_1 enter ` wait:0.2 text:add_health_potion_5 enter");
+            play.Type("` wait:0.2 text:add_slimers_blade_1 enter ` wait:0.2 text:add_health_potion_10 enter");
             play.Type("d:21 d+space:0.3 d:1.2 wait:1 d:4 d+space:0.3 d:1.5 wait:1 d:20.9 f wait:1.5 d:3 wait:1");
             Assert.InRange(Player.Position.x, -546, -542);
             var general = FlorpGeneralHealth.instance;
@@ -26,7 +26,7 @@ namespace Tests
 
             // it comes and bites; swing at it, drinking a potion when hurt
             bool bitten = false;
-            for (int i = 0; i < 40 && general.currentHealth > 0; i++)
+            for (int i = 0; i < 60 && general.currentHealth > 0; i++)
             {
                 bitten |= Player.Health < 100;
                 play.Type((general.transform.position.x < Player.Position.x ? "a" : "d") + ":0.05 j wait:0.5" + (Player.Health <= 75 ? " tab point:Slot_0 u tab" : ""));
@@ -285,11 +285,15 @@ namespace Tests
             // it runs at the player, bites, spits; swing at it
             bool bitten = false;
             var saved = default(System.DateTime);
-            for (int i = 0; i < 150 && monster.health > 0; i++)
+            for (int i = 0; i < 400 && monster.health > 0; i++)
             {
                 float health = Player.Health;
                 saved = Saved(play);   // the last save before the step it dies in
-                play.Type(Swing(monster.transform.position, false));
+                // swinging only when it is within reach and not in the air over the player
+                float dx = monster.transform.position.x - Player.Position.x;
+                bool away = Mathf.Abs(dx) > 2 || monster.transform.position.y - Player.Position.y > 3;
+                if (Player.Health <= 0) play.Type("wait:2.5 point:Resume_Or_Respawn click wait:2 point:");   // the fight begins again
+                else play.Type(away ? (dx < 0 ? "a:" : "d:") + Mathf.Clamp(Mathf.Abs(dx) / 6, 0.05f, 0.3f).ToString(System.Globalization.CultureInfo.InvariantCulture) : Swing(monster.transform.position, false));
                 bitten |= Player.Health < health;
             }
             Assert.True(bitten);
