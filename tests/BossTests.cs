@@ -247,11 +247,12 @@ namespace Tests
             // it swims about shooting ink and minions; swing at it, jumping when it swims high
             bool hurt = false;
             var saved = default(System.DateTime);
-            for (int i = 0; i < 80 && jelly.health > 0; i++)
+            for (int i = 0; i < 250 && jelly.health > 0; i++)
             {
                 float health = Player.Health;
                 saved = Saved(play);   // the last save before the step it dies in
-                play.Type(Swing(jelly.transform.position, true));
+                if (Player.Health <= 0) play.Type("wait:2.5 point:Resume_Or_Respawn click wait:2 point:");   // the fight begins again
+                else play.Type(Swing(jelly.transform.position, true));
                 hurt |= Player.Health < health;
             }
             Assert.True(hurt);
