@@ -192,14 +192,8 @@ namespace Start
             script.mouth = rokzer.transform.Find("Mouth").gameObject;
             // the x its code keeps it within, from its place
             script.bounds = new Vector2(-8, 8);
-            // its fight's checkpoint, on while the fight goes on, within 20 of it: a respawn puts the player east of its bounds
-            var checkpoint = Make("Rokzer Checkpoint", place, typeof(BoxCollider2D), typeof(Checkpoint));
-            checkpoint.transform.position = new Vector3(x, Floor, 0);
-            checkpoint.GetComponent<BoxCollider2D>().isTrigger = true;
-            checkpoint.GetComponent<BoxCollider2D>().size = new Vector2(40, 6);
-            checkpoint.GetComponent<Checkpoint>().checkpointData = new SceneData { playerPosition = new Vector2(x + 10, Floor - 0.1f) };
-            checkpoint.SetActive(false);
-            script.bossCheckpoint = checkpoint;
+            // its fight's checkpoint, within 20 of it: a respawn puts the player east of its bounds
+            script.bossCheckpoint = FightCheckpoint("Rokzer Checkpoint", place, new Vector2(x, Floor), new Vector2(40, 6), x + 10);
             Fill(rokzer);
         }
 
@@ -210,11 +204,7 @@ namespace Start
         {
             var helper = Make("Veezofooz Cave", null, typeof(VeezofoozHelper)).GetComponent<VeezofoozHelper>();
             helper.transform.position = new Vector3(x, Floor, 0);
-            var checkpoint = Make("Veezofooz Checkpoint", helper.transform, typeof(BoxCollider2D), typeof(Checkpoint));
-            checkpoint.GetComponent<BoxCollider2D>().isTrigger = true;
-            checkpoint.GetComponent<Checkpoint>().checkpointData = new SceneData { playerPosition = new Vector2(x + 8, Floor - 0.1f) };
-            checkpoint.SetActive(false);
-            helper.bossCheckpoint = checkpoint.GetComponent<Checkpoint>();
+            helper.bossCheckpoint = FightCheckpoint("Veezofooz Checkpoint", helper.transform, new Vector2(x, Floor), Vector2.one, x + 8).GetComponent<Checkpoint>();
             GameObject Wall(string name, float at)
             {
                 var wall = Add<BoxCollider2D>(name, helper.transform);
@@ -256,13 +246,14 @@ namespace Start
                 if (!part.isTrigger) Physics2D.IgnoreCollision(blue.GetComponent<CircleCollider2D>(), part);
         }
 
-        /// <summary>A boss fight's checkpoint, on while the fight goes on, spanning its area: a respawn puts the player at x.</summary>
-        static GameObject FightCheckpoint(string name, SpriteRenderer area, float x)
+        /// <summary>A boss fight's checkpoint under parent, on while the fight goes on, spanning size about center: a
+        /// respawn puts the player at x.</summary>
+        static GameObject FightCheckpoint(string name, Transform parent, Vector2 center, Vector2 size, float x)
         {
-            var checkpoint = Make(name, area.transform.parent, typeof(BoxCollider2D), typeof(Checkpoint));
-            checkpoint.transform.position = area.transform.position;
+            var checkpoint = Make(name, parent, typeof(BoxCollider2D), typeof(Checkpoint));
+            checkpoint.transform.position = center;
             checkpoint.GetComponent<BoxCollider2D>().isTrigger = true;
-            checkpoint.GetComponent<BoxCollider2D>().size = area.transform.localScale;
+            checkpoint.GetComponent<BoxCollider2D>().size = size;
             checkpoint.GetComponent<Checkpoint>().checkpointData = new SceneData { playerPosition = new Vector2(x, Floor - 0.1f) };
             checkpoint.SetActive(false);
             return checkpoint;
@@ -278,7 +269,7 @@ namespace Start
             var jelly = Boss("Ancient Jelly", place, new Vector2(-0.97f, 4.55f), true, "Attacking: AttackWork@.25 ResetAttack@.5", typeof(AncientJelly),
                 "health", 300, "activeZone", (Func<GameObject, object>)(g => zone), "inkPrefab", Prefab("Prefabs/Jelly Ink"),
                 "minionPrefab", Prefab("Prefabs/Infested Minion"), "jellyPrefab", Prefab("Prefabs/Items/Blue Jelly"),
-                "bossCheckpoint", (Func<GameObject, object>)(g => FightCheckpoint("Ancient Jelly Checkpoint", zone, -718)));
+                "bossCheckpoint", (Func<GameObject, object>)(g => FightCheckpoint("Ancient Jelly Checkpoint", place, zone.transform.position, zone.transform.localScale, -718)));
             // it swims through the player, as its minions fly through
             jelly.AddComponent<IgnoreCollisionPlayer>();
             Fill(jelly);
@@ -294,7 +285,7 @@ namespace Start
             helper.scene = Area("Infested Grove Area", place, new Vector2(-822, Floor + 3), new Vector2(72, 10));
             var monster = Boss("Infested Monster", place, new Vector2(0, 0), false, "Attacking: GiveDamage@.25 ResetAttack@.5; Spitting: SpitAudio@.1 SpitStuff@.3 ResetSpit@.6", typeof(global::InfestedMonster),
                 "health", 400, "spikeBall", Prefab("Prefabs/Spike Ball"), "infestedMinion", Prefab("Prefabs/Infested Minion"), BossDrops(ItemNameID.ShroomyMembrane),
-                "bossCheckpoint", (Func<GameObject, object>)(g => FightCheckpoint("Infested Monster Checkpoint", helper.scene, -780)));
+                "bossCheckpoint", (Func<GameObject, object>)(g => FightCheckpoint("Infested Monster Checkpoint", place, helper.scene.transform.position, helper.scene.transform.localScale, -780)));
             helper.boss = monster.GetComponent<global::InfestedMonster>();
             Fill(helper.gameObject);
             var nest = Start.Creatures.Build(new Start.Creatures.Kind { Name = "Infested Nest", Clips = "", Scripts = new[] { typeof(InfestedNest), typeof(InstantiatePrefabs) }, Values = new object[0] }, -866);

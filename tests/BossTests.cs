@@ -230,6 +230,23 @@ namespace Tests
             return (Player.Health <= 60 ? "tab point:Slot_0 u tab " : "") + key + (jump && boss.y - Player.Position.y > 1.8f ? " space:0.05 j wait:1" : " j wait:0.5");
         }
 
+        /// <summary>Fights a boss while it lives, for at most the steps given: each step types what step gives or, the
+        /// player dead, respawns from the dead menu, and the fight begins again. Gives whether the player was hurt and
+        /// the last save before the step the boss died in.</summary>
+        static (bool hurt, System.DateTime saved) Fight(Play play, int steps, System.Func<bool> alive, System.Func<string> step)
+        {
+            bool hurt = false;
+            var saved = default(System.DateTime);
+            for (int i = 0; i < steps && alive(); i++)
+            {
+                float health = Player.Health;
+                saved = Saved(play);
+                play.Type(Player.Health <= 0 ? "wait:2.5 point:Resume_Or_Respawn click wait:2 point:" : step());
+                hurt |= Player.Health < health;
+            }
+            return (hurt, saved);
+        }
+
         static System.DateTime Saved(Play play) => System.IO.Directory.GetFiles(play.Data, "Data.secure", System.IO.SearchOption.AllDirectories).Max(System.IO.File.GetLastWriteTimeUtc);
 
         [Fact]
@@ -245,16 +262,7 @@ namespace Tests
             Assert.Contains("[bar] Boss Bar: 300/300", play.Log);
 
             // it swims about shooting ink and minions; swing at it, jumping when it swims high
-            bool hurt = false;
-            var saved = default(System.DateTime);
-            for (int i = 0; i < 250 && jelly.health > 0; i++)
-            {
-                float health = Player.Health;
-                saved = Saved(play);   // the last save before the step it dies in
-                if (Player.Health <= 0) play.Type("wait:2.5 point:Resume_Or_Respawn click wait:2 point:");   // the fight begins again
-                else play.Type(Swing(jelly.transform.position, true));
-                hurt |= Player.Health < health;
-            }
+            var (hurt, saved) = Fight(play, 250, () => jelly.health > 0, () => Swing(jelly.transform.position, true));
             Assert.True(hurt);
             Assert.True(jelly.health <= 0);
             play.Type("wait:2");
@@ -283,20 +291,13 @@ namespace Tests
             Assert.True(monster.gameObject.activeSelf);
             Assert.Contains("[bar] Boss Bar: 400/400", play.Log);
 
-            // it runs at the player, bites, spits; swing at it
-            bool bitten = false;
-            var saved = default(System.DateTime);
-            for (int i = 0; i < 400 && monster.health > 0; i++)
+            // it runs at the player, bites, spits; swing at it only when it is within reach and not in the air over the player
+            var (bitten, saved) = Fight(play, 400, () => monster.health > 0, () =>
             {
-                float health = Player.Health;
-                saved = Saved(play);   // the last save before the step it dies in
-                // swinging only when it is within reach and not in the air over the player
                 float dx = monster.transform.position.x - Player.Position.x;
                 bool away = Mathf.Abs(dx) > 2 || monster.transform.position.y - Player.Position.y > 3;
-                if (Player.Health <= 0) play.Type("wait:2.5 point:Resume_Or_Respawn click wait:2 point:");   // the fight begins again
-                else play.Type(away ? (dx < 0 ? "a:" : "d:") + Mathf.Clamp(Mathf.Abs(dx) / 6, 0.05f, 0.3f).ToString(System.Globalization.CultureInfo.InvariantCulture) : Swing(monster.transform.position, false));
-                bitten |= Player.Health < health;
-            }
+                return away ? (dx < 0 ? "a:" : "d:") + Mathf.Clamp(Mathf.Abs(dx) / 6, 0.05f, 0.3f).ToString(System.Globalization.CultureInfo.InvariantCulture) : Swing(monster.transform.position, false);
+            });
             Assert.True(bitten);
             Assert.True(monster.health <= 0);
             play.Type("wait:2");
