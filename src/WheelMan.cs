@@ -332,8 +332,8 @@ public class WheelMan : BasicShop
 		if (D.EqualsAny(11, 12))
 		{
 			WheelOfFortuneMenu.Hide();
-			GameData.instance.Save();
 			EnableBar(0, enable: false);
+			GameData.instance.Save();
 		}
 		else
 		{

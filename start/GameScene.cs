@@ -29,6 +29,8 @@ namespace Start
             var script = player.GetComponent<global::Player>();
             script.darkness = camera.GetComponent<VignetteAndChromaticAberration>();
             script.happiness = camera.AddComponent<DesaturateEffect>();
+            // the sepia key's tone, off at first
+            camera.AddComponent<SepiaTone>().enabled = false;
             EventSystem();
             LoadingScreen();
             Make("Game Info", null, typeof(GameInfo));

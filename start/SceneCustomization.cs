@@ -34,19 +34,19 @@ namespace Start
                 Set(customization, available[i], Enumerable.Range(none ? 0 : 1, none ? count + 1 : count).Select(n => n == 0 ? null : Sprite.Blank(part + " " + n)).ToArray());
                 if (i < previews.Length) Set(customization, previews[i], At(Add<Image>(part + " Preview", root.transform), -600, 250 - i * 70));
                 var change = changes[i];
-                At(Button(part + " Left", root.transform, () => change(false), "<"), -300, 250 - i * 70);
-                var right = At(Button(part + " Right", root.transform, () => change(true), ">"), 300, 250 - i * 70);
+                At(Button(part + " Left", root.transform, () => change(false), "<"), -150, 250 - i * 70);
+                var right = At(Button(part + " Right", root.transform, () => change(true), ">"), 150, 250 - i * 70);
                 first ??= right;
             }
             Set(customization, "shoePreviewImages", new[] { At(Add<Image>("Left Shoe Preview", root.transform), -630, -100), At(Add<Image>("Right Shoe Preview", root.transform), -570, -100) });
             // the colours are the game's own (CColor's CCBody... and CCShoes...)
             Set(customization, "availableBodyColors", Colours("CCBody"));
             Set(customization, "availableShoeColors", Colours("CCShoes"));
-            Set(customization, "bodyColorOptionsBase", ColourRow("Body Colours", root.transform, -200));
-            Set(customization, "shoeColorOptionsBase", ColourRow("Shoe Colours", root.transform, -270));
+            Set(customization, "bodyColorOptionsBase", ColourRow("Body Colours", root.transform, -270));
+            Set(customization, "shoeColorOptionsBase", ColourRow("Shoe Colours", root.transform, -340));
             Set(customization, "colorButtonPrefab", Engine.BuildAsset(ColourButton));
-            At(Button("Randomize", root.transform, customization.OnRandomizeButton, "Randomize"), -100, -370);
-            At(Button("Done", root.transform, customization.DoneButton, "Done"), 100, -370);
+            At(Button("Randomize", root.transform, customization.OnRandomizeButton, "Randomize"), -100, -440);
+            At(Button("Done", root.transform, customization.DoneButton, "Done"), 100, -440);
             Set(customization, "firstSelectedButton", first);
             Fill(root);
 

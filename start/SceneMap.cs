@@ -65,7 +65,7 @@ namespace Start
             point.GetComponent<BoxCollider2D>().size = new Vector2(4, 3);
             var checkpoint = point.GetComponent<Checkpoint>();
             Set(checkpoint, "region", region);
-            checkpoint.checkpointData = new SceneData("Player", new Vector2(x, -0.1f), 1, new Vector2(x, -0.1f), CameraSize, new AudioClip[5]);
+            checkpoint.checkpointData = new SceneData("Player", new Vector2(x, -0.1f), GameObject.FindGameObjectWithTag("Player").transform.localScale.y, new Vector2(x, -0.1f), CameraSize, new AudioClip[5]);
             checkpoint.waypointToUnlock = locked;
             Fill(point);
         }

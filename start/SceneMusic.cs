@@ -26,7 +26,7 @@ namespace Start
             AudioDoor(GameObject.Find("House Door"), "house-music", "house-ambient");
             AudioDoor(GameObject.Find("House Exit"), village.Music, village.Ambient);
             // under the water (its ears in it) the player hears the water's own, and the village's again out of it
-            var water = Object.FindObjectOfType<Water>();
+            var water = GameObject.Find("Water").GetComponent<Water>();
             water.enterWaterTracks = new[] { Clip("Music", "under-water-music"), Clip("Ambient", "under-water-ambient"), null, null, null };
             water.exitWaterTracks = new[] { Clip("Music", village.Music), Clip("Ambient", village.Ambient), null, null, null };
             foreach (var checkpoint in Object.FindObjectsOfType<Checkpoint>())

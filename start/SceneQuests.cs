@@ -1,3 +1,4 @@
+using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -73,12 +74,17 @@ namespace Start
             var container = Make("Quests", menu.transform);
             Set(menu, "container", container);
             Set(menu, "headerText", Add<TextMeshProUGUI>("Quests Header", container.transform));
-            Set(menu, "previousButton", Add<Button>("Previous", container.transform));
-            Set(menu, "nextButton", Add<Button>("Next", container.transform));
+            var previous = Add<Button>("Previous", container.transform);
+            previous.onClick.AddListener(menu.PreviousButton);
+            Set(menu, "previousButton", previous);
+            var next = Add<Button>("Next", container.transform);
+            next.onClick.AddListener(menu.NextButton);
+            Set(menu, "nextButton", next);
             for (int i = 1; i <= 3; i++)
             {
                 var row = Make("Quest " + i, container.transform, typeof(Image), typeof(Button), typeof(QuestDetailsElement)).GetComponent<QuestDetailsElement>();
                 Set(row, "button", row.GetComponent<Button>());
+                row.GetComponent<Button>().onClick.AddListener(() => menu.SetFocusedQuest(row));
                 Set(row, "backgroundImage", row.GetComponent<Image>());
                 Set(row, "descriptionText", Add<TextMeshProUGUI>("Quest " + i + " Description", row.transform));
                 Set(row, "indexText", Add<TextMeshProUGUI>("Quest " + i + " Number", row.transform));
@@ -89,25 +95,17 @@ namespace Start
 
     public static partial class Assets
     {
-        /// <summary>The dialogue database with the announcers of the talking people's lines: the player (Tree), the cowboys,
-        /// the old man, the wheel man, the hobo, the ranger, the Rockzin guard and the villager whose dialogue tree is built here.</summary>
+        /// <summary>The dialogue database: an announcer of each Announcer (the mental cowboy's voice lower) and a region of
+        /// each Region, as the game's enums name them.</summary>
         static partial void QuestAssets()
         {
             Resources.Register("dialogue-database", () =>
             {
                 var database = ScriptableObject.CreateInstance<DialogueDatabase>();
-                Set(Get(database, "annoucerSettings"), "announcers", new[]
-                {
-                    new DialogueAnnouncer((int)Announcer.Tree, nameof(Announcer.Tree), Sprite.Blank("tree")),
-                    new DialogueAnnouncer((int)Announcer.MentalCowboy, nameof(Announcer.MentalCowboy), Sprite.Blank("mental cowboy")) { audioPitch = 0.8f },
-                    new DialogueAnnouncer((int)Announcer.OldMan, nameof(Announcer.OldMan), Sprite.Blank("old man")),
-                    new DialogueAnnouncer((int)Announcer.WheelMan, nameof(Announcer.WheelMan), Sprite.Blank("wheel man")),
-                    new DialogueAnnouncer((int)Announcer.Hobo, nameof(Announcer.Hobo), Sprite.Blank("hobo")),
-                    new DialogueAnnouncer((int)Announcer.Ranger, nameof(Announcer.Ranger), Sprite.Blank("ranger")),
-                    new DialogueAnnouncer((int)Announcer.RokzinGuard, nameof(Announcer.RokzinGuard), Sprite.Blank("rokzin guard")),
-                    new DialogueAnnouncer((int)Announcer.PasscodeCowboy, nameof(Announcer.PasscodeCowboy), Sprite.Blank("passcode cowboy")),
-                    new DialogueAnnouncer((int)Announcer.Generic1, nameof(Announcer.Generic1), Sprite.Blank("villager")),
-                });
+                Set(Get(database, "annoucerSettings"), "announcers", System.Enum.GetValues<Announcer>().Where(a => a != Announcer.NULL)
+                    .Select(a => new DialogueAnnouncer((int)a, a.ToString(), Sprite.Blank(a.ToString())) { audioPitch = a == Announcer.MentalCowboy ? 0.8f : 1f }).ToArray());
+                Set(Get(database, "regionSettings"), "definitions", System.Enum.GetValues<VelsaVel.EasyDialogue.Region>().Where(r => r != VelsaVel.EasyDialogue.Region.NULL)
+                    .Select(r => new DialogueRegion((int)r, r.ToString(), Sprite.Blank(r.ToString()))).ToArray());
                 // the namespace the database's enum generators write in, as the game's Announcer and Region are
                 foreach (var settings in new[] { "regionSettings", "annoucerSettings" }) Set(Get(database, settings), "namespaceValue", "VelsaVel.EasyDialogue");
                 return database;

@@ -51,6 +51,7 @@ namespace Tests
             using var play = new Play("Game");
             play.Type("o");     // the sepia key: discovering it unlocks Old Timer
             Assert.True(StatsAndAchievements.AchievementUnlocked(InGameAchievementID.OldTimer));
+            Assert.True(StatsAndAchievements.sepiaOn);
 
             for (int run = 0; run < 2; run++)
             {
@@ -58,6 +59,7 @@ namespace Tests
                 play.Run(0.5f);
             }
             Assert.True(StatsAndAchievements.AchievementUnlocked(InGameAchievementID.OldTimer));
+            Assert.True(StatsAndAchievements.sepiaOn);
         }
     }
 }

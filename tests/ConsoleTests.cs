@@ -22,6 +22,11 @@ namespace Tests
             Assert.Contains("[ui] Command: add hatchet 2", play.Log);
             Assert.Equal("[ui] Command: ", play.Log.Last(l => l.StartsWith("[ui] Command")));
             Assert.False(DevelopmentConsole.IsActive);
+
+            // Up brings back the command, which Enter runs again; the interface behind the field is not moved or pressed
+            play.Type("` wait:0.2 up up enter");
+            Assert.Equal(4, PlayerInventory.ContainsCount((int)ItemNameID.Hatchet));
+            Assert.DoesNotContain("[ui] Current Movie: Intro", play.Log);
         }
 
         [Fact]

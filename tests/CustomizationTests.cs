@@ -17,6 +17,10 @@ namespace Tests
             using var play = new Play("Game", pickLook: true);
             play.Run(0.5f);
             Assert.True(Open);
+            // each row's arrows are each other's neighbours
+            play.Type("down down down left");
+            Assert.Equal("Mouth Left", UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name);
+            play.Type("right up up up");
 
             // Body Right is selected first: down to Eyes Right, twice; then a mustache, and Done; the game's save (by the
             // checkpoint where the player stands) is written two seconds in, without which the look is dropped

@@ -25,6 +25,9 @@ namespace Tests
             Assert.Equal(("mountain-village-music", "mountain-village-ambient"), (Music, Ambience));
             MoveTo(play, 45);
             Assert.Equal(("home-music", "home-ambient"), (Music, Ambience));
+            // the hazards' water has its own
+            MoveTo(play, 63);
+            Assert.Equal(("under-water-music", "under-water-ambient"), (Music, Ambience));
         }
 
         [Fact]

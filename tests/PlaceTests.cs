@@ -73,6 +73,8 @@ namespace Tests
             play.Type("escape ` wait:0.2 text:unlockmap enter m right enter enter wait:1");
             Assert.Contains("[ui] Fast Travel Prompt Text: Travel to:\nMountain Village?", play.Log);
             Assert.Equal(100, Player.Position.x, 0.5f);
+            // at the player's own size, standing on the ground
+            Assert.Equal(-0.1f, Player.Position.y, 0.1f);
         }
     }
 }

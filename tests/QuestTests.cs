@@ -1,3 +1,7 @@
+using System;
+using System.IO;
+using System.Linq;
+using VelsaVel.EasyDialogue;
 using Xunit;
 
 namespace Tests
@@ -21,6 +25,16 @@ namespace Tests
             Assert.Single(QuestsManager.GetActiveQuests());
             Assert.True(QuestMenu.Instance.IsVisible);
             Assert.Contains("[ui] Quest 1 Description: Get some spider hairs.", play.Log);
+        }
+
+        [Fact]
+        public void TheEnumGeneratorsWriteTheAnnouncersAndRegionsTheGameIsBuiltWith()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N")), current = Directory.GetCurrentDirectory();
+            try { Start.Enums.Generate(folder); }
+            finally { Directory.SetCurrentDirectory(current); }
+            Assert.Equal(Enum.GetValues<Announcer>().Length, File.ReadAllLines(Path.Combine(folder, "Announcer.cs")).Count(l => l.Contains(" = ")));
+            Assert.Equal(Enum.GetValues<VelsaVel.EasyDialogue.Region>().Length, File.ReadAllLines(Path.Combine(folder, "Region.cs")).Count(l => l.Contains(" = ")));
         }
 
         [Fact]

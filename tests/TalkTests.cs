@@ -64,6 +64,9 @@ namespace Tests
             play.Type("r wait:0.5");
             Assert.Equal("[ui] Quest Details: Get some spider hairs.", Last(play, "Quest Details"));
             Assert.Equal("[ui] Quest Value: 3/7", Last(play, "Quest Value"));
+            // and the quest menu's row of a quest focuses it
+            play.Type("q wait:0.5 point:Quest_2 click wait:0.5");
+            Assert.Equal("[ui] Quest Details: Get some twigs.", Last(play, "Quest Details"));
         }
 
         [Fact]

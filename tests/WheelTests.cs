@@ -68,6 +68,23 @@ namespace Tests
         }
 
         [Fact]
+        public void LeftAtTheTicketChoiceWithEscapeHeTalksAgainInTheNextRun()
+        {
+            using var play = AtTheWheelMan("` wait:0.2 text:add_premium_ticket_1 enter");
+            play.Type("point:Buttons/1 click wait:1 e wait:1.5 e wait:1");
+            Assert.True(WheelShown);
+            play.Type("escape wait:1");
+            Assert.False(DialogueDisplay.IsBarActive);
+
+            Start.Game.Boot(play.Data, "Game");
+            play.Run(1);
+            play.Log.Clear();
+            Player.GameObject.transform.position = new Vector3(40, -0.1f, 0);
+            play.Type("wait:0.5 e wait:1");
+            Assert.Contains("[ui] Answer: Spin the wheel", play.Log);
+        }
+
+        [Fact]
         public void WithoutATicketTheWheelDoesNotSpin()
         {
             using var play = AtTheWheelMan();

@@ -82,7 +82,7 @@ namespace TMPro
     public partial class TextMeshProUGUI : TMP_Text { }
     public partial class TextMeshPro : TMP_Text { }
 
-    public partial class TMP_InputField : Selectable, ISubmitHandler, IPointerClickHandler
+    public partial class TMP_InputField : Selectable, ISubmitHandler, IPointerClickHandler, IUpdateSelectedHandler
     {
         public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
@@ -170,6 +170,8 @@ namespace TMPro
         public override void OnSelect(BaseEventData eventData) { base.OnSelect(eventData); onSelect.Invoke(textValue); ActivateInputField(); }
         public override void OnDeselect(BaseEventData eventData) { DeactivateInputField(); base.OnDeselect(eventData); onDeselect.Invoke(textValue); }
         public virtual void OnPointerClick(PointerEventData eventData) => ActivateInputField();
+        // while focused the field takes the keys itself
+        public virtual void OnUpdateSelected(BaseEventData eventData) { if (focused) eventData.Use(); }
         // the Return that ended editing this frame does not start it again
         public virtual void OnSubmit(BaseEventData eventData) { if (!focused && endedFrame != Time.frameCount) ActivateInputField(); }
 

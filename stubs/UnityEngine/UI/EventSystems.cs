@@ -160,6 +160,8 @@ namespace UnityEngine.EventSystems
             if (current != this || !sendNavigationEvents || selected == null || !selected.activeInHierarchy) return;
             var data = new BaseEventData(this);
             ExecuteEvents.Execute<IUpdateSelectedHandler>(selected, data, (h, d) => h.OnUpdateSelected(d));
+            // what the selected object used (a focused text field's keys) moves, submits and cancels nothing
+            if (data.used) return;
             var dir = Keys.WentDown(KeyCode.UpArrow) ? MoveDirection.Up : Keys.WentDown(KeyCode.DownArrow) ? MoveDirection.Down
                     : Keys.WentDown(KeyCode.LeftArrow) ? MoveDirection.Left : Keys.WentDown(KeyCode.RightArrow) ? MoveDirection.Right : MoveDirection.None;
             if (dir != MoveDirection.None)
