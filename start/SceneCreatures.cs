@@ -390,8 +390,9 @@ namespace Start
     /// <summary>
     /// Stands in for a state of an animator controller (an editor asset, absent): while the animator's bool (or
     /// trigger) is on, the clip plays at the animator's speed and each of its events calls the method of that name on
-    /// the object, as Unity's animation events do; a trigger is used up as its clip ends. The player's swing is one;
-    /// each kind of creature has one for each of its states that sends events.
+    /// the object, as Unity's animation events do; a trigger is used up as its clip ends. Once its Dead bool is on, the
+    /// animator stays in its dead state and plays none. The player's swing is one; each kind of creature has one for each
+    /// of its states that sends events.
     /// </summary>
     public class AttackClip : MonoBehaviour
     {
@@ -442,7 +443,7 @@ namespace Start
 
         void Update()
         {
-            if (!animator.isActiveAndEnabled || !On)
+            if (!animator.isActiveAndEnabled || !On || animator.GetBool("Dead"))
             {
                 at = -1;
                 return;

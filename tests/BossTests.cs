@@ -43,6 +43,10 @@ namespace Tests
             Assert.True(VideoManager.isPlaying);
             Assert.Equal("1-ending", Object.FindObjectOfType<UnityEngine.Video.VideoPlayer>().clip.name);
             Assert.True(FlorpGeneral.IsDefeated);
+
+            // dead, it spits out no more florp minions while the ending plays
+            play.Type("wait:15");
+            Assert.Empty(Object.FindObjectsOfType<FlorpHealth>());
         }
 
         [Fact]
