@@ -24,7 +24,7 @@ namespace Tests
             Assert.False(DevelopmentConsole.IsActive);
 
             // Up brings back the command, which Enter runs again; the interface behind the field is not moved or pressed
-            play.Type("` wait:0.2 up up enter");
+            play.Type("` wait:0.2 up enter");
             Assert.Equal(4, PlayerInventory.ContainsCount((int)ItemNameID.Hatchet));
             Assert.DoesNotContain("[ui] Current Movie: Intro", play.Log);
         }

@@ -130,12 +130,12 @@ public class DevelopmentConsole : BasicUI
             TryParseCharacterCustomizationRandomization(content);
 
             previousCommands.Add(inputField.text);
-            previousComandIndex = previousCommands.Count - 1;
 
             if (previousCommands[0] != "")
             {
                 previousCommands.Insert(0, "");
             }
+            previousComandIndex = previousCommands.Count - 1;
 
             inputField.text = "";
             SetActive(false);
