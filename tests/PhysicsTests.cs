@@ -33,6 +33,23 @@ namespace Tests
         }
 
         [Fact]
+        public void ThePlayerLandingOnTheShoulderOfARoundBodySlidesOffItAndWalksOn()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+            // a round body on the ground, as a creature's is; the player falls onto its east shoulder
+            var round = new GameObject("Round").AddComponent<CircleCollider2D>();
+            round.transform.position = new Vector3(5, -0.6f, 0);
+            GameInfo.player.transform.position = new Vector3(5.8f, 2, 0);
+            play.Run(1);
+            Assert.InRange(Player.Position.x, 5.9f, 6.2f);
+            Assert.InRange(Player.Position.y, -0.15f, -0.05f);
+            // from the ground it jumps over it
+            play.Type("space+a:0.3 a:0.3");
+            Assert.True(Player.Position.x < 4);
+        }
+
+        [Fact]
         public void ThePlayerWalksThroughThePeopleToTheWheelManAndPastTheDog()
         {
             using var play = new Play("Game");

@@ -154,6 +154,19 @@ namespace UnityEngine
                 body.position = p;
                 if (allowed != d) v[axis] = 0;
             }
+            // a circle is round: what rests on it past its top (its centre beyond the edge of what rests), and on
+            // nothing else that holds it up, slides off
+            if (support is CircleCollider2D && !solids.Any(HeldUp))
+            {
+                Bounds ob = supportOwn.bounds, b = support.bounds;
+                if (b.center.x < ob.min.x || b.center.x > ob.max.x)
+                {
+                    var p = body.position;
+                    p.x += b.center.x < ob.min.x ? Mathf.Min(b.max.x - ob.min.x + Skin, MaxCorrection) : -Mathf.Min(ob.max.x - b.min.x + Skin, MaxCorrection);
+                    body.position = p;
+                    support = null;
+                }
+            }
             foreach (var own in solids) boxes[own] = own.bounds;
             // what it rests on slows it down, as the default material's friction does under its weight
             if (support != null) v.x = Mathf.MoveTowards(v.x, 0, Friction(supportOwn, support) * Mathf.Abs(gravity.y * body.gravityScale) * dt);
@@ -161,6 +174,16 @@ namespace UnityEngine
             body.support = support;
             body.supportAt = support != null ? (Vector2)support.bounds.center : Vector2.zero;
             body.placedAt = body.position;
+        }
+
+        /// <summary>Whether what a collider rests on holds it up: something flat or a circle's top under it, or
+        /// circles on both sides of it.</summary>
+        static bool HeldUp(Collider2D own)
+        {
+            var ob = own.bounds;
+            var under = About(ob, 0).Where(u => Mathf.Abs(u.Item2.max.y - ob.min.y) <= Skin && u.Item2.max.x > ob.min.x && u.Item2.min.x < ob.max.x && CanPair(own, u.Item1)).ToList();
+            return under.Any(u => !(u.Item1 is CircleCollider2D) || u.Item2.center.x >= ob.min.x && u.Item2.center.x <= ob.max.x)
+                || under.Any(u => u.Item2.center.x < ob.min.x) && under.Any(u => u.Item2.center.x > ob.max.x);
         }
 
         /// <summary>A body that rested on a collider at the last step goes as far as that collider moved since, less
