@@ -133,7 +133,7 @@ namespace UnityEngine
             {
                 float d = v[axis] * dt;
                 if (d == 0) continue;
-                float allowed = d;
+                float allowed = d, lift = 0;
                 foreach (var own in solids)
                 {
                     var ob = own.bounds;
@@ -145,21 +145,24 @@ namespace UnityEngine
                         float gap = d > 0 ? b.min[axis] - ob.max[axis] : b.max[axis] - ob.min[axis];
                         if (d > 0 ? gap < -Skin || gap > allowed : gap > Skin || gap < allowed) continue;
                         if (!CanPair(own, other)) continue;
+                        // a circle is round: what meets it a little below its top rides up onto it
+                        if (axis == 0 && other is CircleCollider2D && b.max.y - ob.min.y <= MaxCorrection) { lift = Mathf.Max(lift, b.max.y - ob.min.y); continue; }
                         allowed = d > 0 ? Mathf.Max(gap, 0) : Mathf.Min(gap, 0);
                         if (axis == 1 && d < 0) { support = other; supportOwn = own; }
                     }
                 }
                 var p = body.position;
                 p[axis] += allowed;
+                p.y += lift;
                 body.position = p;
                 if (allowed != d) v[axis] = 0;
             }
-            // a circle is round: what rests on it past its top (its centre beyond the edge of what rests), and on
-            // nothing else that holds it up, slides off
+            // a circle is round: what rests on it past its top (its centre beyond the edge of what rests), on
+            // nothing else that holds it up and not walking onto it, slides off
             if (support is CircleCollider2D && !solids.Any(HeldUp))
             {
                 Bounds ob = supportOwn.bounds, b = support.bounds;
-                if (b.center.x < ob.min.x || b.center.x > ob.max.x)
+                if ((b.center.x < ob.min.x || b.center.x > ob.max.x) && v.x * (b.center.x - ob.center.x) <= 0)
                 {
                     var p = body.position;
                     p.x += b.center.x < ob.min.x ? Mathf.Min(b.max.x - ob.min.x + Skin, MaxCorrection) : -Mathf.Min(ob.max.x - b.min.x + Skin, MaxCorrection);
