@@ -159,10 +159,10 @@ namespace UnityEngine
             }
             // a circle is round: what rests on it past its top (its centre beyond the edge of what rests), on
             // nothing else that holds it up and not walking onto it, slides off
-            if (support is CircleCollider2D && !solids.Any(HeldUp))
+            if (support is CircleCollider2D)
             {
                 Bounds ob = supportOwn.bounds, b = support.bounds;
-                if ((b.center.x < ob.min.x || b.center.x > ob.max.x) && v.x * (b.center.x - ob.center.x) <= 0)
+                if ((b.center.x < ob.min.x || b.center.x > ob.max.x) && v.x * (b.center.x - ob.center.x) <= 0 && !solids.Any(HeldUp))
                 {
                     var p = body.position;
                     p.x += b.center.x < ob.min.x ? Mathf.Min(b.max.x - ob.min.x + Skin, MaxCorrection) : -Mathf.Min(ob.max.x - b.min.x + Skin, MaxCorrection);
