@@ -122,7 +122,7 @@ namespace Tests
                 play.Type((dx < 0 ? "a" : "d") + (System.Math.Abs(dx) > 2.5f ? ":0.15" : ":0.05 j wait:0.4") + (Player.Health <= 60 ? " tab point:Slot_0 u tab" : ""));
             }
             Assert.True(hurt);
-            Assert.Equal(1, boss.health);
+            Assert.True(boss.destroyWall);
 
             // it charges west into the rock barrier, which breaks and kills it: its achievement, the cave opens
             for (int i = 0; i < 20 && !StatsAndAchievements.getInstance.killedVeeZofooz; i++) play.Type("wait:1");
