@@ -101,7 +101,7 @@ public class DialogueBarButton : MonoBehaviour
             while (timer < showTime)
             {
                 transform.localScale = Vector3.Lerp(start, end, MathExtras.SmoothStep(timer / showTime));
-                timer += Time.deltaTime;
+                timer += Time.unscaledDeltaTime;
                 yield return Timing.WaitForOneFrame;
             }
             transform.localScale = end;
