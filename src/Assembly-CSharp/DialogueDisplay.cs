@@ -313,6 +313,7 @@ public class DialogueDisplay : MonoBehaviour
 
     private void HideButtonsInternal()
     {
+        Timing.KillCoroutines(dialogueButtonsHandle);
         dialogueSpeakerTextElement.enabled = true;
 
         foreach (var button in buttonPool)
