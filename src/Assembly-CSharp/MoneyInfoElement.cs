@@ -27,6 +27,11 @@ public class MoneyInfoElement : MonoBehaviour
         }
     }
 
+    private void OnDestroy()
+    {
+        MoneyManager.onBalanceChanged -= OnMoneyChanged;
+    }
+
     private void OnMoneyChanged(decimal value)
     {
         if (showMoneyBalance)
