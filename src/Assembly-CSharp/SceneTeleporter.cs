@@ -74,7 +74,8 @@ public class SceneTeleporter : MonoBehaviour
 			if (clearLegacyAudio)
 				AudioHandler.instance?.ChangeAudio(null, null, null, null, null);
 
-			SceneManager.LoadInGameScene(sceneToLoad);
+			if (loadScene)
+				SceneManager.LoadInGameScene(sceneToLoad);
 		}
 	}
 
