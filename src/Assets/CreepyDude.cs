@@ -67,8 +67,7 @@ public class CreepyDude : MonoBehaviour
 		{
 			return;
 		}
-		CreepyDude.instance.StartCoroutine(CreepyDude.instance.FlickerEffect());
-		CreepyDude.instance.StartCoroutine(CreepyDude.instance.MassiveFlickerEffect());
+		CreepyDude.instance.StopAllCoroutines();
 		CreepyDude.instance.flickering = false;
 		CreepyDude.instance.massiveFlickering = false;
 		CreepyDude.instance.massiveFlickerUsed = false;
