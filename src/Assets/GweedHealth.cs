@@ -60,7 +60,7 @@ public class GweedHealth : BaseHealth
 	private void RespawnMob()
 	{
 		this.currentHealth = this.startingHealth;
-		base.transform.localPosition = this.respawnLocation;
+		base.transform.position = this.respawnLocation;
 		this.anim.SetBool("Dead", false);
 		this.isDead = false;
 	}
