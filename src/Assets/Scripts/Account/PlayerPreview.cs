@@ -94,6 +94,7 @@ public class PlayerPreview : MonoBehaviour
 		RenderTexture.active = targetTexture;
 		Texture2D texture2D = new Texture2D(targetTexture.width, targetTexture.height, TextureFormat.RGBA32, mipChain: false);
 		texture2D.ReadPixels(new Rect(0f, 0f, targetTexture.width, targetTexture.height), 0, 0);
+		texture2D.Apply();
 		RenderTexture.active = null;
 		return texture2D;
 	}
