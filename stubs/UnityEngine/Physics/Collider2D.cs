@@ -103,12 +103,14 @@ namespace UnityEngine
 
     public partial class EdgeCollider2D : Collider2D
     {
-        public Vector2[] points { get; set; } = { new Vector2(-0.5f, 0), new Vector2(0.5f, 0) };
+        Vector2[] pointsValue = { new Vector2(-0.5f, 0), new Vector2(0.5f, 0) };
+        // like the engine's, the points are handed out and taken in as copies
+        public Vector2[] points { get => (Vector2[])pointsValue.Clone(); set => pointsValue = (Vector2[])value.Clone(); }
         public float edgeRadius { get; set; }
-        public int pointCount => points.Length;
-        public int edgeCount => Mathf.Max(0, points.Length - 1);
+        public int pointCount => pointsValue.Length;
+        public int edgeCount => Mathf.Max(0, pointsValue.Length - 1);
         internal override float Margin => edgeRadius;
-        internal override IEnumerable<Vector2> LocalPoints() => points.Length > 0 ? points.Select(p => offset + p) : new[] { offset };
+        internal override IEnumerable<Vector2> LocalPoints() => pointsValue.Length > 0 ? pointsValue.Select(p => offset + p) : new[] { offset };
     }
 
     public partial class PhysicsMaterial2D : Object

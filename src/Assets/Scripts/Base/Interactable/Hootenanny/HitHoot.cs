@@ -129,6 +129,7 @@ public class HitHoot : MonoBehaviour
 
             DestroyImmediate(tempObject);
         }
+        groundPoints = ground.points;
         for (int i = groundPoints.Length - 1; i >= 0; i--)
         {
             Vector2 elem = groundPoints[i];
