@@ -12,7 +12,7 @@ public static class CMath
     }
     public static bool Contains(Vector3[] corners, Vector3 point)
     {
-        if(GreaterThan(point, corners[0]) && LessThan(point, corners[2]))
+        if(GreaterThan((Vector2)point, (Vector2)corners[0]) && LessThan((Vector2)point, (Vector2)corners[2]))
         {
             return true;
         }
