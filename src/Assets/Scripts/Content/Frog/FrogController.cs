@@ -91,10 +91,18 @@ public class FrogController : BaseController
             if (goA)
             {
                 direction = ExtraFunctions.FindDirection(transform.localPosition, points[0]);
+                if ((transform.localPosition.x - points[0].x) * (points[1].x - points[0].x) <= 0f)
+                {
+                    goA = false;
+                }
             }
             else
             {
                 direction = ExtraFunctions.FindDirection(transform.localPosition, points[1]);
+                if ((transform.localPosition.x - points[1].x) * (points[0].x - points[1].x) <= 0f)
+                {
+                    goA = true;
+                }
             }
         }
     }
