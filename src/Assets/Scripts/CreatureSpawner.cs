@@ -30,6 +30,7 @@ public class CreatureSpawner : MonoBehaviour
     protected void Awake()
     {
         instance = this;
+        Invoke("PlayerPositionCheck", 10f - 2.5f);
         Invoke("SpawnDarkBeings", 10f);
     }
 
