@@ -139,7 +139,7 @@ public class Rockzin : Creature
                         direction = -1;
                 }
 
-                Walk(walkSpeed + 1, direction, runAudio.gameObject, true, "Sprinting");
+                Walk(walkSpeed + 1, direction, runAudio != null ? runAudio.gameObject : null, true, "Sprinting");
                 walkAudio.gameObject.SetActiveSafe(false);
                 FlipWork();
             }
