@@ -71,7 +71,8 @@ public class Locked : Dialogue
     private void DropLock() 
     {
         gameObject.layer = 28;
-        door.allowed = true;
+        if (door != null)
+            door.allowed = true;
         rigidbody2d.angularDrag = 0.05f;
         rigidbody2d.drag = 0f;
         rigidbody2d.gravityScale = 1f;
