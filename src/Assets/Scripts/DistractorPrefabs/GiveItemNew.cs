@@ -447,6 +447,9 @@ public class GiveItemNew : InteractInputListener, IDamageableEntity
         currentRespawnTime = 0f;
         allowed = true;
 
+        if (itemType == ItemType2.Minable)
+            currentHitPoints = CRandom.Range((int)hitPoints.x, (int)hitPoints.y);
+
         //change gravity
         if (onRespawnChangeGravity)
             rigidbody2d.gravityScale = newGravity;
@@ -595,7 +598,7 @@ public class GiveItemNew : InteractInputListener, IDamageableEntity
         switch (itemType)
         {
             case ItemType2.Minable:
-                if (hitCooled && PlayerAttack.IsAttacking &&
+                if (allowed && hitCooled && PlayerAttack.IsAttacking &&
                 PlayerInventory.EquipedWeaponItem.Details.NameID == ItemNameID.Pickaxe)
                 {
                     currentHitPoints -= 1;
@@ -612,7 +615,7 @@ public class GiveItemNew : InteractInputListener, IDamageableEntity
                 }
                 break;
             case ItemType2.Net:
-                if (PlayerAttack.IsAttacking &&
+                if (allowed && PlayerAttack.IsAttacking &&
                     PlayerInventory.EquipedWeaponItem.Details.NameID == ItemNameID.Net &&
                     PlayerInventory.CapacityFor(itemId) > 0)
                 {
