@@ -59,7 +59,7 @@ public class CrawlerHealth : BaseHealth
   private void Respawn()
   {
     this.transform.GetChild(0).gameObject.SetActive(true);
-    this.transform.localPosition = (Vector3) this.respawnPosition;
+    this.transform.position = (Vector3) this.respawnPosition;
     this.GetComponent<GiveItemNew>().enabled = true;
     this.anim.SetBool("Dead", false);
     this.controller.enabled = true;
