@@ -268,7 +268,7 @@ public class ExtraFunctions : MonoBehaviour
 
         foreach (Transform trans in parents)
         {
-            childRotation = AddQuaternions(childRotation, trans.localRotation);
+            childRotation = trans.localRotation * childRotation;
         }
 
         child.SetParent(null, true);
