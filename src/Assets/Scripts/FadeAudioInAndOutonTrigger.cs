@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 // Token: 0x020001E1 RID: 481
@@ -18,7 +19,8 @@ public class FadeAudioInAndOutonTrigger : MonoBehaviour
 	{
 		if (other.gameObject == this.Player)
 		{
-			this.AudioToFade.volume = Mathf.Lerp(this.AudioToFade.volume, this.FadeInVolume, this.FadeSpeed);
+			base.StopAllCoroutines();
+			base.StartCoroutine(this.FadeTo(this.FadeInVolume));
 		}
 	}
 
@@ -27,8 +29,19 @@ public class FadeAudioInAndOutonTrigger : MonoBehaviour
 	{
 		if (other.gameObject == this.Player)
 		{
-			this.AudioToFade.volume = Mathf.Lerp(this.AudioToFade.volume, 0f, this.FadeSpeed);
+			base.StopAllCoroutines();
+			base.StartCoroutine(this.FadeTo(0f));
 		}
+	}
+
+	private IEnumerator FadeTo(float target)
+	{
+		while (Mathf.Abs(this.AudioToFade.volume - target) > 0.001f)
+		{
+			this.AudioToFade.volume = Mathf.Lerp(this.AudioToFade.volume, target, this.FadeSpeed);
+			yield return null;
+		}
+		this.AudioToFade.volume = target;
 	}
 
 	// Token: 0x04000FFB RID: 4091
