@@ -246,7 +246,7 @@ public class CornFarmer : QuestDialogue
                 break;
             case 26:
                 ChangeDialogue(completeQuestProperD3Spent, Speaker.Tree);
-                d = 27;
+                d = -27;
                 break;
             case 27:
                 ChangeDialogue(completeQuestProperD3Spent, Speaker.Tree);
