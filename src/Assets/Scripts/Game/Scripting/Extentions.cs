@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
@@ -51,10 +52,10 @@ public static class Extensions
         Transform current = obj.transform; int layers = 0; float size = 1;
         while (current != null)
         {
-            layers += 1; size *= current.localScale.x + current.localScale.y;
+            layers += 1; size *= (current.localScale.x + current.localScale.y) / 2f;
             if (current.parent != null) { current = current.parent; } else { current = null; }
         }
-        return size / (layers * 2);
+        return size;
     }
 
     /// <summary>
@@ -539,7 +540,7 @@ public static class Extensions
     /// <summary>
     /// Returns a colour from a hex colour string or from comma separated rgba values like "1f,0.5f,0.25f,1f". Defaults to white.
     /// </summary>
-    public static Color ToColour(this string s) { Color col = CColor.white; if (s.IsHex()) { ColorUtility.TryParseHtmlString(s, out col); } else if (s.IsRGBA()) { string[] dividedColor = s.Replace("f", "").Split(",".ToCharArray(), 4); col.r = float.Parse(dividedColor[0]); col.g = float.Parse(dividedColor[1]); col.b = float.Parse(dividedColor[2]); col.a = float.Parse(dividedColor[3]); } return col; }
+    public static Color ToColour(this string s) { Color col = CColor.white; if (s.IsHex()) { if (!ColorUtility.TryParseHtmlString("#" + s, out col)) { col = CColor.white; } } else if (s.IsRGBA()) { string[] dividedColor = s.Replace("f", "").Split(",".ToCharArray(), 4); if (dividedColor.Length == 4) { col.r = float.Parse(dividedColor[0], CultureInfo.InvariantCulture); col.g = float.Parse(dividedColor[1], CultureInfo.InvariantCulture); col.b = float.Parse(dividedColor[2], CultureInfo.InvariantCulture); col.a = float.Parse(dividedColor[3], CultureInfo.InvariantCulture); } } return col; }
     /// <summary>
     /// Returns true of all the strings are equal.
     /// </summary>
