@@ -38,7 +38,7 @@ public class OverlayRainbowPillEffect : MonoBehaviour
 		{
 			if (instance != null && value > 0f && value < 500f)
 			{
-				Show(600f - value);
+				Show(600f);
 				instance.elapsedTime = value;
 			}
 		}
