@@ -8,12 +8,12 @@ public class IgnoreCollisionTwoObjects : MonoBehaviour
 		{
 			if (gameObject1 == null && tag1 != "")
 				gameObject1 = GameObject.FindGameObjectWithTag(tag1);
-			else
+			else if (gameObject1 == null)
 				gameObject1 = this.gameObject;
 
 			if (gameObject2 == null && tag2 != "")
 				gameObject2 = GameObject.FindGameObjectWithTag(tag2);
-			else
+			else if (gameObject2 == null)
 				gameObject2 = this.gameObject;
 		}
 
