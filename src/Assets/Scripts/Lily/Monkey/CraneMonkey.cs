@@ -65,6 +65,10 @@ public class CraneMonkey : MonoBehaviour
 					Roll++;
 				}
 			}
+			else
+			{
+				Roll++;
+			}
 		}
 
 		if (Roll >= monkeyControllers.Count)
