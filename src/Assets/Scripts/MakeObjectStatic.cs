@@ -12,7 +12,10 @@ public class MakeObjectStatic : MonoBehaviour
 				clones = GameObject.FindGameObjectsWithTag(tagIdentification);
 				foreach (GameObject obj in clones)
 				{
-					Destroy(obj);
+					if (obj != gameObject)
+					{
+						Destroy(obj);
+					}
 				}
 			}
 
