@@ -60,7 +60,6 @@ public class BatController : BaseController
     void PhysicsCheck()
     {
         inFollowRange = Physics2D.OverlapCircle(transform.position, followRange, playerLayer);
-        atHome = Physics2D.OverlapCircle(transform.position, followRange, playerLayer);
         Invoke("PhysicsCheck", 0.1f);
     }
 
