@@ -231,8 +231,9 @@ namespace VelsaVel.EasyDialogue
         }
         internal virtual void OnElementShow(DialogueTreeInstance instance)
         {
+            DialogueElement current = GetCurrentElement(instance);
             ChangeValuesCheckOnShow(instance);
-            GetCurrentElement(instance)?.OnElementShow(instance);
+            current?.OnElementShow(instance);
         }
         internal virtual void OnElementHide(DialogueTreeInstance instance)
         {
