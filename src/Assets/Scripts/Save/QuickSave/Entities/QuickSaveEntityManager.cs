@@ -65,6 +65,7 @@ public class QuickSaveEntityManager : MonoBehaviour
         /// <param name="instance"> Container with the data to gather data from. </param>
         public Data(QuickSaveEntityManager instance)
         {
+            timeStamp = DateTime.Now;
             if (instance != null)
             {
                 quickSaveEntities = instance.quickSaveEntities.GetData();
