@@ -106,7 +106,7 @@ public class SaveObject : MonoBehaviour
             #endregion
 
             #region Apply animator data
-                if (animator != null)
+                if (registerAnimator && animator != null)
                 {
                     if (animatorApplyRootMotion) animator.applyRootMotion = value.animatorApplyRootMotion;
                     if (animatorUpdateMode) animator.updateMode = value.animatorUpdateMode;
@@ -117,7 +117,7 @@ public class SaveObject : MonoBehaviour
             #endregion
 
             #region Apply rigidbody data
-                if (rigidbody != null)
+                if (registerRigidbody && rigidbody != null)
                 {
                     if (rigidbodyMass) rigidbody.mass = value.rigidbodyMass;
                     if (rigidbodyLinearDrag) rigidbody.drag = value.rigidbodyLinearDrag;
