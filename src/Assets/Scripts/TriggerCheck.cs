@@ -15,6 +15,10 @@ public class TriggerCheck : MonoBehaviour
             {
                 objectInTrigger.Add(false);
             }
+            else
+            {
+                objectInTrigger.Add(false);
+            }
         }
     }
 
@@ -30,10 +34,18 @@ public class TriggerCheck : MonoBehaviour
                     objectInTrigger[i] = true;
                     break;
                 }
-                else
-                {
-                    objectInTrigger[i] = false;
-                }
+            }
+        }
+    }
+
+    private void OnTriggerExit2D(Collider2D other)
+    {
+        for (int i = 0; i < objectsToCheck.Count; i++)
+        {
+            if (objectsToCheck[i] != null && other.gameObject == objectsToCheck[i])
+            {
+                objectInTrigger[i] = false;
+                break;
             }
         }
     }
