@@ -25,6 +25,16 @@ namespace Tests
             x = Player.Position.x;
             play.Type("d:0.5");
             Assert.InRange(Player.Position.x - x, 0.3f, dry * 0.8f);
+
+            // a creature that falls into the water floats down, and falls as before once out, the player still in it
+            var boar = GameObject.Find("Boar").GetComponent<Rigidbody2D>();
+            boar.transform.position = new Vector3(Player.Position.x + 1, 1, 0);
+            play.Run(0.5f);
+            Assert.Equal(0.25f, boar.gravityScale);
+            boar.transform.position = new Vector3(55, 1, 0);
+            play.Run(0.5f);
+            Assert.True(GameInfo.playerScript.semiInWater);
+            Assert.Equal(1f, boar.gravityScale);
         }
 
         [Fact]

@@ -141,9 +141,10 @@ public class Water : MonoBehaviour
             }
             GameInfo.playerScript.fullyInWater = false;
         }
-        if (other.gameObject.AllowedToUseWater() && !inWater && !other.gameObject.name.Contains("Crab")) // creature check
+        if (other.gameObject.AllowedToUseWater() && !other.gameObject.name.Contains("Crab")) // creature check
         {
-            SplashAudio(other.gameObject);
+            if (!inWater)
+                SplashAudio(other.gameObject);
             if (other.gameObject.GetComponent<Rigidbody2D>() != null)
                 other.gameObject.GetComponent<Rigidbody2D>().gravityScale = 1f;
         }
