@@ -76,9 +76,9 @@ public class AudioHandler : MonoBehaviour {
             if (CreepyDude.instance != null) CreepyDude.instance.savedAudio = savedTracks;
             if (!UniversalTrack(musicTrack)) ChangeAudio(nightMusic);
             if (!UniversalTrack(ambTrack1)) ChangeAudio(nightAmbient, 1);
-            if (!UniversalTrack(ambTrack2)) ChangeAudio((AudioClip)null, 2);
-            if (!UniversalTrack(ambTrack3)) ChangeAudio((AudioClip)null, 3);
-            if (!UniversalTrack(ambTrack4)) ChangeAudio((AudioClip)null, 4);
+            if (!UniversalTrack(ambTrack2)) ambTrack2.clip = null;
+            if (!UniversalTrack(ambTrack3)) ambTrack3.clip = null;
+            if (!UniversalTrack(ambTrack4)) ambTrack4.clip = null;
         }
         else ChangeAudio(savedTracks);
             
@@ -252,11 +252,11 @@ public class AudioHandler : MonoBehaviour {
                     if (track == 3) savedTracks[3] = newTrack;
                     if (track == 4) savedTracks[4] = newTrack;
 
-                    if (musicTrack.clip != darkMusic) { musicTrack.clip = darkMusic; FlickerTrack(track); }
-                    if (ambTrack1.clip != null) { ambTrack1.clip = null; FlickerTrack(track); }
-                    if (ambTrack2.clip != null) { ambTrack2.clip = null; FlickerTrack(track); }
-                    if (ambTrack3.clip != null) { ambTrack3.clip = null; FlickerTrack(track); }
-                    if (ambTrack4.clip != null) { ambTrack4.clip = null; FlickerTrack(track); }
+                    if (musicTrack.clip != darkMusic) { musicTrack.clip = darkMusic; FlickerTrack(0); }
+                    if (ambTrack1.clip != null) { ambTrack1.clip = null; FlickerTrack(1); }
+                    if (ambTrack2.clip != null) { ambTrack2.clip = null; FlickerTrack(2); }
+                    if (ambTrack3.clip != null) { ambTrack3.clip = null; FlickerTrack(3); }
+                    if (ambTrack4.clip != null) { ambTrack4.clip = null; FlickerTrack(4); }
                 }
             }
         }
