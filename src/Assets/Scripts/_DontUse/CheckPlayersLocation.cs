@@ -79,6 +79,7 @@ public class CheckPlayersLocation : MonoBehaviour
     {
         if (camfollow.Target == null)
         {
+            Invoke("CustomUpdate", 1 / (1 / Time.unscaledTime + 4000));
             return;
         }
         Vector2 target = camfollow.Target.transform.position;
