@@ -148,7 +148,7 @@ public class BaseGameObjectsManager : MonoBehaviour
         public void Apply(BaseGameObjectsManager instance)
         {
             // Ignore unsafe
-            if (instance != null && !instance.registeredObjects.IsNullOrEmpty() && !gameObjectsData.IsNullOrEmpty())
+            if (instance != null && !instance.registeredObjects.IsNullOrEmpty())
             {
                 LoadLegacyData(gameObjectsData, destroyedObjectGUIDs);
             }
