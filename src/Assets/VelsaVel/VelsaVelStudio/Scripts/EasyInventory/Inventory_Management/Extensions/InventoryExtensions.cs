@@ -9,10 +9,10 @@ namespace VelsaVel.EasyInventory {
 
     #region Sorting
     public static List<Inventory> SortByProcessOrder(this List<Inventory> inventories) {
-      return inventories.OrderBy(inventory => inventory.processOrder).ToList();
+      return inventories.OrderBy(inventory => inventory != null ? inventory.processOrder : 0).ToList();
     }
     public static List<Inventory> SortByProcessOrder(this Inventory[] inventories) {
-      return inventories.OrderBy(inventory => inventory.processOrder).ToList();
+      return inventories.OrderBy(inventory => inventory != null ? inventory.processOrder : 0).ToList();
     }
     #endregion
 
