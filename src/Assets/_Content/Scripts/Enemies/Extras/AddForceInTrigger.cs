@@ -13,7 +13,7 @@ public class AddForceInTrigger : MonoBehaviour
         this.playerRigidbody = this.Player.GetComponent<Rigidbody2D>();
     }
 
-    private void Update()
+    private void FixedUpdate()
     {
         if (!this.inZone)
             return;
