@@ -326,7 +326,7 @@ public class WheelOfFortuneMenu : BasicUI
         float distance = SpinDistance;
         float targetAngle = GetTargetAngle(outcome);
 
-        Vector3 start = WheelRotation.eulerAngles + new Vector3(0.00f, 0.00f, targetAngle * distance);
+        Vector3 start = WheelRotation.eulerAngles + new Vector3(0.00f, 0.00f, distance);
         Vector3 end = new Vector3(start.x, start.y, targetAngle);
 
         bool brakeAccident = alwaysBrake || (outcome == FortuneOutcomeType.Lose && CRandom.Boolean(1, 4));
