@@ -210,6 +210,8 @@ public class Rokzer : Creature
             amount -= 6;
         }
 
+        amount = Mathf.Max(amount, 0);
+
         if (!fightAllowed || shake || spitting)
         {
             return;
