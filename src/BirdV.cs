@@ -43,6 +43,8 @@ public class BirdV : MonoBehaviour {
                 if (!scene.bounds.Contains(pos)) {
                     birdsInBounds--;
                 }
+            } else {
+                birdsInBounds--;
             }
         }
         if (birdsInBounds <= 0) {
