@@ -28,6 +28,7 @@ public class Book : MonoBehaviour
     public Sprite[] lockStates = new Sprite[2];
     public List<MovieData> movies = new List<MovieData>();
     List<bool> movieStates = new List<bool>();
+    bool loaded;
 
     public AudioClip defaultClip;
     public AudioClip errorClip;
@@ -120,7 +121,10 @@ public class Book : MonoBehaviour
             this.audioTracks.SetActive(true);
         }
 
-        MoviesLockedCheck();
+        if (this.loaded)
+        {
+            MoviesLockedCheck();
+        }
         this.MovieCheck();
     }
 
@@ -432,6 +436,7 @@ public class Book : MonoBehaviour
             }
         }
 
+        this.loaded = true;
         this.MovieCheck();
         this.MoviesLockedCheck();
         this.Save();
