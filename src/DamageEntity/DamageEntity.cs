@@ -132,6 +132,7 @@ public class DamageEntity : MonoBehaviour
 
 	internal void AddActiveEntities(params IDamageableEntity[] entities)
 	{
+		bool damagedAny = false;
 		foreach (IDamageableEntity entity in entities)
 		{
 			if (IsEntityValid(entity))
@@ -139,6 +140,7 @@ public class DamageEntity : MonoBehaviour
 				if (singleUse)
 				{
 					OnGiveDamageToEntity(entity);
+					damagedAny = true;
 				}
 				else
 				{
@@ -156,7 +158,7 @@ public class DamageEntity : MonoBehaviour
 			}
 		}
 
-		if (singleUse)
+		if (singleUse && damagedAny)
 			Destroy(this);
 	}
 	internal void RemoveActiveEntities(params IDamageableEntity[] entities)
