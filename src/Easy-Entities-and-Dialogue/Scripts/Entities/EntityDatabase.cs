@@ -106,7 +106,7 @@ namespace VelsaVel.EasyEntities
                         for (int j = 0; j < values.Length; j++)
                             if (!i.Equals(j) && values[i].IsConflicting(values[j]))
                             {
-                                values[i] = new EnumCodeValue(
+                                values[j] = new EnumCodeValue(
                                     values[j].Name == values[i].Name ? values[j].Name + "Duplicate" : values[j].Name,
                                     values[j].Number == values[i].Number ? values[j].Number + 1 : values[j].Number
                                     );
