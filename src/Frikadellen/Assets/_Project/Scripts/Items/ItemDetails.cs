@@ -166,10 +166,9 @@ namespace VelsaVel.EasyInventory
 
         public bool IsAllType(params ItemType[] types)
         {
-            foreach (var thisType in this.types)
-                foreach (var t in types)
-                    if (!thisType.Equals(t))
-                        return false;
+            foreach (var t in types)
+                if (!this.types.Contains(t))
+                    return false;
             return true;
         }
         #endregion
