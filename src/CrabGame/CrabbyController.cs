@@ -68,7 +68,7 @@ public class CrabbyController : BaseController
             inAttackRange = false;
         }
 
-        attackCooldown += 0.1f;
+        attackCooldown += Time.deltaTime;
 
         if (jump && jumpCooled && Health.currentHealth > 0)
         {

@@ -41,7 +41,7 @@ public class LizardController : BaseController
     }
     private void Update()
     {
-        attackCooldown += 0.1f;
+        attackCooldown += Time.deltaTime;
     }
     void GetCords()
     {

@@ -52,7 +52,7 @@ public class SpicketController : BaseController
 
 	void Update()
     {
-		attackCooldown += 0.1f;
+		attackCooldown += Time.deltaTime;
 	}
 
 	void GetCords()

@@ -72,7 +72,7 @@ public class SnokiController : BaseController
             transform.rotation = Quaternion.Euler(rotation);
         }
 
-        attackCooldown += 0.1f;
+        attackCooldown += Time.deltaTime;
     }
 
     public void GetCords()
