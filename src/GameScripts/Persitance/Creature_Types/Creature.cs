@@ -371,11 +371,12 @@ public class Creature : MonoBehaviour, IPosition, IActiveStatus, IDamageableEnti
     {
         if (overrideOriginal)
         {
+            bool previousCanTakeDamage = canTakeDamage;
             canTakeDamage = true;
 
             TakeDamage(amount);
 
-            canTakeDamage = false;
+            canTakeDamage = previousCanTakeDamage;
         }
         else
         {
