@@ -169,6 +169,7 @@ public class InteractableFurnace : InteractableObject
     protected void LateStart()
     {
         SetActive(false);
+        CancelInvoke(nameof(LateClose));
     }
 
     protected override void OnDestroy()

@@ -127,6 +127,8 @@ public class InteractableStorage : InteractableObject
 		SpawnCheck();
 
 		SetActive(false);
+		CancelInvoke("LateClose");
+		renderer.sprite = closedSprite;
 	}
 
 
