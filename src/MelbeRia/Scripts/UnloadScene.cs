@@ -20,6 +20,8 @@ public class UnloadScene : MonoBehaviour
 
     private SpriteRenderer spriteRenderer;
 
+    private readonly Dictionary<Rigidbody2D, RigidbodyType2D> bodyTypes = new Dictionary<Rigidbody2D, RigidbodyType2D>();
+
     private bool loadScene = true;
     private bool loadColliders = true;
 
@@ -194,9 +196,11 @@ public class UnloadScene : MonoBehaviour
         for (int i = rigidbodies.Count - 1; i >= 0; i--)
             if (rigidbodies[i] != null)
             {
-                if (rigidbodies[i].isKinematic == value || rigidbodies[i].simulated != value)
+                if (rigidbodies[i].simulated != value)
                 {
-                    rigidbodies[i].isKinematic = !value;
+                    if (!value) bodyTypes[rigidbodies[i]] = rigidbodies[i].bodyType;
+                    if (value && bodyTypes.TryGetValue(rigidbodies[i], out RigidbodyType2D type)) rigidbodies[i].bodyType = type;
+                    else rigidbodies[i].isKinematic = !value;
                     rigidbodies[i].simulated = value;
                 }
             }
