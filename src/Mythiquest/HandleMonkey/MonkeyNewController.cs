@@ -284,7 +284,7 @@ public class MonkeyNEWController : BaseController
                     walkAudioSource.enabled = false;
                     sprintAudioSource.enabled = true;
                 }
-                else if(dartMonkey==true && inRange == false && closeToPlayer == false)
+                else if(dartMonkey==true && (inRange == false || closeToPlayer == true))
                 {
                     rigidbody2d.velocity = new Vector2(chaseSpeed * direction, rigidbody2d.velocity.y);
                     anim.SetBool("Walking", false);
@@ -438,7 +438,7 @@ public class MonkeyNEWController : BaseController
         if (!attackAllowed && pos.x < bounds.y && pos.x > bounds.x && walk == true)
         {
             int rand = CRandom.Range(1, 3);
-            if (rand != direction)
+            if ((rand == 1 ? 1 : -1) != direction)
             {
                 walk = false;
             }
