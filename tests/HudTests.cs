@@ -31,6 +31,17 @@ namespace Tests
         }
 
         [Fact]
+        public void AHealthPotionsTenMinutesOfRegenerationRunDown()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+            play.Type("` wait:0.2 text:add_health_potion_1 enter wait:2 tab point:Slot_0 u tab");
+            Assert.Equal(0, PlayerInventory.ContainsCount((int)ItemNameID.HealthPotion));
+            play.Run(3);
+            Assert.InRange(Player.instance.healthPotionTimer, 590, 598);
+        }
+
+        [Fact]
         public void APlayerPoisonedToDeathRespawnsStandingAtTheLastCheckpoint()
         {
             using var play = new Play("Game");

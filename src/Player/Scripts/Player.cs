@@ -589,6 +589,8 @@ public class Player : MonoBehaviour, IDamageableEntity
     {
         TickTimerDownByOneSecond(ref gumdropTimer);
         TickTimerDownByOneSecond(ref happyEnergyTimer);
+        TickTimerDownByOneSecond(ref healthPotionTimer);
+        TickTimerDownByOneSecond(ref energyPotionTimer);
     }
     void TickTimerDownByOneSecond(ref float timer)
     {
