@@ -260,15 +260,17 @@ public class Moonkee : BaseCreature {
     protected override void OnTriggerEnter2D(Collider2D coll) {
         base.OnTriggerEnter2D(coll);
         // Try to get attached zones.
-        activeTreeZone = MoonkeesManager.TryGetAttachedTreeZone(coll);
-        activeHarvestZone = MoonkeesManager.TryGetAttachedHarvestZone(coll);
+        var tree = MoonkeesManager.TryGetAttachedTreeZone(coll);
+        var harvest = MoonkeesManager.TryGetAttachedHarvestZone(coll);
 
         // Try enter tree zone.
-        if (activeTreeZone != null) {
+        if (tree != null) {
+            activeTreeZone = tree;
             EnterTreeZone();
         }
         // Try enter harvest zone.
-        if (activeHarvestZone != null) {
+        if (harvest != null) {
+            activeHarvestZone = harvest;
             EnterHarvestZone();
         }
     }
