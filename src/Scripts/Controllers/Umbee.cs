@@ -98,7 +98,7 @@ public class Umbee : Creature
 
         float minNum = 0;
 
-        if (closestPlum != null)
+        if (closestPlum != null && closestPlum.allowed)
         {
             minNum = CMath.DiffAll(Position, closestPlum.transform.position);
         }
@@ -128,7 +128,7 @@ public class Umbee : Creature
 
         float minNum = 0;
 
-        if (closestEnemy != null)
+        if (closestEnemy != null && closestEnemy.health > 0)
         {
             minNum = CMath.DiffAll(Position, closestEnemy.transform.position);
         }
