@@ -1468,7 +1468,10 @@ public class BaseCreature : MonoBehaviour, IDamageableEntity, IEntity
         if (health > 0f && gameObject.activeInHierarchy && ShouldIdleAudioClipsAutoPlay)
         {
             this.PlayAudio(ClipType.Regular);
+        }
 
+        if (ShouldIdleAudioClipsAutoPlay)
+        {
             Invoke("PlayRandomAudioClipCheckCycle", RandomExtras.Range(idleAudioClipsPlayFrequency));
         }
     }
