@@ -1085,9 +1085,10 @@ public class GameData : MonoBehaviour {
 				data.fisher1ToMainland = Fisher1.Instance.toMainland;
 				data.fisher1BoatAllowed = Fisher1.Instance.boatAllowed;
 			}
-			data.florpGeneralD = FlorpGeneral.Instance.d;
-			if (FlorpGeneral.Instance != null)
+			if (FlorpGeneral.Instance != null) {
+				data.florpGeneralD = FlorpGeneral.Instance.d;
 				data.dialogueEnabledGeneral = FlorpGeneral.Instance.enabled;
+			}
 			if (FlorpGeneralController.instance != null)
 				data.controllerEnabledGeneral = FlorpGeneralController.instance.enabled;
 			if (FlorpGeneralHealth.instance != null)
@@ -1107,6 +1108,7 @@ public class GameData : MonoBehaviour {
 			}
 			if (Miner.instance != null) {
 				data.minerD = Miner.instance.D;
+				data.minerQuest = Miner.instance.ActiveQuestIndex;
 			}
 			if (MountainFarmer.Instance != null) {
 				data.mountainFamerKilledNest = MountainFarmer.Instance.NestDestroyed;
@@ -1156,7 +1158,9 @@ public class GameData : MonoBehaviour {
 				data.grandpaquestCooldown = GrandpaShopNew.Instance.questCooldown;
 				data.grandpaquest = GrandpaShopNew.Instance.ActiveQuestIndex;
 			}
-			data.wheelManD = WheelMan.instance.d;
+			if (WheelMan.instance != null) {
+				data.wheelManD = WheelMan.instance.d;
+			}
 			data.wheelOfFortuneMenuData = WheelOfFortuneMenu.Save();
 			if (TreesFireplace.Instance != null) {
 				data.treesFireplaceD = TreesFireplace.Instance.D;
