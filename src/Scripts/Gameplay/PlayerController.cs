@@ -132,7 +132,7 @@ public class PlayerController : MonoBehaviour
 
     private void Update()
     {
-        if (allowed && grounded)
+        if (allowed && grounded && jumpCooled)
         {
             if (InputManager.Player.Jump)
             {
