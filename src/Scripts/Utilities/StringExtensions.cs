@@ -113,7 +113,7 @@ namespace VelsaVel.Utilities
             int i = 0;
             foreach (Match match in matches)
             {
-                floats[i] = float.Parse(match.Value);
+                floats[i] = float.Parse(match.Value, System.Globalization.CultureInfo.InvariantCulture);
                 i++;
             }
             return floats;
