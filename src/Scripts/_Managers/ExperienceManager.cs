@@ -142,6 +142,9 @@ internal class ExperienceManager : MonoBehaviour
         {
             IncreaseLevel();
         }
+
+        // Callback
+        CallOnValuesChangedCallbacks();
     }
 
     internal static void IncreaseLevel(bool removeLevelProgress = true) => Instance.IncreaseLevelInternal(removeLevelProgress);
