@@ -135,6 +135,7 @@ public class FlorpGeneralController : MonoBehaviour
 			rigidbody2d.AddForce(new Vector2(rigidbody2d.velocity.x, jumpForce));
 		}
 
+		CancelInvoke(nameof(Jump));
 		Invoke(nameof(Jump), CRandom.Range(9, 13));
 	}
 
