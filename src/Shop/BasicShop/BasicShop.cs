@@ -21,6 +21,12 @@ public class BasicShop : Dialogue
 		ShopsManager.onHide += OnHide;
 	}
 
+	protected override void OnDestroy()
+	{
+		base.OnDestroy();
+		ShopsManager.onHide -= OnHide;
+	}
+
 	protected override void OnInteract()
 	{
 		base.OnInteract();
