@@ -517,7 +517,7 @@ namespace VelsaVel.EasyInventory
         public static void ShowWindow()
         {
 #if UNITY_EDITOR
-            VelsaVel.Utilities.EasyEditor.GetEditorWindowFromScriptableObject(instance, instance.name);
+            VelsaVel.Utilities.EasyEditor.GetEditorWindowFromScriptableObject(Instance, Instance.name);
 #endif
         }
 
