@@ -14,6 +14,11 @@ public class EnableIfEnabled : MonoBehaviour
         SceneManager.onSceneLoaded += OnSceneLoaded;
     }
 
+    private void OnDestroy()
+    {
+        SceneManager.onSceneLoaded -= OnSceneLoaded;
+    }
+
     void Start()
     {
         if(assignObjectWithTag)
