@@ -471,7 +471,7 @@ public class WheelMan : BasicShop
 			D = 30;
 			break;
 		case FortuneOutcomeType.DailyPrize:
-			D = 25;
+			D = (WheelOfFortuneMenu.DailyPrizeWon ? 27 : 25);
 			WheelOfFortuneMenu.DailyPrizeWon = true;
 			break;
 		case FortuneOutcomeType.DailyWinnings:
