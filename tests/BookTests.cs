@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -24,6 +25,8 @@ namespace Tests
             Assert.Equal("0-intro", VideoManager.ActiveVideoClipName);
             play.Run(Start.Assets.VideoLength + 1);
             Assert.False(VideoManager.isVisible);
+            // its sound faded out at the end, and is back for the next movie
+            Assert.True(((AudioSource)Start.Wiring.Get(Object.FindObjectOfType<VideoManager>(), "audioSource")).volume > 0);
 
             play.Type("point:Movie_Right click");
             Assert.Contains("[ui] Current Movie: Fighter Tree", play.Log);

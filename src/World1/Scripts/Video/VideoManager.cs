@@ -227,6 +227,7 @@ public partial class VideoManager : MonoBehaviour {
         audioSource.volume = endVolume;
 
         videoPlayer.Stop();
+        audioSource.volume = startVolume; //restore volume for the next video
 
         startColour = rawImage.color; //smooth fade
         endColour = Color.clear;
