@@ -73,6 +73,9 @@ public class Zeeloo : MonoBehaviour, IDamageableEntity {
         if (randValue_a == 1) { //walking
             walk = true;
         }
+        else {
+            walk = false;
+        }
         
         if (IsInBounds()) { //direction
             
