@@ -28,6 +28,8 @@ public static class CameraTools
 
 	private static void Zoom(float amount)
 	{
-		UnityEngine.Camera.main.orthographicSize -= amount;
+		float size = UnityEngine.Camera.main.orthographicSize - amount;
+		if (size > 0.0f)
+			UnityEngine.Camera.main.orthographicSize = size;
 	}
 }
