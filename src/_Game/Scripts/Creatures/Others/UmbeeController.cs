@@ -83,7 +83,7 @@ public class UmbeeController : BaseController
 
     void GetValues()
     {
-        int rand = CRandom.Range(0, 2);
+        int rand = CRandom.Range(0, 3);
 
         if (rand == 1)
         {
