@@ -46,6 +46,7 @@ public class InputRebindManager : MonoBehaviour
         startRebindObject.SetActive(false);
         waitingForInputObject.SetActive(true);
 
+        InputActions.Player.Attack.Disable();
         rebindingOperation = InputActions.Player.Attack.PerformInteractiveRebinding()
                     .WithControlsExcluding("Mouse")
                     .OnMatchWaitForAnother(0.1f)
@@ -60,6 +61,7 @@ public class InputRebindManager : MonoBehaviour
     {
         rebindingOperation.Dispose();
         rebindingOperation = null;
+        InputActions.Player.Attack.Enable();
 
         startRebindObject.SetActive(true);
         waitingForInputObject.SetActive(false);
