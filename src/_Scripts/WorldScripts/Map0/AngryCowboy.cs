@@ -94,7 +94,7 @@ public class AngryCowboy : QuestDialogue
             ActiveQuestIndex = 1;
         }
 
-        if (D.EqualsAny(20, 21, 22))
+        if (D.EqualsAny(20, 21, 22) || D == 23)
         {
             ActiveQuestIndex = 2;
         }
