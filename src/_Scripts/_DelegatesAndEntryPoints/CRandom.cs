@@ -23,8 +23,8 @@ public static class CRandom
 
 	// Boolean functions - on default bool has a 50% to be true
 	public static bool Bool { get { if (Range(0, 2) == 1) return true; else return false; } }
-	public static bool Boolean(Vector2 allChances) => Range(0, allChances.y + 1) <= allChances.x;
-	public static bool Boolean(int chance, int chances) => Range(0, chances + 1) <= chance;
+	public static bool Boolean(Vector2 allChances) => Boolean((int)allChances.x, (int)allChances.y);
+	public static bool Boolean(int chance, int chances) => Range(1, chances + 1) <= chance;
 
 	// Direction - choose between 1 and -1
 	public static int Direction { get { if (Range(0, 2) == 1) return 1; else return -1; } }
@@ -54,13 +54,13 @@ class CryptoRandom : System.Security.Cryptography.RandomNumberGenerator
 	public float Range(float minimumValue, float maximumValue)
 	{
 		float minRange = Math.Min(minimumValue, maximumValue), maxRange = Math.Max(minimumValue, maximumValue);
-		return (float)randomInstance.NextDouble() * (maxRange - minRange) + minRange;
+		return (float)NextDouble() * (maxRange - minRange) + minRange;
 	}
 
 	public int Range(int minInclusive, int maxExclusive)
 	{
 		int minRange = Math.Min(minInclusive, maxExclusive), maxRange = Math.Max(minInclusive, maxExclusive);
-		return Mathf.Clamp(randomInstance.Next(minRange, maxRange), minInclusive, maxExclusive - 1);
+		return Mathf.Clamp(Next(minRange, maxRange), minInclusive, maxExclusive - 1);
 	}
 
 	public double NextDouble()
