@@ -61,7 +61,8 @@ namespace VelsaVel.EasyAudio
 
 				if (length != 0)
 				{
-					var clip = AudioClip.Create(name, length / 2, 2, 44100, false);
+					var first = System.Array.Find(clips, c => c != null);
+					var clip = AudioClip.Create(name, length / first.channels, first.channels, first.frequency, false);
 					clip.SetData(data, 0);
 					return clip;
 				}
