@@ -18,7 +18,7 @@ public class BaseSwitchScene : MonoBehaviour
 		if (other.gameObject == GameInfo.player)
 		{
 			CameraFollowPlayer.instance.FollowAllowed(false);
-			if (this.objectsHaveToBeNearPlayer)
+			if (this.moveOnSwitch != null)
 			{
 				foreach (CustomGameObject cgo in this.moveOnSwitch)
 				{
