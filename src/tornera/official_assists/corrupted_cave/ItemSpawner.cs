@@ -94,6 +94,14 @@ public class ItemSpawner : MonoBehaviour
 			int flowerRoll1 = CRandom.Range(1, 8);
 			int flowerRoll2 = CRandom.Range(1, 8);
 			int flowerRoll3 = CRandom.Range(1, 8);
+			while (flowerRoll2 == flowerRoll1)
+			{
+				flowerRoll2 = CRandom.Range(1, 8);
+			}
+			while (flowerRoll3 == flowerRoll1 || flowerRoll3 == flowerRoll2)
+			{
+				flowerRoll3 = CRandom.Range(1, 8);
+			}
 			if (flowerRoll1 == 1 || flowerRoll2 == 1 || flowerRoll3 == 1)
 			{
 				if (this.CaveFlower1.activeInHierarchy)
@@ -255,6 +263,14 @@ public class ItemSpawner : MonoBehaviour
 			int appleRoll1 = CRandom.Range(1, 8);
 			int appleRoll2 = CRandom.Range(1, 8);
 			int appleRoll3 = CRandom.Range(1, 8);
+			while (appleRoll2 == appleRoll1)
+			{
+				appleRoll2 = CRandom.Range(1, 8);
+			}
+			while (appleRoll3 == appleRoll1 || appleRoll3 == appleRoll2)
+			{
+				appleRoll3 = CRandom.Range(1, 8);
+			}
 			if (appleRoll1 == 1 || appleRoll2 == 1 || appleRoll3 == 1)
 			{
 				if (this.HealingApple1.activeInHierarchy)
