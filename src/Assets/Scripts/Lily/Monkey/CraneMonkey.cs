@@ -50,7 +50,7 @@ public class CraneMonkey : MonoBehaviour
 
 	void Check()
 	{
-		int Roll = 0;
+		int idleMonkeys = 0;
 		foreach (var monkeys in monkeyControllers)
 		{
 			if (monkeys != null)
@@ -62,16 +62,16 @@ public class CraneMonkey : MonoBehaviour
 				}
 				else
 				{
-					Roll++;
+					idleMonkeys++;
 				}
 			}
 			else
 			{
-				Roll++;
+				idleMonkeys++;
 			}
 		}
 
-		if (Roll >= monkeyControllers.Count)
+		if (idleMonkeys >= monkeyControllers.Count)
 		{
 			hide = false;
 		}
