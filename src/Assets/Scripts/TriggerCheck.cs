@@ -11,14 +11,7 @@ public class TriggerCheck : MonoBehaviour
     {
         foreach (GameObject g in objectsToCheck)
         {
-            if (g != null)
-            {
-                objectInTrigger.Add(false);
-            }
-            else
-            {
-                objectInTrigger.Add(false);
-            }
+            objectInTrigger.Add(false);
         }
     }
 
