@@ -37,7 +37,6 @@ namespace VelsaVel.EasyAudio
 			{
 				string name = "";
 				int length = 0;
-				AudioClip first = null;
 
 				for (int i = 0; i < clips.Length; i++)
 				{
@@ -45,8 +44,6 @@ namespace VelsaVel.EasyAudio
 						continue;
 					name = name + (i != 0 ? "-" : "") + clips[i].name;
 					length += clips[i].samples * clips[i].channels;
-					if (first == null)
-						first = clips[i];
 				}
 
 				float[] data = new float[length];
@@ -64,6 +61,7 @@ namespace VelsaVel.EasyAudio
 
 				if (length != 0)
 				{
+					AudioClip first = System.Array.Find(clips, c => c != null);
 					AudioClip clip = AudioClip.Create(name, length / first.channels, first.channels, first.frequency, false);
 					clip.SetData(data, 0);
 					return clip;
