@@ -428,6 +428,7 @@ public class Book : MonoBehaviour
             if (File.Exists(SData.SpecificAccountDataPath(i) + "Data.secure"))
             {
                 BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new StatsAndAchievements.SaveDataBinder();
                 FileStream file = File.Open(SData.SpecificAccountDataPath(i) + "Data.secure", FileMode.Open);
                 GameDataSave data = (GameDataSave)bf.Deserialize(file);
                 file.Close();

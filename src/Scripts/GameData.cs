@@ -380,6 +380,7 @@ public class GameData : MonoBehaviour {
 		
 		if ((SData.Exists("Data.secure"))) {
 			BinaryFormatter bf = new BinaryFormatter();
+			bf.Binder = new StatsAndAchievements.SaveDataBinder();
 			var file = SData.Open ("Data.secure");
 
 			GameDataSave data = (GameDataSave) bf.Deserialize(file);

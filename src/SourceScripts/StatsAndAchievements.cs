@@ -1273,7 +1273,7 @@ public class StatsAndAchievements : MonoBehaviour
     }
 
     // Only lets the save file name the game's own types and plain value types.
-    sealed class SaveDataBinder : SerializationBinder
+    internal sealed class SaveDataBinder : SerializationBinder
     {
         public override Type BindToType(string assemblyName, string typeName)
         {

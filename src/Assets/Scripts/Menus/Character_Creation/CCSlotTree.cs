@@ -32,6 +32,7 @@ public class CCSlotTree : MonoBehaviour
 		if (File.Exists(path))
 		{
 			var bf = new BinaryFormatter();
+			bf.Binder = new StatsAndAchievements.SaveDataBinder();
 			var file = File.Open(path, FileMode.Open);
 			var storage = (CCData)bf.Deserialize(file);
 			file.Close();
