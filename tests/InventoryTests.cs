@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -33,6 +34,25 @@ namespace Tests
             play.Type("e:0.3");
             Assert.Equal(0, PlayerInventory.ContainsCount(93));
             Assert.True(steak.activeInHierarchy);
+        }
+
+        /// <summary>How many of the item the player has, held or lying in the world (not counting the bush itself).</summary>
+        static int Had(int id) => PlayerInventory.ContainsCount(id) + Object.FindObjectsOfType<GiveItemNew>().Count(i => i.itemId == id && i.name != "Berry Bush");
+
+        [Fact]
+        public void ABushHiddenWhenPickedStillDropsEachOfItsDropsInTurn()
+        {
+            using var play = new Play("Game");
+            play.Run(1.5f);
+            var bush = GameObject.Find("Berry Bush").GetComponent<GiveItemNew>();
+            bush.setActiveFalse = true;
+            bush.dropItemTime = new Vector2(0.5f, 0.5f);
+            Player.GameObject.transform.position = new Vector3(221, -0.1f, 0);
+            play.Run(0.2f);
+            play.Type("e wait:1.5");
+            Assert.False(bush.gameObject.activeSelf);
+            Assert.Equal(2, Had(15));
+            Assert.Equal(1, Had(197));
         }
     }
 }

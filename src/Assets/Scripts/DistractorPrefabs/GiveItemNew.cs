@@ -400,10 +400,10 @@ public class GiveItemNew : InteractInputListener, IDamageableEntity
 
         //drops
         if (dropItemsOnCollect)
-            StartCoroutine(DropItems());
+            GameData.instance.StartCoroutine(DropItems());
 
         if (dropObjectsOnCollect)
-            StartCoroutine(DropObjects());
+            GameData.instance.StartCoroutine(DropObjects());
 
         //destroy / respawn
         if (destroy)
@@ -499,6 +499,7 @@ public class GiveItemNew : InteractInputListener, IDamageableEntity
 
     IEnumerator DropItems()
     {
+        Vector3 dropAt = transform.position;
         //drops - item chance
         foreach (ItemContainer item in dropItems)
         {
@@ -506,7 +507,7 @@ public class GiveItemNew : InteractInputListener, IDamageableEntity
             {
                 if (ExtraFunctions.RandomValue(item.itemChance))
                 {
-                    ExtraFunctions.DropItem(gameObject, item.itemId);
+                    ItemDatabase.InstantiateItemPrefab(item.itemId, dropAt);
 
                     if (dropItemTime.x > 0 && dropItemTime.y > 0)
                     {
@@ -519,6 +520,8 @@ public class GiveItemNew : InteractInputListener, IDamageableEntity
 
     IEnumerator DropObjects()
     {
+        Vector3 dropAt = transform.position;
+        Quaternion dropRotation = transform.rotation;
         //drops - object chance
         foreach (PathContainer dropObject in dropObjects)
         {
@@ -526,7 +529,7 @@ public class GiveItemNew : InteractInputListener, IDamageableEntity
             {
                 if (ExtraFunctions.RandomValue(dropObject.objectChance))
                 {
-                    ExtraFunctions.DropObject(gameObject, dropObject.objectPath);
+                    Extras.InstantiateObject(Resources.Load<GameObject>(dropObject.objectPath), dropAt, dropRotation, true);
 
                     if (dropObjectTime.x > 0 && dropObjectTime.y > 0)
                     {
