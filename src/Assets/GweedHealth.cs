@@ -7,6 +7,7 @@ public class GweedHealth : BaseHealth
 	{
 		base.Awake();
 		this.respawnLocation = base.transform.position;
+		this.aliveLayer = base.gameObject.layer;
 		this.anim = base.GetComponent<Animator>();
 		this.currentHealth = this.startingHealth;
 	}
@@ -49,18 +50,20 @@ public class GweedHealth : BaseHealth
 		{
 			UnityEngine.Object.Destroy(base.gameObject, this.DestroyTime);
 		}
+		float respawnTime = CRandom.Range(this.randomRespawnTime.x, this.randomRespawnTime.y);
 		if (this.respawn)
 		{
-			base.Invoke("RespawnMob", CRandom.Range(this.randomRespawnTime.x, this.randomRespawnTime.y));
+			base.Invoke("RespawnMob", respawnTime);
 		}
 		base.gameObject.layer = 28;
-		this.FadeBodyOut();
+		this.FadeBodyOut(!this.respawn, respawnTime);
 	}
 
 	private void RespawnMob()
 	{
 		this.currentHealth = this.startingHealth;
 		base.transform.position = this.respawnLocation;
+		base.gameObject.layer = this.aliveLayer;
 		this.anim.SetBool("Dead", false);
 		this.isDead = false;
 	}
@@ -72,6 +75,8 @@ public class GweedHealth : BaseHealth
 	public Vector2 randomRespawnTime = new Vector2(300f, 320f);
 
 	private Vector2 respawnLocation;
+
+	private int aliveLayer;
 
 	public bool DestroyOnDeath;
 

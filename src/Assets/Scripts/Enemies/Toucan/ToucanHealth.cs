@@ -68,6 +68,7 @@ public class ToucanHealth : BaseHealth
         this.toucanController.BirdDieCollider.enabled = true;
         this.isDead = true;
         this.anim.SetTrigger("Dead");
+        this.Toucan.GetComponent<Rigidbody2D>().gravityScale = 1f;
         this.toucanController.enabled = false;
         base.Invoke("ResetToucan", 240f);
         this.ToucanDie.SetActive(true);
