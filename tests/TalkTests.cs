@@ -108,6 +108,9 @@ namespace Tests
         [Fact]
         public void AWrongPasscodeKeepsMcleansCaveShutAndTheCowboysNumbersOpenIt()
         {
+            int gateSounds = 0;
+            System.Action<AudioSource> heard = source => { if (source.clip != null && source.clip.name == "gateOpenAudioClip") gateSounds++; };
+            UnityStandIn.Heard.Played += heard;
             using var play = new Play("Game");
             play.Run(1.5f);
             var numbers = CowboysNumbers();
@@ -120,6 +123,11 @@ namespace Tests
             play.Type("escape d:1");
             Assert.InRange(Player.Position.x, 147, 148.5f);
             Assert.False(gate.GetBool("open"));
+            // enabled again with the gate shut, as when its place is loaded again, it stays silent
+            var passcode = GameObject.Find("Mcleans Cave Passcode");
+            passcode.SetActive(false);
+            passcode.SetActive(true);
+            Assert.Equal(0, gateSounds);
 
             play.Type("a:0.3 e wait:0.5");
             for (int i = 0; i < 3; i++)
@@ -129,6 +137,8 @@ namespace Tests
             Assert.NotNull(GameObject.Find("Gate Open"));
             Assert.True(Player.Position.x > 150);
             Assert.True(StatsAndAchievements.AchievementUnlocked(InGameAchievementID.Passcode));
+            Assert.Equal(1, gateSounds);
+            UnityStandIn.Heard.Played -= heard;
         }
 
         [Fact]

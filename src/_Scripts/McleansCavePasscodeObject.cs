@@ -47,9 +47,8 @@ public class McleansCavePasscodeObject : InteractableObject
         if (value)
         {
             AchievementsManager.UnlockLegacyAchievement(InGameAchievementID.Passcode);
+            EasyAudioCore.PlayClip(gateOpenAudioClip, gateOpenAudioClipVolume, VelsaVel.EasyAudio.AudioType.Default, null, null, null, null, gateAnimator.transform, null, null, 120f, 5f, 25f);
         }
-
-        EasyAudioCore.PlayClip(gateOpenAudioClip, gateOpenAudioClipVolume, VelsaVel.EasyAudio.AudioType.Default, null, null, null, null, gateAnimator.transform, null, null, 120f, 5f, 25f);
 
         gateAnimator.SetBool("open", value);
         activeWhenOpen.SetActiveSafe(value);
