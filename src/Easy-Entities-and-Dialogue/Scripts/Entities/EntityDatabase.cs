@@ -61,7 +61,8 @@ namespace VelsaVel.EasyEntities
                                 definitions[j] = new EntityDefinition(
                                     definitions[j].ID == definitions[i].ID ? definitions[j].ID + 1 : definitions[j].ID,
                                     definitions[j].Name == definitions[i].Name ? definitions[j].Name + "Duplicate" : definitions[j].Name,
-                                    definitions[j].Icon
+                                    definitions[j].Icon,
+                                    definitions[j].Prefab
                                     );
                                 return;
                             }

@@ -49,11 +49,12 @@ namespace VelsaVel.EasyEntities
 
 
         public EntityDefinition() { }
-        public EntityDefinition(int id, string name, Sprite icon)
+        public EntityDefinition(int id, string name, Sprite icon, GameObject prefab = null)
         {
             this.id = id;
             this.name = name;
             this.icon = icon;
+            this.prefab = prefab;
         }
 
 
