@@ -36,6 +36,10 @@ public class BasicHealth : BaseHealth
         return currentHealth;
     }
 
+    public override float GetMaxHealth() {
+        return startingHealth;
+    }
+
     public override void TakeDamage(int amount) {
         if (isDead) {
             return;
